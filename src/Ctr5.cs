@@ -1,0 +1,138 @@
+using UnityEngine;
+
+/// <summary>
+/// This relays the touch buttons to the first AceOn that FindObjectOfType returns. It works only on
+/// the owning client, because Start disables the object elsewhere.
+/// </summary>
+public class Ctr5 : MonoBehaviour {
+
+	public AceOn player;
+
+	public GameObject b1;
+	public GameObject b2;
+	public GameObject b3;
+ 	
+	 public GameObject Chan;
+
+	GameObject En;
+
+	// Use this for initialization
+	void Start () 
+	{
+		if (GetComponent<PhotonView>().isMine)
+		{
+			gameObject.SetActive(true);
+		}
+		else
+		{
+			gameObject.SetActive(false);
+		}
+		player = FindObjectOfType<AceOn>();
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		if (En == null)
+		{
+			En = GameObject.FindGameObjectWithTag("ene");
+		}
+		
+		if (player == null)
+		{
+			player = FindObjectOfType<AceOn>();
+		}
+
+		// Chan shows only while unpaused, while an "ene" object exists and while health is above
+		// 0.
+		if (Time.timeScale == 0 || En == null || player.mau <= 0)
+		{
+			Chan.SetActive(false);
+		}
+		else
+		{
+			Chan.SetActive(true);
+		}
+
+		// b1 to b3 appear once each timer reaches its max.
+		if (player.t1 >= player.max1)
+		{
+			b1.SetActive(true);
+		}
+		else 
+		{
+			b1.SetActive(false);
+		}
+
+		if (player.t2 >= player.max2)
+		{
+			b2.SetActive(true);
+		}
+		else 
+		{
+			b2.SetActive(false);
+		}
+
+		if (player.t3 >= player.max3)
+		{
+			b3.SetActive(true);
+		}
+		else 
+		{
+			b3.SetActive(false);
+		}
+
+	}
+
+
+	public void cLeft()
+	{
+		player.Left();
+	}
+
+	public void cRight()
+	{
+		player.Right();
+	}
+
+	public void cThoi()
+	{
+		player.Thooi();
+	}
+
+
+	public void dJumpp()
+	{
+	player.JuMp();
+	}
+
+	public void eAttackkkk()
+	{
+		player.ATTACKK();
+	}
+
+	public void fHoi()
+	{
+		player.HoiSkil();
+	}
+
+	public void gThoiHoi()
+	{
+		player.ThoiHoi();
+	}
+
+
+	public void hSkill1()
+	{
+		player.Skill1();
+	}
+	public void iSkill2()
+	{
+		player.Skill2();
+	}
+	public void kSkill3()
+	{
+		player.Skill3();
+	}
+
+}
