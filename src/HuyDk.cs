@@ -6,7 +6,7 @@ public class HuyDk : MonoBehaviour
     void Update()
     {
         // Removed as soon as either side's health reaches zero or below.
-        if (HelPla.Mau <= 0 || HelEne.Mau <=0 ) {
+        if (HealthPla.Mau <= 0 || HealthEne.Mau <=0 ) {
             Destroy(gameObject);
         }
         

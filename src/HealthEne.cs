@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class HelEne : MonoBehaviour
+public class HealthEne : MonoBehaviour
 {
     public float mauMax, ma;
     /// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class HelPla : MonoBehaviour
+public class HealthPla : MonoBehaviour
 {
     public float mauMax;
     public float ma;
