@@ -1,0 +1,60 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// F1 to F3: every fighter answers its buttons through the start, as its panel forwards them.
+public class FighterTests : StageTest
+{
+    public static TheoryData<string> AllFighters()
+    {
+        return new TheoryData<string>(Stage.Fighters.Select(t => t.Name));
+    }
+
+    [Theory]
+    [MemberData(nameof(AllFighters))]
+    public void Buttons_move_jump_attack_charge_and_fire_skills_and_hits_drain_health(string name)
+    {
+        Stage stage = Stage.Fight(name, null);
+        dynamic f = stage.Fighter;
+        float x = stage.Fighter.transform.position.x;
+        stage.Run(Button(stage, "Right", "Right"));
+        stage.Run("wait 0.3");
+        Assert.True(stage.Fighter.transform.position.x > x + 1, "moves right");
+        stage.Run(Button(stage, "Thoi", "Thooi"));
+        stage.Run(Button(stage, "Jumpp", "JuMp"));
+        Assert.False((bool)f.ground, "leaves the ground");
+        stage.Run("wait 3");
+        Assert.True((bool)f.ground, "lands");
+        stage.Run(Button(stage, "Attackkkk", "ATTACKK"));
+        Assert.True((bool)f.att, "attacks");
+        stage.Run("wait 1");
+        if (stage.Fighter.GetType().GetMethod("HoiSkil") != null)
+        {
+            stage.Run(Button(stage, "Hoi", "HoiSkil"));
+            Assert.True((bool)f.hoi, "charges");
+            stage.Run(Button(stage, "ThoiHoi", "ThoiHoi"));
+        }
+        for (int i = 1; i <= 3; i++)
+        {
+            stage.Run("wait 8");
+            stage.Run(Button(stage, "Skill" + i, "Skill" + i));
+            Assert.True((float)Stage.Field(stage.Fighter, "t" + i) < 0.5f, "Skill" + i + " resets t" + i);
+        }
+        stage.Run("wait 8");
+        float health = Health(stage);
+        stage.Run("hit danh");
+        stage.Run("wait 0.5");
+        Assert.True(Health(stage) < health, "a hit drains health");
+        Assert.True(Bar(stage).transform.localScale.x < 1, "the bar shrinks");
+    }
+
+    // The panel's button (cRight, dJumpp, fSkill1 or hSkill1...), else the fighter's method.
+    static string Button(Stage stage, string button, string method)
+    {
+        return stage.Panel?.GetType().GetMethods().Select(m => m.Name)
+            .FirstOrDefault(n => n.Length == button.Length + 1 && n.EndsWith(button)) ?? method;
+    }
+}
