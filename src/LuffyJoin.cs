@@ -137,7 +137,7 @@ public class LuffyJoin : MonoBehaviour {
 
 
 		if (hurt1) {
-			hoi = false;
+			stone = false;
 			// Drains 1.5 health per second until ht1 passes hu1; with hu1 = 2 that costs about 3
 			// health.
 			mau -= 1.5f * Time.deltaTime;
@@ -151,7 +151,7 @@ public class LuffyJoin : MonoBehaviour {
 			}
 		}
 		if (hurt2) {
-			hoi = false;
+			stone = false;
 			mau -= 2.5f * Time.deltaTime;
 			ht2 += Time.deltaTime;
 			if (ht2 > hu2) {
@@ -350,7 +350,7 @@ public class LuffyJoin : MonoBehaviour {
 		}
 
 		// Every trigger touched must carry a SpriteRenderer, since this is read for all tags;
-		// stone is set here and never cleared in this class.
+		// stone is set here; Update clears it while hurt1 or hurt2 is set.
 		if (col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone") {
 			stone = true;
 

@@ -169,11 +169,11 @@ public class MarcoOnE : MonoBehaviour
         }
 
         // Skill 3 lasts 7 s at speed 25 with jumping disabled. After the first second, every frame
-        // sets att and sends a dash toward the "ene" object. An object with that tag must exist by
-        // then, or ke.transform throws.
+        // sets att and sends a dash toward the "pla" object, the opponent. An object with that tag
+        // must exist by then, or ke.transform throws.
         if (sk3 == true)
         {
-            GameObject ke = GameObject.FindGameObjectWithTag("ene");
+            GameObject ke = GameObject.FindGameObjectWithTag("pla");
 
             if (demSkil3 > 1)
             {

@@ -85,7 +85,7 @@ public class PlayerNetwork : MonoBehaviour
         roomOptions.MaxPlayers = 2;
         roomOptions.IsVisible = true;
 
-        if (PhotonNetwork.CreateRoom(roomNamee, roomOptions, TypedLobby.Default) && roomNamee != null && roomNamee != string.Empty)
+        if (roomNamee != null && roomNamee != string.Empty && PhotonNetwork.CreateRoom(roomNamee, roomOptions, TypedLobby.Default))
         {
             print("Create room success ...");
             InGame = true;

@@ -139,7 +139,7 @@ public class SanjiJ : MonoBehaviour {
         // 3 health. hurt2 drains 2.5 per second for hu2 seconds.
         if (hurt1)
         {
-            hoi = false;
+            stone = false;
             mau -= 1.5f * Time.deltaTime;
             ht1 += Time.deltaTime;
             if (ht1 > hu1)
@@ -154,7 +154,7 @@ public class SanjiJ : MonoBehaviour {
         }
         if (hurt2)
         {
-            hoi = false;
+            stone = false;
             mau -= 2.5f * Time.deltaTime;
             ht2 += Time.deltaTime;
             if (ht2 > hu2)

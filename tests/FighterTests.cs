@@ -58,3 +58,33 @@ public class FighterTests : StageTest
             .FirstOrDefault(n => n.Length == button.Length + 1 && n.EndsWith(button)) ?? method;
     }
 }
+
+// Slips in single fighters.
+public class FighterSlipTests : StageTest
+{
+    // A hit from a trigger on the "stone" sorting layer sets stone; the hurt it comes with clears
+    // it, as in SanjiH and LufyHost.
+    [Theory]
+    [InlineData("SanjiJ")]
+    [InlineData("LuffyJoin")]
+    public void Stone_ends_with_the_hurt_it_came_with(string name)
+    {
+        Stage stage = Stage.Fight(name, null);
+        stage.Run("hit danh stone");
+        stage.Run("wait 1.5");
+        Assert.False((bool)Stage.Field(stage.Fighter, "hurt1"));
+        Assert.False((bool)Stage.Field(stage.Fighter, "stone"));
+    }
+
+    // MarcoOnE plays the second player ("ene"): its skill-3 dash turns toward the first ("pla").
+    [Fact]
+    public void MarcoOnE_dashes_toward_its_opponent()
+    {
+        Stage stage = Stage.Fight("MarcoOnE", null);
+        Assert.True(stage.Opponent.transform.position.x < stage.Fighter.transform.position.x);
+        stage.Run("kSkill3");
+        stage.Run("wait 1.5");
+        Assert.True(stage.Fighter.transform.localScale.x < 0);
+        Assert.True(stage.Fighter.GetComponent<Rigidbody2D>().velocity.x < 0);
+    }
+}
