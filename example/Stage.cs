@@ -208,6 +208,7 @@ public class Stage
     {
         GameObject go = new GameObject("remote");
         go.tag = second ? "ene" : "pla";
+        go.transform.position = new Vector3(second ? 3 : -3, -3.8f, 0);
         go.AddComponent<Animator>();
         return go;
     }
