@@ -11,7 +11,8 @@ public static class Program
         {
             stage = Stage.Lobby(k);
         }
-        else if ((args.Length == 2 || args.Length == 3) && args[0] == "fight" && Stage.FighterType(args[1]) != null)
+        else if ((args.Length == 2 || args.Length == 3) && args[0] == "fight" && Array.Exists(Stage.Fighters, t => t.Name == args[1])
+            && (args.Length == 2 || Stage.FighterType(args[2]) != null))
         {
             stage = Stage.Fight(args[1], args.Length == 3 ? args[2] : null);
         }

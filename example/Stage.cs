@@ -151,8 +151,9 @@ public class Stage
     }
 
     // A fighter as its prefab holds it: body, box, animator, sound, views, ce at its feet, its
-    // other Transform fields as children ahead of it (each with the sound the scripts play there), blank prefabs for its GameObject fields
-    // and the inspector numbers.
+    // other Transform fields as children one unit apart ahead of it (each with the sound the
+    // scripts play there), blank prefabs for its GameObject fields (sprite, animator and sound) and
+    // the inspector numbers.
     static GameObject Build(Type type, bool second, bool mine)
     {
         GameObject go = new GameObject(type.Name);
@@ -175,7 +176,7 @@ public class Stage
                 Transform child = new GameObject(field.Name).transform;
                 child.gameObject.AddComponent<AudioSource>();
                 child.parent = go.transform;
-                child.localPosition = field.Name == "ce" ? new Vector3(0, -0.25f, 0) : new Vector3(0.5f * ahead++, 0, 0);
+                child.localPosition = field.Name == "ce" ? new Vector3(0, -0.25f, 0) : new Vector3(ahead++, 0, 0);
                 field.SetValue(script, child);
             }
             else if (field.FieldType == typeof(GameObject))
@@ -183,6 +184,7 @@ public class Stage
                 GameObject art = new GameObject(field.Name);
                 art.AddComponent<SpriteRenderer>();
                 art.AddComponent<Animator>();
+                art.AddComponent<AudioSource>();
                 Host.RegisterPrefab(type.Name + "." + field.Name, art);
                 field.SetValue(script, art);
             }

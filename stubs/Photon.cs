@@ -167,7 +167,7 @@ public static class PhotonNetwork
     {
         if (!Engine.prefabs.TryGetValue(prefabName, out GameObject prefab))
         {
-            Console.Error.WriteLine("No prefab named " + prefabName);
+            Console.Error.WriteLine("No prefab named \"" + prefabName + "\"");
             return null;
         }
         GameObject copy = UnityEngine.Object.Instantiate(prefab, position, rotation);
