@@ -50,10 +50,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y) : this(x, y, 0)
-        {
-        }
-
         public static Vector3 operator +(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -102,24 +98,17 @@ namespace UnityEngine
 
     public struct Color
     {
-        public float r, g, b, a;
-
         public static Color red
         {
-            get { return new Color { r = 1, a = 1 }; }
+            get { return new Color(); }
         }
     }
 
+    // Nothing is drawn, so a rectangle holds nothing.
     public struct Rect
     {
-        public float x, y, width, height;
-
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
         }
     }
 

@@ -9,16 +9,14 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float gravityScale = 1;
         internal HashSet<Collider2D> contacts = new HashSet<Collider2D>();
     }
 
-    // A box of size x lossyScale around offset.
+    // A box of size x lossyScale around the object's position.
     public class Collider2D : Component
     {
         public bool isTrigger;
         public Vector2 size = new Vector2(1, 1);
-        public Vector2 offset;
 
         internal Vector2 Min
         {
@@ -32,7 +30,7 @@ namespace UnityEngine
 
         Vector2 Center
         {
-            get { return transform.TransformPoint(offset); }
+            get { return transform.position; }
         }
 
         Vector2 Half
@@ -64,7 +62,7 @@ namespace UnityEngine
 
     public struct RaycastHit2D
     {
-        public Collider2D collider { get; internal set; }
+        internal Collider2D collider;
 
         public static implicit operator bool(RaycastHit2D hit)
         {
@@ -74,7 +72,7 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        public int value;
+        internal int value;
 
         public static implicit operator int(LayerMask mask)
         {
@@ -164,7 +162,7 @@ namespace UnityEngine
             List<Collider2D> solids = colliders.Where(c => !c.isTrigger && c.GetComponent<Rigidbody2D>() == null).ToList();
             foreach (Rigidbody2D body in Engine.ActiveObjects().Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b != null))
             {
-                body.velocity.y -= Gravity * body.gravityScale * dt;
+                body.velocity.y -= Gravity * dt;
                 Collider2D box = body.GetComponent<Collider2D>();
                 Transform t = body.transform;
                 t.position += new Vector3(0, body.velocity.y * dt, 0);
