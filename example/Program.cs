@@ -1,6 +1,7 @@
 // The start: `lobby K` or `fight FIGHTER [OPPONENT]`, then one command a line on standard input,
 // each answered by a state line.
 using System;
+using System.Reflection;
 
 public static class Program
 {
@@ -25,9 +26,18 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            if (line.Trim().Length > 0)
+            if (line.Trim().Length == 0)
+            {
+                continue;
+            }
+            try
             {
                 Console.WriteLine(stage.Run(line));
+            }
+            catch (Exception e)
+            {
+                // As Unity's console: a script's exception is printed and the game goes on.
+                Console.Error.WriteLine(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
             }
         }
         return 0;

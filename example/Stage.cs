@@ -52,7 +52,7 @@ public class Stage
         bool second = IsSecond(type);
         Stage stage = new Stage();
         Arena(IsOffline(type));
-        GameObject local = Build(type, second, true);
+        Build(type, second, true);
         Type other = opponent != null ? FighterType(opponent) : IsOffline(type) ? typeof(ChopEne) : null;
         stage.Opponent = other != null ? Build(other, !second, false) : Remote(!second);
         Type panel = PanelType(type);
@@ -114,12 +114,13 @@ public class Stage
         {
             return "";
         }
-        GameObject go = PanelType(type) == null && type.GetField("player") != null ? BuildPanel(type) : Build(type, second, false);
+        GameObject go = type.GetField("player") != null ? BuildPanel(type) : Build(type, second, false);
         Host.RegisterPrefab(type.Name, go);
         return type.Name;
     }
 
-    // A floor on the ground layer, its top where the scripts put a standing fighter's feet, walls tagged "wall", and the bars tagged "Mau" and "Mau1".
+    // A floor on the ground layer, on which a fighter stands at y = -3.8 as the scripts expect, walls
+    // tagged "wall", the bars tagged "Mau" and "Mau1", and offline the HealthPla and HealthEne bars.
     static void Arena(bool offline)
     {
         Host.Reset();
