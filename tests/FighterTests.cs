@@ -88,3 +88,47 @@ public class FighterSlipTests : StageTest
         Assert.True(stage.Fighter.GetComponent<Rigidbody2D>().velocity.x < 0);
     }
 }
+
+// The rules every fighter shares, on one of them through its panel.
+public class FighterRuleTests : StageTest
+{
+    [Fact]
+    public void A_second_press_within_half_a_second_dashes()
+    {
+        Stage stage = Stage.Fight("MihawkOn", null);
+        stage.Run("cRight");
+        float walked = stage.Fighter.transform.position.x;
+        stage.Run("cRight");
+        Assert.True(stage.Fighter.transform.position.x - walked > 2, "a dash at 15x speed");
+        stage.Run("wait 1");
+        walked = stage.Fighter.transform.position.x;
+        stage.Run("cRight");
+        Assert.True(stage.Fighter.transform.position.x - walked < 1.1f, "a late press only walks");
+    }
+
+    [Fact]
+    public void Charging_runs_the_skill_timers_three_times_as_fast()
+    {
+        Stage stage = Stage.Fight("MihawkOn", null);
+        float t1 = (float)Stage.Field(stage.Fighter, "t1");
+        stage.Run("fHoi");
+        stage.Run("wait 1");
+        Assert.Equal(t1 + 3 * 1.1f, (float)Stage.Field(stage.Fighter, "t1"), 2);
+        stage.Run("hSkill1");
+        Assert.False((bool)Stage.Field(stage.Fighter, "sk1"), "no skill while charging");
+    }
+
+    [Fact]
+    public void A_wall_holds_a_fighter_in_the_air_and_lets_go_on_landing()
+    {
+        Stage stage = Stage.Fight("MihawkOn", null);
+        stage.Run("dJumpp");
+        stage.Run("cRight");
+        stage.Run("wait 1.4");
+        Assert.False((bool)Stage.Field(stage.Fighter, "ground"));
+        Assert.True((bool)Stage.Field(stage.Fighter, "dinh"));
+        stage.Run("wait 2");
+        Assert.True((bool)Stage.Field(stage.Fighter, "ground"));
+        Assert.False((bool)Stage.Field(stage.Fighter, "dinh"));
+    }
+}
