@@ -36,15 +36,17 @@ public class PanelTests : StageTest
         {
             return;
         }
+        stage.Fighter.GetType().GetField("mau").SetValue(stage.Fighter, 0f);
+        stage.Run("wait 0.1");
+        Assert.False(chan.activeSelf);
+        stage.Fighter.GetType().GetField("mau").SetValue(stage.Fighter, 100f);
+        stage.Run("wait 0.1");
+        Assert.True(chan.activeSelf);
         if (!name.Contains('_'))
         {
             UnityEngine.Object.Destroy(stage.Opponent);
             stage.Run("wait 0.1");
             Assert.False(chan.activeSelf);
-            return;
         }
-        stage.Fighter.GetType().GetField("mau").SetValue(stage.Fighter, 0f);
-        stage.Run("wait 0.1");
-        Assert.False(chan.activeSelf);
     }
 }
