@@ -226,16 +226,15 @@ namespace UnityEngine
 
         static void DestroyTree(GameObject go)
         {
-            go.destroyed = true;
-            objects.Remove(go);
             go.transform.parent = null;
-            foreach (Component c in go.components)
+            foreach (GameObject g in Tree(go).ToList())
             {
-                c.destroyed = true;
-            }
-            foreach (Transform child in go.transform.children.ToList())
-            {
-                DestroyTree(child.gameObject);
+                g.destroyed = true;
+                objects.Remove(g);
+                foreach (Component c in g.components)
+                {
+                    c.destroyed = true;
+                }
             }
         }
 

@@ -67,7 +67,7 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return Engine.ActiveObjects().SelectMany(g => g.components.OfType<T>()).Where(c => c != null).ToArray();
+            return Engine.ActiveObjects().SelectMany(g => g.components.OfType<T>()).ToArray();
         }
     }
 

@@ -98,7 +98,7 @@ namespace UnityEngine
 
         static List<Collider2D> Colliders()
         {
-            return Engine.ActiveObjects().SelectMany(g => g.components.OfType<Collider2D>()).Where(c => !c.destroyed).ToList();
+            return Engine.ActiveObjects().SelectMany(g => g.components.OfType<Collider2D>()).ToList();
         }
 
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
