@@ -64,12 +64,12 @@ public class Stage
         {
             stage.Remover = new GameObject("HuyDk");
             stage.Remover.AddComponent<HuyDk>();
-            GameObject result = new GameObject("ResMulti");
-            stage.Result = result.AddComponent<ResMulti>();
-            stage.Result.Hwin = Child(result, "Hwin", false);
-            stage.Result.Jwin = Child(result, "Jwin", false);
-            stage.Result.thoat = Child(result, "thoat", false);
         }
+        GameObject result = new GameObject("ResMulti");
+        stage.Result = result.AddComponent<ResMulti>();
+        stage.Result.Hwin = Child(result, "Hwin", false);
+        stage.Result.Jwin = Child(result, "Jwin", false);
+        stage.Result.thoat = Child(result, "thoat", false);
         stage.Settle(SettleFrames);
         return stage;
     }
@@ -269,6 +269,12 @@ public class Stage
         }
     }
 
+    // The opponent's script when it is a fighter or ChopEne; none for the plain remote object.
+    public MonoBehaviour Rival
+    {
+        get { return Opponent ? Opponent.GetComponent<MonoBehaviour>() : null; }
+    }
+
     public MonoBehaviour Panel
     {
         get { return UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(s => s.GetType().GetField("player") != null); }
@@ -285,7 +291,13 @@ public class Stage
                 Settle((int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Host.FrameTime));
                 return State();
             case "hit":
-                Hit(rest.Split(' '));
+                Hit(rest.Split(' '), Fighter.gameObject);
+                break;
+            case "strike":
+                if (Rival != null)
+                {
+                    Hit(rest.Split(' '), Opponent);
+                }
                 break;
             case "type":
                 text.GetComponent<Text>().text = rest;
@@ -304,12 +316,12 @@ public class Stage
         return State();
     }
 
-    // A trigger box with the tag (and sorting layer) meets the local fighter for one frame.
-    void Hit(string[] args)
+    // A trigger box with the tag (and sorting layer) meets the target for one frame.
+    void Hit(string[] args, GameObject target)
     {
         GameObject box = new GameObject("hit");
         box.tag = args[0];
-        box.transform.position = Fighter.transform.position;
+        box.transform.position = target.transform.position;
         box.AddComponent<Collider2D>().isTrigger = true;
         box.AddComponent<SpriteRenderer>().sortingLayerName = args.Length > 1 ? args[1] : "Default";
         Host.Frame();
@@ -333,11 +345,10 @@ public class Stage
     public string State()
     {
         List<string> parts = new List<string>();
-        MonoBehaviour fighter = Fighter;
-        if (fighter != null)
+        foreach (MonoBehaviour fighter in new[] { Fighter, Rival }.Where(f => f != null))
         {
             Rigidbody2D body = fighter.GetComponent<Rigidbody2D>();
-            object mau = Field(fighter, "mau") ?? (IsSecond(fighter.GetType()) ? HealthEne.Mau : HealthPla.Mau);
+            object mau = Field(fighter, "mau") ?? (fighter is ChopEne ? HealthEne.Mau : HealthPla.Mau);
             IEnumerable<string> flags = fighter.GetType().GetFields().Where(f => f.FieldType == typeof(bool) && (bool)f.GetValue(fighter)).Select(f => f.Name);
             parts.Add(string.Format(CultureInfo.InvariantCulture, "{0} pos {1} vel {2} mau {3:0.##} t {4:0.##}/{5:0.##}/{6:0.##} [{7}]",
                 fighter.GetType().Name, (Vector2)fighter.transform.position, body.velocity, mau,
@@ -359,7 +370,8 @@ public class Stage
         }
         if (Result != null)
         {
-            parts.Add(string.Join(" ", new[] { Result.Hwin, Result.Jwin, Result.thoat }.Select(p => p.name + (p.activeSelf ? " on" : " off"))));
+            parts.Add(string.Join(" ", new[] { Result.Hwin, Result.Jwin, Result.thoat }.Select(p => p.name + (p.activeSelf ? " on" : " off")))
+                + ((object)Remover == null ? "" : Remover ? " HuyDk on" : " HuyDk off"));
         }
         return string.Join(" | ", parts);
     }

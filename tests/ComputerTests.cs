@@ -33,4 +33,15 @@ public class ComputerTests : StageTest
         Assert.True(computer.sightAtt);
         Assert.True(computer.att);
     }
+
+    [Fact]
+    public void A_strike_hurts_ChopEne_and_drains_HealthEne()
+    {
+        Stage stage = Stage.Fight("Gaarp", null);
+        ChopEne computer = stage.Opponent.GetComponent<ChopEne>();
+        stage.Run("strike cau");
+        Assert.True(computer.hurt && computer.hurt2);
+        Assert.True(HealthEne.Mau < 100);
+        Assert.Contains("| ChopEne pos", stage.State());
+    }
 }

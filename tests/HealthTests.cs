@@ -24,10 +24,12 @@ public class HealthTests : StageTest
     public void H2_HuyDk_goes_once_either_health_is_gone()
     {
         Stage stage = Stage.Fight("Acee", null);
-        stage.Run("wait 0.1");
-        Assert.True(stage.Remover != null);
-        HealthEne.Mau = 0;
-        stage.Run("wait 0.1");
+        for (int i = 0; i < 400 && HealthEne.Mau > 0; i++)
+        {
+            Assert.True(stage.Remover != null);
+            stage.Run("strike cau");
+        }
+        Assert.True(HealthEne.Mau <= 0);
         Assert.True(stage.Remover == null);
     }
 
@@ -36,13 +38,29 @@ public class HealthTests : StageTest
     {
         Stage stage = Stage.Fight("Acee", null);
         Assert.False(stage.Result.Hwin.activeSelf || stage.Result.Jwin.activeSelf || stage.Result.thoat.activeSelf);
-        HealthEne.Mau = -1;
-        stage.Run("wait 0.1");
+        for (int i = 0; i < 400 && !stage.Result.Hwin.activeSelf; i++)
+        {
+            stage.Run("strike cau");
+        }
         Assert.True(stage.Result.Hwin.activeSelf);
         Assert.True(stage.Result.thoat.activeSelf);
         Assert.False(stage.Result.Jwin.activeSelf);
-        HealthPla.Mau = -1;
-        stage.Run("wait 0.1");
+        for (int i = 0; i < 400 && !stage.Result.Jwin.activeSelf; i++)
+        {
+            stage.Run("hit cau");
+        }
         Assert.True(stage.Result.Jwin.activeSelf);
+    }
+
+    [Fact]
+    public void H3_online_fights_show_the_result_too()
+    {
+        Stage stage = Stage.Fight("AceOn", null);
+        for (int i = 0; i < 400 && !stage.Result.Jwin.activeSelf; i++)
+        {
+            stage.Run("hit cau");
+        }
+        Assert.True(stage.Result.Jwin.activeSelf);
+        Assert.False(stage.Result.Hwin.activeSelf);
     }
 }
