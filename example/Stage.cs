@@ -120,13 +120,13 @@ public class Stage
     }
 
     // A floor on the ground layer, on which a fighter stands at y = -3.8 as the scripts expect, walls
-    // tagged "wall", the bars tagged "Mau" and "Mau1", and offline the HealthPla and HealthEne bars.
+    // tagged "wall" high enough to keep a fighter thrown upward in the arena, the bars tagged "Mau" and "Mau1", and offline the HealthPla and HealthEne bars.
     static void Arena(bool offline)
     {
         Host.Reset();
         Solid("floor", new Vector3(0, -5.8f, 0), new Vector2(40, 2)).layer = GroundLayer;
-        Solid("wall", new Vector3(-13, 5, 0), new Vector2(2, 20)).tag = "wall";
-        Solid("wall", new Vector3(13, 5, 0), new Vector2(2, 20)).tag = "wall";
+        Solid("wall", new Vector3(-13, 95, 0), new Vector2(2, 200)).tag = "wall";
+        Solid("wall", new Vector3(13, 95, 0), new Vector2(2, 200)).tag = "wall";
         new GameObject("Mau").tag = "Mau";
         new GameObject("Mau1").tag = "Mau1";
         if (offline)
