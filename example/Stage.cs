@@ -120,7 +120,8 @@ public class Stage
     }
 
     // A floor on the ground layer, on which a fighter stands at y = -3.8 as the scripts expect, walls
-    // tagged "wall" high enough to keep a fighter thrown upward in the arena, the bars tagged "Mau" and "Mau1", and offline the HealthPla and HealthEne bars.
+    // tagged "wall" high enough to keep a fighter thrown upward in the arena, the bars tagged "Mau"
+    // and "Mau1", and offline the HealthPla and HealthEne bars.
     static void Arena(bool offline)
     {
         Host.Reset();
@@ -246,6 +247,13 @@ public class Stage
         }
     }
 
+    // A fighter's mau, else the static health it drains: HealthEne for ChopEne, HealthPla for the
+    // offline fighters.
+    public static float Health(MonoBehaviour fighter)
+    {
+        return (float?)Field(fighter, "mau") ?? (fighter is ChopEne ? HealthEne.Mau : HealthPla.Mau);
+    }
+
     public static object Field(object target, string name)
     {
         return target.GetType().GetField(name)?.GetValue(target);
@@ -348,10 +356,9 @@ public class Stage
         foreach (MonoBehaviour fighter in new[] { Fighter, Rival }.Where(f => f != null))
         {
             Rigidbody2D body = fighter.GetComponent<Rigidbody2D>();
-            object mau = Field(fighter, "mau") ?? (fighter is ChopEne ? HealthEne.Mau : HealthPla.Mau);
             IEnumerable<string> flags = fighter.GetType().GetFields().Where(f => f.FieldType == typeof(bool) && (bool)f.GetValue(fighter)).Select(f => f.Name);
             parts.Add(string.Format(CultureInfo.InvariantCulture, "{0} pos {1} vel {2} mau {3:0.##} t {4:0.##}/{5:0.##}/{6:0.##} [{7}]",
-                fighter.GetType().Name, (Vector2)fighter.transform.position, body.velocity, mau,
+                fighter.GetType().Name, (Vector2)fighter.transform.position, body.velocity, Health(fighter),
                 Field(fighter, "t1"), Field(fighter, "t2"), Field(fighter, "t3"), string.Join(" ", flags)));
         }
         MonoBehaviour panel = Panel;

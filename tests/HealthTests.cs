@@ -38,17 +38,11 @@ public class HealthTests : StageTest
     {
         Stage stage = Stage.Fight("Acee", null);
         Assert.False(stage.Result.Hwin.activeSelf || stage.Result.Jwin.activeSelf || stage.Result.thoat.activeSelf);
-        for (int i = 0; i < 400 && !stage.Result.Hwin.activeSelf; i++)
-        {
-            stage.Run("strike cau");
-        }
+        RunUntil(stage, "strike cau", () => stage.Result.Hwin.activeSelf);
         Assert.True(stage.Result.Hwin.activeSelf);
         Assert.True(stage.Result.thoat.activeSelf);
         Assert.False(stage.Result.Jwin.activeSelf);
-        for (int i = 0; i < 400 && !stage.Result.Jwin.activeSelf; i++)
-        {
-            stage.Run("hit cau");
-        }
+        RunUntil(stage, "hit cau", () => stage.Result.Jwin.activeSelf);
         Assert.True(stage.Result.Jwin.activeSelf);
     }
 
@@ -56,10 +50,7 @@ public class HealthTests : StageTest
     public void H3_online_fights_show_the_result_too()
     {
         Stage stage = Stage.Fight("AceOn", null);
-        for (int i = 0; i < 400 && !stage.Result.Jwin.activeSelf; i++)
-        {
-            stage.Run("hit cau");
-        }
+        RunUntil(stage, "hit cau", () => stage.Result.Jwin.activeSelf);
         Assert.True(stage.Result.Jwin.activeSelf);
         Assert.False(stage.Result.Hwin.activeSelf);
     }

@@ -19,8 +19,7 @@ public abstract class StageTest : IDisposable
 
     protected static float Health(Stage stage)
     {
-        object mau = Stage.Field(stage.Fighter, "mau");
-        return mau != null ? (float)mau : Stage.IsSecond(stage.Fighter.GetType()) ? HealthEne.Mau : HealthPla.Mau;
+        return Stage.Health(stage.Fighter);
     }
 
     // The bar the local fighter drains.
@@ -31,5 +30,14 @@ public abstract class StageTest : IDisposable
             return UnityEngine.Object.FindObjectOfType<HealthPla>().gameObject;
         }
         return GameObject.FindGameObjectWithTag(Stage.IsSecond(stage.Fighter.GetType()) ? "Mau1" : "Mau");
+    }
+
+    // Runs the command until done holds, at most 400 times.
+    protected static void RunUntil(Stage stage, string command, Func<bool> done)
+    {
+        for (int i = 0; i < 400 && !done(); i++)
+        {
+            stage.Run(command);
+        }
     }
 }
