@@ -10,6 +10,7 @@ public class Acee : MonoBehaviour {
 	private Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 	private bool R;
 	private bool L;
 	public bool ground;
@@ -49,6 +50,8 @@ public class Acee : MonoBehaviour {
 
 	void Start () 
 	{
+		startSpeed = speed;
+		startJumpHigh = jumpHigh;
 		t1 = 0;
 		t2 = 0;
 		t3 = 0;
@@ -122,14 +125,14 @@ public class Acee : MonoBehaviour {
 			demSkil1 = 0;
 		}
 		if (sk2) {
-			// Movement and jumping are frozen while active. On exit, speed and jumpHigh are set to
-			// the fixed values 10 and 12, replacing the inspector values.
+			// Movement and jumping are frozen while active. On exit, speed and jumpHigh get back
+			// their inspector values.
 			speed = 0;
 			jumpHigh = 0;
 			demSkil2 += Time.deltaTime;
 			if (demSkil2 > 1) {
-				speed = 10f;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil2 = 0;
 				sk2 = false;
 			}
@@ -143,8 +146,8 @@ public class Acee : MonoBehaviour {
 			jumpHigh = 0;
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 1.5f) {
-				speed = 10f;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil3 = 0;
 				sk3 = false;
 			}

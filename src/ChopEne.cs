@@ -12,6 +12,7 @@ public class ChopEne : MonoBehaviour {
 	public GameObject[] plaa;
 	public float speed;
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 	bool R;
 	bool L;
 	public bool ground;
@@ -56,6 +57,8 @@ public class ChopEne : MonoBehaviour {
 	int m;
 	// Use this for initialization
 	void Start () {
+		startSpeed = speed;
+		startJumpHigh = jumpHigh;
 		demm = 0;
 		// int Range gives 0 to Length-1. With no player found, m stays 0 and Update searches
 		// again.
@@ -115,11 +118,11 @@ public class ChopEne : MonoBehaviour {
 			Movve ();
 		}
 		ground = Physics2D.OverlapCircle (ce.transform.position, 0.1f, las);
-		// A new coroutine starts every frame, so facing follows the target with a 0.5 s lag. sk2
-		// is checked only when each coroutine starts.
-		if (transform.position.x > plaa[m].transform.position.x) {
+		// While a target exists, a new coroutine starts every frame, so facing follows it with a
+		// 0.5 s lag. sk2 is checked only when each coroutine starts.
+		if (plaa.Length > 0 && transform.position.x > plaa[m].transform.position.x) {
 			StartCoroutine (XOOay1());
-		} else {
+		} else if (plaa.Length > 0) {
 			StartCoroutine (XOOay2());
 		}
 		if (ground) {
@@ -167,8 +170,8 @@ public class ChopEne : MonoBehaviour {
 			demSkil2 = 0;
 		}
 		// Skill 3 lasts 7 s at reduced speed with no jumping. Range(1,10) gives 1 to 9, so the
-		// attack chance is 1 in 9 per frame. On exit, speed and jumpHigh are reset to fixed 10 and
-		// 12, not to their inspector values.
+		// attack chance is 1 in 9 per frame. On exit, speed and jumpHigh get back their inspector
+		// values.
 		if (sk3) {
 			speed = 5;
 			jumpHigh = 0;
@@ -178,7 +181,7 @@ public class ChopEne : MonoBehaviour {
 			}
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 7f) {
-				speed = 10; jumpHigh = 12;
+				speed = startSpeed; jumpHigh = startJumpHigh;
 				demSkil3 = 0;
 				sk3 = false;
 			}

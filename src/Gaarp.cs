@@ -10,6 +10,7 @@ public class Gaarp : MonoBehaviour {
 	private Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 	bool R,L;
 	public bool ground, doubleJump;
 	public Transform ce;
@@ -34,6 +35,8 @@ public class Gaarp : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		startSpeed = speed;
+		startJumpHigh = jumpHigh;
 		t1 = 0;
 		t2 = 0;
 		t3 = 0;
@@ -108,14 +111,14 @@ public class Gaarp : MonoBehaviour {
 
 		//sdkl 1
 		if (sk1 == true) {
-			// Skill 1 zeroes speed and jumpHigh every frame for 2 seconds. It then sets them to 10
-			// and 12, whatever the Inspector held.
+			// Skill 1 zeroes speed and jumpHigh every frame for 2 seconds. It then sets them back to
+			// the Inspector's values.
 			speed = 0;
 			jumpHigh = 0;
 			demSkil1 += Time.deltaTime;
 			if (demSkil1 > 2) {
-				speed = 10;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil1 = 0;
 				sk1 = false;
 			}
@@ -130,8 +133,8 @@ public class Gaarp : MonoBehaviour {
 			jumpHigh = 0;
 			demSkil2 += Time.deltaTime;
 			if (demSkil2 > 1.5f) {
-				speed = 10;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil2 = 0;
 				sk2 = false;
 			}
@@ -150,8 +153,8 @@ public class Gaarp : MonoBehaviour {
 			jumpHigh = 0;
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 2) {
-				speed = 10;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil3 = 0;
 				sk3 = false;
 			}

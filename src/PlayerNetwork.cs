@@ -36,8 +36,9 @@ public class PlayerNetwork : MonoBehaviour
         PhotonNetwork.ConnectUsingSettings("0.0.0");
         PhotonNetwork.JoinLobby();
         InGame = false;
-        // k is a 1-based index into the prefab arrays, so it must be at least 1.
-        k = PlayerPrefs.GetInt("pla1");
+        // k is a 1-based index into the prefab arrays, so it must be at least 1; with no choice
+        // saved it is the first fighter.
+        k = PlayerPrefs.GetInt("pla1", 1);
     }
 
     // Update is called once per frame

@@ -79,6 +79,11 @@ namespace UnityEngine
             return ints.TryGetValue(key, out int value) ? value : 0;
         }
 
+        public static int GetInt(string key, int defaultValue)
+        {
+            return ints.TryGetValue(key, out int value) ? value : defaultValue;
+        }
+
         public static void SetInt(string key, int value)
         {
             ints[key] = value;

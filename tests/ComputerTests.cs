@@ -44,4 +44,17 @@ public class ComputerTests : StageTest
         Assert.True(HealthEne.Mau < 100);
         Assert.Contains("| ChopEne pos", stage.State());
     }
+
+    [Fact]
+    public void ChopEne_goes_on_updating_once_the_player_is_gone()
+    {
+        Stage stage = Stage.Fight("Gaarp", null);
+        ChopEne computer = stage.Opponent.GetComponent<ChopEne>();
+        Object.Destroy(stage.Fighter.gameObject);
+        stage.Run("strike cau");
+        float mau = HealthEne.Mau;
+        stage.Run("wait 1.5");
+        Assert.True(HealthEne.Mau < mau);
+        Assert.False(computer.hurt || computer.hurt2);
+    }
 }

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -44,6 +46,22 @@ public class LobbyTests : StageTest
         Assert.Equal(stage.Network.h.position.x, stage.Fighter.transform.position.x, 1);
         Assert.Equal(stage.Network.cont[1], stage.Panel.GetType().Name);
         Assert.False(stage.Network.Canv.activeSelf);
+    }
+
+    [Fact]
+    public void L2_hosting_with_no_saved_choice_spawns_the_first_fighter()
+    {
+        Stage stage = Stage.Lobby(2);
+        // A fresh copy of the lobby starts with pla1 never saved (PlayerPrefs outlives a scene).
+        ((Dictionary<string, int>)typeof(PlayerPrefs).GetField("ints", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Remove("pla1");
+        PlayerNetwork lobby = Object.Instantiate(stage.Network, stage.Network.transform.position, Quaternion.identity);
+        stage.Network.gameObject.SetActive(false);
+        stage.Run("type arena");
+        lobby.CreateRoomm();
+        stage.Run("wait 0.1");
+        Assert.True(lobby.InGame);
+        Assert.Equal(lobby.pla[0], stage.Fighter.GetType().Name);
+        Assert.Equal(lobby.cont[0], stage.Panel.GetType().Name);
     }
 
     [Fact]
