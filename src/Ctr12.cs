@@ -1,7 +1,8 @@
 /*
  * Button panel that exists only for the player owning its PhotonView. It finds the first MihawkOn
  * in the scene and forwards each button to it. Every frame it hides the control area Chan while
- * the game is paused, while no object tagged ene exists, or once the fighter's health is gone.
+ * the game is paused, while no object tagged ene or no fighter exists, or once the fighter's
+ * health is gone.
  * Each skill button b1 to b3 is shown only while the matching clock t1 to t3 has reached max1 to
  * max3.
  */
@@ -45,11 +46,12 @@ public class Ctr12 : MonoBehaviour {
 		if (player == null) {
 			player = FindObjectOfType<MihawkOn>();
 		}
-		if (Time.timeScale == 0 || En == null || player.mau <= 0) {
+		if (player == null || Time.timeScale == 0 || En == null || player.mau <= 0) {
 			Chan.SetActive(false);
 		} else {
 			Chan.SetActive(true);
 		}
+		if (player == null) { return; }
 		if (player.t1 >= player.max1) {
 			b1.SetActive(true);
 		}else {

@@ -1,8 +1,8 @@
 /*
  * Owner-only button panel for the first MihawkOnE in the scene, forwarding each button press to
- * that fighter. Each frame it hides the control area Chan while paused or once the fighter's
- * health is gone, with no check for an opponent. Each skill button b1 to b3 shows only while the
- * matching clock has reached its max value.
+ * that fighter. Each frame it hides the control area Chan while paused, with no fighter or once the
+ * fighter's health is gone, with no check for an opponent. Each skill button b1 to b3 shows only
+ * while the matching clock has reached its max value.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -40,11 +40,12 @@ public class Ctr12_12 : MonoBehaviour {
 		if (player == null) {
 			player = FindObjectOfType<MihawkOnE>();
 		}
-		if (Time.timeScale == 0 || player.mau <= 0) {
+		if (player == null || Time.timeScale == 0 || player.mau <= 0) {
 			Chan.SetActive(false);
 		} else {
 			Chan.SetActive(true);
 		}
+		if (player == null) { return; }
 		if (player.t1 >= player.max1) {
 			b1.SetActive(true);
 		}else {

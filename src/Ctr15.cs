@@ -47,15 +47,19 @@ public class Ctr15 : MonoBehaviour {
         {
             player = FindObjectOfType<KuznOn>();
         }
-        // The controls are hidden while the game is paused, before an "ene" object exists, or once
-        // the player's health reaches 0.
-        if (Time.timeScale == 0 || En == null || player.mau <= 0)
+        // The controls are hidden while the game is paused, before an "ene" object or the player
+        // exists, or once the player's health reaches 0.
+        if (player == null || Time.timeScale == 0 || En == null || player.mau <= 0)
         {
             Chan.SetActive(false);
         }
         else
         {
             Chan.SetActive(true);
+        }
+        if (player == null)
+        {
+            return;
         }
         // Each skill button is shown only once its timer reaches its max.
         if (player.t1 >= player.max1)

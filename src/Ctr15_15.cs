@@ -40,14 +40,19 @@ public class Ctr15_15 : MonoBehaviour {
         {
             player = FindObjectOfType<KuznOnE>();
         }
-        // The controls are hidden while the game is paused or once the player's health reaches 0.
-        if (Time.timeScale == 0 || player.mau <= 0)
+        // The controls are hidden while the game is paused, with no player or once the player's
+        // health reaches 0.
+        if (player == null || Time.timeScale == 0 || player.mau <= 0)
         {
             Chan.SetActive(false);
         }
         else
         {
             Chan.SetActive(true);
+        }
+        if (player == null)
+        {
+            return;
         }
         // Each skill button is shown only once its timer reaches its max.
         if (player.t1 >= player.max1)

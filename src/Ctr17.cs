@@ -1,8 +1,8 @@
 /*
  * Forwards UI button calls to the first SaboOn found in the scene, and shows each skill button b1
  * to b3 only once that player's matching t counter reaches its max. Chan is shown only while time
- * runs, an "ene" object exists and player.mau is above zero. The panel stays active only on the
- * client that owns its PhotonView.
+ * runs, an "ene" object and the player exist and player.mau is above zero. The panel stays active
+ * only on the client that owns its PhotonView.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -44,7 +44,7 @@ public class Ctr17 : MonoBehaviour {
         {
             player = FindObjectOfType<SaboOn>();
         }
-        if(Time.timeScale==0 || En==null|| player.mau<=0)
+        if(player==null || Time.timeScale==0 || En==null|| player.mau<=0)
         {
             Chan.SetActive(false);
         }
@@ -53,6 +53,10 @@ public class Ctr17 : MonoBehaviour {
             Chan.SetActive(true);
         }
        
+        if(player==null)
+        {
+            return;
+        }
         //bool skill 1
         if (player.t1 >= player.max1)
         {

@@ -1,7 +1,7 @@
 /*
- * Forwards UI button presses to the first SaboOnE found, and shows b1 to b3 once the player's t1
- * to t3 reach max1 to max3. Chan stays visible while time runs and player.mau is above zero; no
- * opponent check is made. Only the PhotonView owner keeps this object active.
+ * Forwards UI button presses to the first SaboOnE found, and shows b1 to b3 once the player's t1 to
+ * t3 reach max1 to max3. Chan stays visible while time runs, player exists and player.mau is above
+ * zero; no opponent check is made. Only the PhotonView owner keeps this object active.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -39,8 +39,8 @@ public class Ctr17_17 : MonoBehaviour
         {
             player = FindObjectOfType<SaboOnE>();
         }
-        // Chan hides when timeScale is 0 or player.mau is at or below zero.
-        if (Time.timeScale == 0 || player.mau <= 0)
+        // Chan hides when timeScale is 0, player is null or player.mau is at or below zero.
+        if (player == null || Time.timeScale == 0 || player.mau <= 0)
         {
             Chan.SetActive(false);
         }
@@ -49,6 +49,10 @@ public class Ctr17_17 : MonoBehaviour
             Chan.SetActive(true);
         }
      
+        if (player == null)
+        {
+            return;
+        }
         //bool skill 1
         if (player.t1 >= player.max1)
         {

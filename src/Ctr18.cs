@@ -1,8 +1,8 @@
 /*
  * Drives a KizaruOn fighter from on-screen buttons. Each button method forwards directly to the
  * matching method on player. Update shows b1–b3 when the player's t counters reach max1–max3, and
- * hides Chan while the game is paused, while no "ene" object exists, or once the player's mau is 0
- * or less.
+ * hides Chan while the game is paused, while no "ene" object or no player exists, or once the
+ * player's mau is 0 or less.
  */
 using UnityEngine;
 public class Ctr18 : MonoBehaviour
@@ -49,13 +49,17 @@ public class Ctr18 : MonoBehaviour
         {
             player = FindObjectOfType<KizaruOn>();
         }
-        if(Time.timeScale==0||En==null||player.mau<=0)
+        if(player==null||Time.timeScale==0||En==null||player.mau<=0)
         {
             Chan.SetActive(false);
         }
         else
         {
             Chan.SetActive(true);
+        }
+        if (player == null)
+        {
+            return;
         }
         // A skill button is visible once its counter reaches its max, e.g. t1 = 5 with max1 = 5,
         // and hides again when a skill start resets the counter.

@@ -1,7 +1,8 @@
 /*
  * Drives a KizaruOnE fighter from on-screen buttons, forwarding each press to the matching player
  * method. Update shows b1–b3 as the player's t counters reach max1–max3, and hides Chan while
- * paused or once mau is 0 or less. Unlike Ctr18, it does not wait for an "ene" object.
+ * paused, with no player or once mau is 0 or less. Unlike Ctr18, it does not wait for an "ene"
+ * object.
  */
 using UnityEngine;
 public class Ctr18_18 : MonoBehaviour
@@ -43,13 +44,17 @@ public class Ctr18_18 : MonoBehaviour
         {
             player = FindObjectOfType<KizaruOnE>();
         }
-        if (Time.timeScale == 0 || player.mau <= 0)
+        if (player == null || Time.timeScale == 0 || player.mau <= 0)
         {
             Chan.SetActive(false);
         }
         else
         {
             Chan.SetActive(true);
+        }
+        if (player == null)
+        {
+            return;
         }
         // Each button appears when its counter has reached its max, e.g. t2 = 8 with max2 = 8.
         if (player.t1 >= player.max1)

@@ -4,7 +4,8 @@ using UnityEngine;
 /// Touch panel for the local player. It stays active only on the client that owns its PhotonView,
 /// finds a LuciOn in the scene, and forwards each button method to the matching method there. Each
 /// frame it shows the skill buttons whose clock t1 to t3 has reached max1 to max3. It hides Chan
-/// while paused, while no "ene"-tagged object exists, or once the player's mau is zero or below.
+/// while paused, while no "ene"-tagged object or no player exists, or once the player's mau is
+/// zero or below.
 /// </summary>
 public class Ctr20 : MonoBehaviour {
     public LuciOn player;
@@ -44,13 +45,17 @@ public class Ctr20 : MonoBehaviour {
         {
             player = FindObjectOfType<LuciOn>();
         }
-        if (Time.timeScale == 0f || En == null || player.mau <= 0f)
+        if (player == null || Time.timeScale == 0f || En == null || player.mau <= 0f)
         {
             Chan.SetActive(false);
         }
         else
         {
             Chan.SetActive(true);
+        }
+        if (player == null)
+        {
+            return;
         }
         // For example, with max1 = 5, b1 appears once t1 reaches 5 after its reset.
         if (player.t1 >= player.max1)

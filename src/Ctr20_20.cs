@@ -4,7 +4,7 @@ using UnityEngine;
 /// Touch panel for the local player that stays active only on the client owning its PhotonView. It
 /// forwards each button method to the first LuciOnE it finds, searching again while none is held.
 /// Each frame it shows the skill buttons whose clock t1 to t3 has reached max1 to max3, and hides
-/// Chan while the game is paused or once mau is zero or below.
+/// Chan while the game is paused, with no player or once mau is zero or below.
 /// </summary>
 public class Ctr20_20 : MonoBehaviour
 {
@@ -43,13 +43,17 @@ public class Ctr20_20 : MonoBehaviour
             player = FindObjectOfType<LuciOnE>();
         }
         // Unlike the other panel, this does not wait for an enemy object before showing Chan.
-        if (Time.timeScale == 0f || player.mau <= 0f)
+        if (player == null || Time.timeScale == 0f || player.mau <= 0f)
         {
             Chan.SetActive(false);
         }
         else
         {
             Chan.SetActive(true);
+        }
+        if (player == null)
+        {
+            return;
         }
         // For example, with max2 = 8, b2 stays hidden until t2 reaches 8.
         if (player.t1 >= player.max1)

@@ -48,8 +48,9 @@ public class Ctr23_23 : MonoBehaviour
             player = FindObjectOfType<MarcoOnE>();
         }
 
-        // Chan is hidden while the game is paused or once the fighter's mau is zero or below.
-        if (Time.timeScale == 0 || player.mau <= 0)
+        // Chan is hidden while the game is paused, with no fighter or once the fighter's mau is
+        // zero or below.
+        if (player == null || Time.timeScale == 0 || player.mau <= 0)
         {
             Chan.SetActive(false);
         }
@@ -59,6 +60,10 @@ public class Ctr23_23 : MonoBehaviour
         }
 
         
+        if (player == null)
+        {
+            return;
+        }
         // An indicator shows once its timer has reached its max. Each of the three skills is
         // checked independently.
         if (player.t1 >= player.max1)

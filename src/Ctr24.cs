@@ -36,15 +36,19 @@ public class Ctr24 : MonoBehaviour
         {
             player = FindObjectOfType<ShankOn>();
         }
-        // Controls are hidden while paused, with no "ene" object, or once health is at or below
-        // zero.
-        if (Time.timeScale == 0 || En == null || player.mau <= 0)
+        // Controls are hidden while paused, with no fighter or no "ene" object, or once health is
+        // at or below zero.
+        if (player == null || Time.timeScale == 0 || En == null || player.mau <= 0)
         {
             Chan.SetActive(false);
         }
         else
         {
             Chan.SetActive(true);
+        }
+        if (player == null)
+        {
+            return;
         }
         // A skill button shows only when its counter has reached its max.
         if (player.t1 >= player.max1)

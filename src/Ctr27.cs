@@ -54,15 +54,19 @@ public class Ctr27 : MonoBehaviour
         {
             player = FindObjectOfType<DrakeOn>();
         }
-        // Controls hide while time is paused at timeScale 0, before an object tagged ene exists,
-        // or once the fighter's health is zero or below.
-        if (Time.timeScale == 0 || En == null || player.mau<=0)
+        // Controls hide while time is paused at timeScale 0, before the fighter or an object tagged
+        // ene exists, or once the fighter's health is zero or below.
+        if (player == null || Time.timeScale == 0 || En == null || player.mau<=0)
         {
             Chan.SetActive(false);
         }
         else
         {
             Chan.SetActive(true);
+        }
+        if (player == null)
+        {
+            return;
         }
         // With max1 at 5, for example, b1 stays hidden until t1 reaches 5.
         if (player.t1 >= player.max1 )

@@ -48,15 +48,19 @@ public class Ctr27_27 : MonoBehaviour
         {
             player = FindObjectOfType<DrakeOnE>();
         }
-        // Controls hide when time is paused at timeScale 0 or when the fighter's health is zero or
-        // below.
-        if (Time.timeScale == 0  || player.mau <= 0)
+        // Controls hide when time is paused at timeScale 0, with no fighter or when the fighter's
+        // health is zero or below.
+        if (player == null || Time.timeScale == 0  || player.mau <= 0)
         {
             Chan.SetActive(false);
         }
         else
         {
             Chan.SetActive(true);
+        }
+        if (player == null)
+        {
+            return;
         }
         // A skill button shows only while its timer is at or past its limit, for example t1 of 5
         // with max1 of 5.

@@ -29,15 +29,16 @@ public class Ctr4 : MonoBehaviour {
 		if (player == null) {
 			player = FindObjectOfType<ChopOn> ();
 		}
-		// Controls hide while paused, before an "ene" object exists, or once the player's mau
-		// reaches zero.
-		if (Time.timeScale == 0 || En == null || player.mau <= 0) {
+		// Controls hide while paused, before an "ene" object or the player exists, or once the
+		// player's mau reaches zero.
+		if (player == null || Time.timeScale == 0 || En == null || player.mau <= 0) {
 			Chan.SetActive (false);
 
 		} else {
 			Chan.SetActive (true);
 			}
 
+		if (player == null) { return; }
 		// Skill1 to Skill3 never test their clocks, so these buttons are what gate the cooldowns.
 		if (player.t1 >= player.max1) {
 			b1.SetActive (true);

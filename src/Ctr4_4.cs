@@ -27,15 +27,16 @@ public class Ctr4_4 : MonoBehaviour {
 		if (player == null) {
 			player = FindObjectOfType<ChopOnE> ();
 		}
-		// Unlike Ctr4, this does not wait for an opponent. Controls hide only while paused or at
-		// zero mau.
-		if (Time.timeScale == 0  || player.mau <= 0) {
+		// Unlike Ctr4, this does not wait for an opponent. Controls hide only while paused, with no
+		// player or at zero mau.
+		if (player == null || Time.timeScale == 0  || player.mau <= 0) {
 			Chan.SetActive (false);
 
 		} else {
 			Chan.SetActive (true);
 		}
 
+		if (player == null) { return; }
 		// ChopOnE's skills never test their clocks, so these buttons gate the cooldowns.
 		if (player.t1 >= player.max1) {
 			b1.SetActive (true);

@@ -43,9 +43,9 @@ public class Ctr5 : MonoBehaviour {
 			player = FindObjectOfType<AceOn>();
 		}
 
-		// Chan shows only while unpaused, while an "ene" object exists and while health is above
-		// 0.
-		if (Time.timeScale == 0 || En == null || player.mau <= 0)
+		// Chan shows only while unpaused, while an "ene" object and the player exist and while
+		// health is above 0.
+		if (player == null || Time.timeScale == 0 || En == null || player.mau <= 0)
 		{
 			Chan.SetActive(false);
 		}
@@ -54,6 +54,10 @@ public class Ctr5 : MonoBehaviour {
 			Chan.SetActive(true);
 		}
 
+		if (player == null)
+		{
+			return;
+		}
 		// b1 to b3 appear once each timer reaches its max.
 		if (player.t1 >= player.max1)
 		{

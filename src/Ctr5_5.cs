@@ -37,8 +37,9 @@ public class Ctr5_5 : MonoBehaviour {
 			player = FindObjectOfType<AceOnE>();
 		}
 
-		// Chan shows while unpaused and while health is above 0, with no "ene" check.
-		if (Time.timeScale == 0 ||  player.mau <= 0)
+		// Chan shows while unpaused, while the player exists and while health is above 0, with no
+		// "ene" check.
+		if (player == null || Time.timeScale == 0 ||  player.mau <= 0)
 		{
 			Chan.SetActive(false);
 		}
@@ -47,6 +48,10 @@ public class Ctr5_5 : MonoBehaviour {
 			Chan.SetActive(true);
 		}
 
+		if (player == null)
+		{
+			return;
+		}
 		// Each button appears when its timer reaches its max.
 		if (player.t1 >= player.max1)
 		{

@@ -43,9 +43,9 @@ public class Ctr6 : MonoBehaviour {
 			player = FindObjectOfType<LawOn>();
 		}
 
-		// Chan shows only while unpaused, while an "ene" object exists and while health is above
-		// 0.
-		if (Time.timeScale == 0 || En == null || player.mau <= 0)
+		// Chan shows only while unpaused, while an "ene" object and the player exist and while
+		// health is above 0.
+		if (player == null || Time.timeScale == 0 || En == null || player.mau <= 0)
 		{
 			Chan.SetActive(false);
 		}
@@ -54,6 +54,10 @@ public class Ctr6 : MonoBehaviour {
 			Chan.SetActive(true);
 		}
 
+		if (player == null)
+		{
+			return;
+		}
 		if (player.t1 >= player.max1)
 		{
 			b1.SetActive(true);

@@ -26,14 +26,19 @@ public class Ctr6_6 : MonoBehaviour
         {
             player = FindObjectOfType<LawOnE>();
         }
-        // Chan is hidden while the game is paused or the player's mau is zero or below.
-        if (Time.timeScale == 0 || player.mau <= 0)
+        // Chan is hidden while the game is paused, with no player or while its mau is zero or
+        // below.
+        if (player == null || Time.timeScale == 0 || player.mau <= 0)
         {
             Chan.SetActive(false);
         }
         else
         {
             Chan.SetActive(true);
+        }
+        if(player == null)
+        {
+            return;
         }
         // Each of b1, b2 and b3 is active exactly while its timer has reached its maximum.
         if (player.t1 >= player.max1)

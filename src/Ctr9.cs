@@ -1,9 +1,9 @@
 /*
  * Runs the on-screen controls for the fighter owned by this client. It stays active only where its
  * PhotonView is mine, and finds the KumaOn player and an object tagged "ene". Each frame it hides
- * the Chan panel while time is paused, while no "ene" object exists, or while player.mau is zero
- * or less. It shows each skill button b1–b3 once player.tN reaches player.maxN. The public methods
- * are button handlers that pass straight through to the player.
+ * the Chan panel while time is paused, while no "ene" object or no player exists, or while
+ * player.mau is zero or less. It shows each skill button b1–b3 once player.tN reaches player.maxN.
+ * The public methods are button handlers that pass straight through to the player.
  */
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -45,7 +45,7 @@ public class Ctr9 : MonoBehaviour {
 			player = FindObjectOfType<KumaOn>();
 		}
 
-		if(Time.timeScale == 0 || En == null || player.mau <= 0)
+		if(player == null || Time.timeScale == 0 || En == null || player.mau <= 0)
 		{
 			Chan.SetActive(false);
 		}
@@ -54,6 +54,10 @@ public class Ctr9 : MonoBehaviour {
 			Chan.SetActive(true);
 		}
 
+		if(player == null)
+		{
+			return;
+		}
 		if(player.t1 >= player.max1) 
 		{
 			b1.SetActive(true);

@@ -1,8 +1,8 @@
 /*
  * Works like the other control panel but drives a KumaOnE player and skips the opponent check. It
- * stays active only on the owning client. Each frame it hides Chan while paused or while
- * player.mau is zero or less, and shows each skill button once player.tN reaches player.maxN. Its
- * public button handlers forward straight to the player.
+ * stays active only on the owning client. Each frame it hides Chan while paused, with no player or
+ * while player.mau is zero or less, and shows each skill button once player.tN reaches player.maxN.
+ * Its public button handlers forward straight to the player.
  */
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -39,7 +39,7 @@ public class Ctr9_9 : MonoBehaviour {
 			player = FindObjectOfType<KumaOnE>();
 		}
 
-		if(Time.timeScale == 0 || player.mau <= 0)
+		if(player == null || Time.timeScale == 0 || player.mau <= 0)
 		{
 			Chan.SetActive(false);
 		}
@@ -48,6 +48,10 @@ public class Ctr9_9 : MonoBehaviour {
 			Chan.SetActive(true);
 		}
 
+		if(player == null)
+		{
+			return;
+		}
 		if(player.t1 >= player.max1) 
 		{
 			b1.SetActive(true);

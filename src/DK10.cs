@@ -37,13 +37,14 @@ public class DK10 : MonoBehaviour
 		if (player == null) {
 			player = FindObjectOfType<AceH> ();
 		}
-		// Controls are hidden while paused, before an "ene" object exists, or once health reaches
-		// 0.
-		if (Time.timeScale == 0 || En == null || player.mau <= 0) {
+		// Controls are hidden while paused, before an "ene" object or the fighter exists, or once
+		// health reaches 0.
+		if (player == null || Time.timeScale == 0 || En == null || player.mau <= 0) {
 			Chan.SetActive (false);
 		} else {
 			Chan.SetActive (true);
 		}
+		if (player == null) { return; }
 		// A marker shows once the timer reaches its cooldown, e.g. max1 = 5 shows b1 5 s after
 		// Skill1.
 		if (player.t1 >= player.max1) {

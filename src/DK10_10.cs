@@ -33,12 +33,14 @@ public class DK10_10 : MonoBehaviour
 		if (player == null) {
 			player = FindObjectOfType<AceJ> ();
 		}
-		// No opponent check, unlike DK10: controls hide only while paused or at 0 health.
-		if (Time.timeScale == 0 || player.mau <= 0) {
+		// No opponent check, unlike DK10: controls hide only while paused, with no fighter or at 0
+		// health.
+		if (player == null || Time.timeScale == 0 || player.mau <= 0) {
 			Chan.SetActive (false);
 		} else {
 			Chan.SetActive (true);
 		}
+		if (player == null) { return; }
 		// bN shows when tN >= maxN. AceJ's timers always run, so this counts from scene start.
 		if (player.t1 >= player.max1) {
 			b1.SetActive (true);

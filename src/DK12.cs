@@ -1,8 +1,8 @@
 /*
  * Control panel for the AlongH character. It stays active only on the owning copy. It hides the
- * Chan buttons while paused, while no object tagged "ene" exists, or once player.mau is at or
- * below zero. It shows the b1 to b3 markers when player.t1 to t3 reach max1 to max3, and its
- * button methods forward to player.
+ * Chan buttons while paused, while no object tagged "ene" or no player exists, or once player.mau
+ * is at or below zero. It shows the b1 to b3 markers when player.t1 to t3 reach max1 to max3, and
+ * its button methods forward to player.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -37,11 +37,12 @@ public class DK12 : MonoBehaviour {
 		if (player == null) {
 			player = FindObjectOfType<AlongH> ();
 		}
-		if (Time.timeScale == 0 || En == null || player.mau <= 0) {
+		if (player == null || Time.timeScale == 0 || En == null || player.mau <= 0) {
 			Chan.SetActive (false);
 		} else {
 			Chan.SetActive (true);
 		}
+		if (player == null) { return; }
 		// For example, with max1 = 5 the marker appears 5 s after t1 was last reset.
 		if (player.t1 >= player.max1) {
 			b1.SetActive (true);

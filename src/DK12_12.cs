@@ -1,7 +1,7 @@
 /*
- * Control panel for the AlongJ character, without the enemy check. It hides Chan while paused or
- * once mau is at or below zero. It shows each skill marker when that skill's counter reaches its
- * maximum and forwards button presses to player.
+ * Control panel for the AlongJ character, without the enemy check. It hides Chan while paused, with
+ * no player or once mau is at or below zero. It shows each skill marker when that skill's counter
+ * reaches its maximum and forwards button presses to player.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -30,11 +30,12 @@ public class DK12_12 : MonoBehaviour {
 		if (player == null) {
 			player = FindObjectOfType<AlongJ> ();
 		}
-		if (Time.timeScale == 0 || player.mau <= 0) {
+		if (player == null || Time.timeScale == 0 || player.mau <= 0) {
 			Chan.SetActive (false);
 		} else {
 			Chan.SetActive (true);
 		}
+		if (player == null) { return; }
 		// AlongJ.Skill1 zeroes t1, so b1 hides at once. With max1 = 3 it returns 3 s later.
 		if (player.t1 >= player.max1) {
 			b1.SetActive (true);

@@ -33,12 +33,14 @@ public class DK13 : MonoBehaviour {
 		if (player == null) {
 			player =  FindObjectOfType<CrocodiH>();
 		}
-		// Chan hides while paused, while no object is tagged "ene", or once health is 0 or below.
-		if ((Time.timeScale == 0) || (En == null) || (player.mau <= 0))  {
+		// Chan hides while paused, with no fighter, while no object is tagged "ene", or once health
+		// is 0 or below.
+		if ((player == null) || (Time.timeScale == 0) || (En == null) || (player.mau <= 0))  {
 			Chan.SetActive (false);
 		} else {
 			Chan.SetActive (true);
 		}
+		if (player == null) { return; }
 		if (player.t1 >= player.max1) {
 			b1.SetActive (true);
 		} else {

@@ -29,11 +29,12 @@ public class DK13_13 : MonoBehaviour {
 		if (player == null) {
 			player =  FindObjectOfType<CrocodiJ>();
 		}
-		if ((Time.timeScale == 0) || (player.mau <= 0))  {
+		if ((player == null) || (Time.timeScale == 0) || (player.mau <= 0))  {
 			Chan.SetActive (false);
 		} else {
 			Chan.SetActive (true);
 		}
+		if (player == null) { return; }
 		if (player.t1 >= player.max1) {
 			b1.SetActive (true);
 		} else {

@@ -29,14 +29,15 @@ public class DK3 : MonoBehaviour {
 		if (player == null) {
 			player = FindObjectOfType<SanjiH> ();
 		}
-		// Chan hides when paused, when no "ene"-tagged opponent exists, or when the fighter's
-		// health is at or below zero.
-		if (Time.timeScale == 0||En == null ||player.mau <=0) {
+		// Chan hides when paused, when no "ene"-tagged opponent or no fighter exists, or when the
+		// fighter's health is at or below zero.
+		if (player == null||Time.timeScale == 0||En == null ||player.mau <=0) {
 			Chan.SetActive (false);
 		} else {
 			Chan.SetActive (true);
 		}
 
+		if (player == null) { return; }
 		if (player.t1 >= player.max1) {
 			b1.SetActive (true);
 		}

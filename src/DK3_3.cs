@@ -20,19 +20,20 @@ public class DK3_3 : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// The fighter is looked up again each frame while null. Chan does not wait for an opponent
-		// here; it hides only when paused or when health is at or below zero.
+		// here; it hides only when paused, with no fighter or when health is at or below zero.
 		if (player == null) {
 			player = FindObjectOfType<SanjiJ> ();
 		}
 
 
-		if (Time.timeScale == 0 ||player.mau <=0) {
+		if (player == null || Time.timeScale == 0 ||player.mau <=0) {
 			Chan.SetActive (false);
 		} else {
 			Chan.SetActive (true);
 		}
 
 
+		if (player == null) { return; }
 		if (player.t1 >= player.max1) {
 			b1.SetActive (true);
 		}

@@ -30,13 +30,15 @@ public class DK6 : MonoBehaviour {
 			player = FindObjectOfType<ChopeH>();
 		}
 
-		// Controls hide while paused, before an "ene" object exists, or once mau is gone.
-		if (Time.timeScale == 0 || En == null || player.mau <= 0) {
+		// Controls hide while paused, before an "ene" object or the fighter exists, or once mau is
+		// gone.
+		if (player == null || Time.timeScale == 0 || En == null || player.mau <= 0) {
 			Chan.SetActive (false);
 		} else {
 			Chan.SetActive (true);
 		}
 
+		if (player == null) { return; }
 		// Skill buttons appear once player.t1..t3 reach max1..max3.
 		if (player.t1 >= player.max1) {
 			b1.SetActive (true);

@@ -27,13 +27,15 @@ public class DK6_6 : MonoBehaviour {
 			player = FindObjectOfType<ChopJoi>();
 		}
 
-		// Unlike DK6 there is no "ene" check: controls show whenever unpaused and mau is above 0.
-		if (Time.timeScale == 0  || player.mau <= 0) {
+		// Unlike DK6 there is no "ene" check: controls show whenever unpaused, the fighter exists
+		// and mau is above 0.
+		if (player == null || Time.timeScale == 0  || player.mau <= 0) {
 			Chan.SetActive (false);
 		} else {
 			Chan.SetActive (true);
 		}
 
+		if (player == null) { return; }
 		if (player.t1 >= player.max1) {
 			b1.SetActive (true);
 		} else {

@@ -46,14 +46,18 @@ public class DK8 : MonoBehaviour {
         if (player == null) {
             player = FindObjectOfType<RobinHo>();
         }
-        // Controls hide while paused, until an opponent tagged "ene" exists, and once health
-        // reaches zero.
-        if (Time.timeScale == 0 || En == null ||player.mau<=0)
+        // Controls hide while paused, until the fighter and an opponent tagged "ene" exist, and
+        // once health reaches zero.
+        if (player == null || Time.timeScale == 0 || En == null ||player.mau<=0)
         {
             Chan.SetActive(false);
         }
         else {
             Chan.SetActive(true);
+        }
+        if (player == null)
+        {
+            return;
         }
         // A skill button shows once its timer reaches its maximum. Casting resets the timer to 0,
         // which hides the button again.

@@ -40,13 +40,17 @@ public class DK8_8 : MonoBehaviour {
         if (player == null) {
             player = FindObjectOfType<RobinJo>();
         }
-        // Controls hide while paused and once health reaches zero.
-        if (Time.timeScale == 0 || player.mau <= 0)
+        // Controls hide while paused, while no fighter exists and once health reaches zero.
+        if (player == null || Time.timeScale == 0 || player.mau <= 0)
         {
             Chan.SetActive(false);
         }
         else {
             Chan.SetActive(true);
+        }
+        if (player == null)
+        {
+            return;
         }
         // A skill button shows once its timer reaches its maximum. Each cast resets the timer to
         // 0.

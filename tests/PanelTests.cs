@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // P1 to P3: each panel shows b1 once t1 reaches max1 and hides Chan while paused; the online and
-// LAN ones also with no "ene" object (un-suffixed panels) and at zero health.
+// LAN ones also with no "ene" object (un-suffixed panels), at zero health and with no fighter.
 public class PanelTests : StageTest
 {
     public static TheoryData<string> AllPanels()
@@ -48,5 +48,23 @@ public class PanelTests : StageTest
             stage.Run("wait 0.1");
             Assert.False(chan.activeSelf);
         }
+    }
+
+    // With its fighter gone, an online or LAN panel hides its controls instead of throwing.
+    [Theory]
+    [MemberData(nameof(AllPanels))]
+    public void Panel_hides_its_controls_without_its_fighter(string name)
+    {
+        Type fighter = typeof(PlayerNetwork).Assembly.GetType(name).GetField("player").FieldType;
+        Stage stage = Stage.Fight(fighter.Name, null);
+        GameObject chan = (GameObject)Stage.Field(stage.Panel, "Chan");
+        Assert.True(chan.activeSelf);
+        if (name.StartsWith("Control"))
+        {
+            return;
+        }
+        UnityEngine.Object.Destroy(stage.Fighter.gameObject);
+        stage.Run("wait 0.1");
+        Assert.False(chan.activeSelf);
     }
 }
