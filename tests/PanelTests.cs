@@ -12,6 +12,11 @@ public class PanelTests : StageTest
         return new TheoryData<string>(Stage.Fighters.Select(Stage.PanelType).Where(p => p != null).Select(p => p.Name));
     }
 
+    public static TheoryData<string> NetworkPanels()
+    {
+        return new TheoryData<string>(Stage.Fighters.Select(Stage.PanelType).Where(p => p != null && !p.Name.StartsWith("Control")).Select(p => p.Name));
+    }
+
     [Theory]
     [MemberData(nameof(AllPanels))]
     public void Panel_shows_ready_skills_and_hides_its_controls(string name)
@@ -52,17 +57,13 @@ public class PanelTests : StageTest
 
     // With its fighter gone, an online or LAN panel hides its controls instead of throwing.
     [Theory]
-    [MemberData(nameof(AllPanels))]
+    [MemberData(nameof(NetworkPanels))]
     public void Panel_hides_its_controls_without_its_fighter(string name)
     {
         Type fighter = typeof(PlayerNetwork).Assembly.GetType(name).GetField("player").FieldType;
         Stage stage = Stage.Fight(fighter.Name, null);
         GameObject chan = (GameObject)Stage.Field(stage.Panel, "Chan");
         Assert.True(chan.activeSelf);
-        if (name.StartsWith("Control"))
-        {
-            return;
-        }
         UnityEngine.Object.Destroy(stage.Fighter.gameObject);
         stage.Run("wait 0.1");
         Assert.False(chan.activeSelf);
