@@ -183,7 +183,7 @@ public class AceH : MonoBehaviour
 	/// Bar width is health over MauMax, e.g. 30 / 100 gives x scale 0.3. Zero or negative health
 	/// gives an empty bar.
 	/// </summary>
-	[PunRPC]
+	[RPC]
 	void Mauu ()
 	{
 		if (mau > 0) {
@@ -198,7 +198,7 @@ public class AceH : MonoBehaviour
 	/// Applies the owner's state to this peer's Animator. Parameter names must match the
 	/// controller.
 	/// </summary>
-	[PunRPC]
+	[RPC]
 	void Aniim (bool gr, bool at, bool s1s, bool s2s, bool s3s, bool hurtt, bool diee, bool chett, float sp, bool st)
 	{
 		myanim.SetBool ("ground", gr);
@@ -303,7 +303,7 @@ public class AceH : MonoBehaviour
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void SK2K ()
 	{
 		StartCoroutine (SKK2());
@@ -347,7 +347,7 @@ public class AceH : MonoBehaviour
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void SK3K ()
 	{
 		StartCoroutine (SKK3());
@@ -371,13 +371,13 @@ public class AceH : MonoBehaviour
 
 	}
 
-	[PunRPC]
+	[RPC]
 	void AudiSk1 ()
 	{
 		ce.gameObject.GetComponent<AudioSource> ().Play ();
 	}
 
-	[PunRPC]
+	[RPC]
 	void AudiDau ()
 	{
 		GetComponent<AudioSource> ().Play ();

@@ -176,7 +176,7 @@ public class AceJ : MonoBehaviour
 	/// <summary>
 	/// Bar x scale is health over MauMax, e.g. 30 / 100 = 0.3, and 0 at or below zero.
 	/// </summary>
-	[PunRPC]
+	[RPC]
 	void Mauu ()
 	{
 		if (mau > 0) {
@@ -187,7 +187,7 @@ public class AceJ : MonoBehaviour
 		
 	}
 	
-	[PunRPC]
+	[RPC]
 	void Aniim (bool gr, bool at, bool s1s, bool s2s, bool s3s, bool hurtt, bool diee, bool chett, float sp, bool st)
 	{
 		myanim.SetBool ("ground", gr);
@@ -285,7 +285,7 @@ public class AceJ : MonoBehaviour
 		}
 	}
 	
-	[PunRPC]
+	[RPC]
 	void SK2K ()
 	{
 		StartCoroutine (SKK2());
@@ -328,7 +328,7 @@ public class AceJ : MonoBehaviour
 		}
 	}
 	
-	[PunRPC]
+	[RPC]
 	void SK3K ()
 	{
 		StartCoroutine (SKK3());
@@ -351,13 +351,13 @@ public class AceJ : MonoBehaviour
 		
 	}
 	
-	[PunRPC]
+	[RPC]
 	void AudiSk1 ()
 	{
 		ce.gameObject.GetComponent<AudioSource> ().Play ();
 	}
 	
-	[PunRPC]
+	[RPC]
 	void AudiDau ()
 	{
 		GetComponent<AudioSource> ().Play ();

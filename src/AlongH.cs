@@ -197,7 +197,7 @@ public class AlongH : MonoBehaviour {
 	/// <summary>
 	/// Scales the bar's x by mau/MauMax, clamped to 0. For example, mau 25 of 100 gives 0.25.
 	/// </summary>
-	[PunRPC]
+	[RPC]
 	void Mauu()
 	{
 		if (mau > 0) {
@@ -207,7 +207,7 @@ public class AlongH : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void Aniim(bool gr, bool at, bool s1s, bool s2s, bool s3s, bool hurtt, bool diee, bool chett, float sp, bool st)
 	{
 
@@ -306,7 +306,7 @@ public class AlongH : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void SK2K()
 	{
 		StartCoroutine (SKK2 ());
@@ -338,7 +338,7 @@ public class AlongH : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void SK3K()
 	{
 		StartCoroutine (SKK3 ());
@@ -359,12 +359,12 @@ public class AlongH : MonoBehaviour {
 		speed = 20f;
 	}
 
-	[PunRPC]
+	[RPC]
 	void AudiSk1()
 	{
 		ce.gameObject.GetComponent<AudioSource> ().Play ();
 	}
-	[PunRPC]
+	[RPC]
 	void AudiDau()
 	{
 		GetComponent<AudioSource> ().Play ();

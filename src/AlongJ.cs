@@ -190,7 +190,7 @@ public class AlongJ : MonoBehaviour {
 	/// <summary>
 	/// Scales the bar's x by mau/MauMax, clamped to 0. For example, mau 25 of 100 gives 0.25.
 	/// </summary>
-	[PunRPC]
+	[RPC]
 	void Mauu()
 	{
 		if (mau > 0) {
@@ -200,7 +200,7 @@ public class AlongJ : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void Aniim(bool gr, bool at, bool s1s, bool s2s, bool s3s, bool hurtt, bool diee, bool chett, float sp, bool st)
 	{
 
@@ -299,7 +299,7 @@ public class AlongJ : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void SK2K()
 	{
 		StartCoroutine (SKK2 ());
@@ -331,7 +331,7 @@ public class AlongJ : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void SK3K()
 	{
 		StartCoroutine (SKK3 ());
@@ -352,12 +352,12 @@ public class AlongJ : MonoBehaviour {
 		speed = 20f;
 	}
 
-	[PunRPC]
+	[RPC]
 	void AudiSk1()
 	{
 		ce.gameObject.GetComponent<AudioSource> ().Play ();
 	}
-	[PunRPC]
+	[RPC]
 	void AudiDau()
 	{
 		GetComponent<AudioSource> ().Play ();

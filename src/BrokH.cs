@@ -175,7 +175,7 @@ public class BrokH : MonoBehaviour {
         #endregion
     }
 
-    [PunRPC]
+    [RPC]
     void Mauu() {
         if (mau > 0) {
             MMa.transform.localScale = new Vector3(mau / MauMax, 1, 1);
@@ -185,7 +185,7 @@ public class BrokH : MonoBehaviour {
     }
 
     #region ani
-    [PunRPC]
+    [RPC]
     void Aniim(bool gr, bool at, bool s1s,bool s3s,bool hurtt,bool diee,bool chett,float sp,bool st) {
         myanim.SetBool("ground", gr);
         myanim.SetBool("att", at);
@@ -251,7 +251,7 @@ public class BrokH : MonoBehaviour {
             GetComponent<NetworkView>().RPC("SK2K", RPCMode.AllBuffered);
         }
     }
-    [PunRPC]
+    [RPC]
     void SK2K() {
         myanim.SetTrigger("skil2");
         StartCoroutine(SKK2());
@@ -275,7 +275,7 @@ public class BrokH : MonoBehaviour {
             GetComponent<NetworkView>().RPC("SK3K", RPCMode.AllBuffered);
         }
     }
-    [PunRPC]
+    [RPC]
     void SK3K() {
         StartCoroutine(SKK3());
     }
@@ -341,12 +341,12 @@ public class BrokH : MonoBehaviour {
             BanClone7.transform.localScale = new Vector3(t, BanClone7.transform.localScale.y, 1);
         }
     }
-    [PunRPC]
+    [RPC]
     void AudiSk1() {
         ce.gameObject.GetComponent<AudioSource>().Play();
     }
     #endregion
-    [PunRPC]
+    [RPC]
     void AudiDau() {
        GetComponent<AudioSource>().Play();
     }

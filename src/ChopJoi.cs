@@ -148,7 +148,7 @@ public class ChopJoi : MonoBehaviour {
 			}
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void Mauu(){
 		// Bar width is mau / MauMax, e.g. 30 / 100 gives 0.3, and 0 once mau is not positive.
 		if (mau > 0) {
@@ -157,7 +157,7 @@ public class ChopJoi : MonoBehaviour {
 			MMa.transform.localScale = new Vector3 (0, 1f, 1f);
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void Aniim(bool gr, bool at, bool s1s, bool s2s, bool s3s, bool hurtt, bool diee, bool chett, float sp, bool st){
 		myanim.SetBool ("ground", gr);
 		myanim.SetBool ("att", at);
@@ -214,7 +214,7 @@ public class ChopJoi : MonoBehaviour {
 		}
 
 	}
-	[PunRPC]
+	[RPC]
 	void GiapTan(){
 		Giap.GetComponent<Animator> ().Play ("attack");
 	}
@@ -260,11 +260,11 @@ public class ChopJoi : MonoBehaviour {
 			sk3 = true;
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void AudiSk1(){
 		ce.gameObject.GetComponent<AudioSource> ().Play ();
 	}
-	[PunRPC]
+	[RPC]
 	void AudiDau(){
 		GetComponent<AudioSource> ().Play ();
 	}

@@ -182,7 +182,7 @@ public class CrocodiH : MonoBehaviour
         }
     }
 
-    [PunRPC]
+    [RPC]
     void Mauu()
     {
         if (mau > 0)
@@ -196,7 +196,7 @@ public class CrocodiH : MonoBehaviour
             MMa.transform.localScale = new Vector3(0, 1f, 1f);
         }
     }
-    [PunRPC]
+    [RPC]
     void Aniim(bool gr, bool at, bool s1s, bool hurtt, bool diee, bool chett, float sp,bool st)
     {
         myanim.SetBool("ground", gr);
@@ -285,7 +285,7 @@ public class CrocodiH : MonoBehaviour
         }
 
     }
-    [PunRPC]
+    [RPC]
     void SK2K()
     {
         myanim.SetTrigger("skil2");
@@ -326,7 +326,7 @@ public class CrocodiH : MonoBehaviour
         }
 
     }
-    [PunRPC]
+    [RPC]
     void SK3K()
     {
         // Three projectiles spawn at about 0.2, 0.7 and 1.2 seconds. Each one is skipped if the
@@ -380,7 +380,7 @@ public class CrocodiH : MonoBehaviour
 
     }
 
-    [PunRPC]
+    [RPC]
     void AudiDau()
     {
         GetComponent<AudioSource>().Play();

@@ -122,7 +122,7 @@ public class CrocodiJ : MonoBehaviour {
 		}
 
 	}
-	[PunRPC]
+	[RPC]
 	void Mauu(){
 		if (mau > 0) {
 			// Bar width is the health fraction, so mau 30 of MauMax 120 gives an x scale of 0.25.
@@ -131,7 +131,7 @@ public class CrocodiJ : MonoBehaviour {
 			MMa.transform.localScale = new Vector3 ( 0, 1, 1);
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void Aniim(bool gr,bool at,bool s1s, bool hurtt,bool diee, bool chett, float sp, bool st){
 		myanim.SetBool("ground", gr);
 		myanim.SetBool("att",at);
@@ -201,7 +201,7 @@ public class CrocodiJ : MonoBehaviour {
 			GetComponent<NetworkView> ().RPC ("SK2K", RPCMode.AllBuffered);
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void SK2K(){
 			myanim.SetTrigger ("skil2");
 			StartCoroutine (BRINOLOR2 ());
@@ -227,7 +227,7 @@ public class CrocodiJ : MonoBehaviour {
 			GetComponent<NetworkView> ().RPC ("SK3K", RPCMode.AllBuffered);
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void SK3K(){
 		myanim.SetTrigger ("skil2");
 		StartCoroutine (BRINOLOR3 ());
@@ -266,7 +266,7 @@ public class CrocodiJ : MonoBehaviour {
 		}
 
 	}
-	[PunRPC]
+	[RPC]
 	void AudiDau(){
 		GetComponent<AudioSource> ().Play ();
 	}

@@ -39,14 +39,14 @@ public class HealthEne : MonoBehaviour
         Net.RPC("TruNhiuMau1", RPCMode.AllBuffered, null);
     }
 
-    [PunRPC]
+    [RPC]
     void TruMau1()
     {
         // The amount drained depends on the receiving client's frame time.
         Mau -= 1.5f * Time.deltaTime;
     }
 
-    [PunRPC]
+    [RPC]
     void TruNhiuMau1()
     {
         Mau -= 2.5f * Time.deltaTime;

@@ -35,12 +35,12 @@ public class HealthPla : MonoBehaviour
     public static void TruNhiuMau() {
         Net.RPC("TruNhiuMau1", RPCMode.AllBuffered);
     }
-    [PunRPC]
+    [RPC]
     private void TruMau1() {
         // Scaled by frame time: called every frame, this takes 1.5 health per second.
         Mau -= 1.5f* Time.deltaTime;
     }
-    [PunRPC]
+    [RPC]
     private void TruNhiuMau1() {
         Mau -= 2.5f * Time.deltaTime;
     }

@@ -224,7 +224,7 @@ public class LawH : MonoBehaviour {
 	/// Bar width is health over maximum, e.g. 30 of 120 gives 0.25. At zero or below it is held at
 	/// 0.
 	/// </summary>
-	[PunRPC]
+	[RPC]
 	void Mauu()
 	{
 		if (mau > 0) {
@@ -234,7 +234,7 @@ public class LawH : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void Aniim(bool gr, bool at, bool ss, bool s1s, bool s2s, bool s3s, bool hurtt, bool diee, bool chett, float sp, bool st)
 	{
 		myanim.SetBool ("ground",gr);
@@ -306,7 +306,7 @@ public class LawH : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void SK1K()
 	{
 		// Runs on every peer receiving the RPC, at this fighter's x and the prefab's own y and z.
@@ -324,7 +324,7 @@ public class LawH : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void SK2K()
 	{
 		StartCoroutine (SKK2());
@@ -352,7 +352,7 @@ public class LawH : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void SK3K()
 	{
 		StartCoroutine (SKK3());
@@ -374,13 +374,13 @@ public class LawH : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void AudiSk1()
 	{
 		ce.gameObject.GetComponent<AudioSource>().Play();
 	}
 
-	[PunRPC]
+	[RPC]
 	void AudiDau()
 	{
 		GetComponent<AudioSource>().Play();

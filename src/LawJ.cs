@@ -210,7 +210,7 @@ public class LawJ : MonoBehaviour {
 
 
 
-	[PunRPC]
+	[RPC]
 	void Mauu()
 	{
 		if (mau > 0) {
@@ -222,7 +222,7 @@ public class LawJ : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void Aniim(bool gr, bool at, bool ss, bool s1s, bool s2s, bool s3s, bool hurtt, bool diee, bool chett, float sp, bool st)
 	{
 		myanim.SetBool ("ground",gr);
@@ -291,7 +291,7 @@ public class LawJ : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void SK1K()
 	{
 		// Spawned on each peer receiving the RPC, at this fighter's x and the prefab's own y and
@@ -310,7 +310,7 @@ public class LawJ : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void SK2K()
 	{
 		StartCoroutine (SKK2());
@@ -338,7 +338,7 @@ public class LawJ : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void SK3K()
 	{
 		StartCoroutine (SKK3());
@@ -360,13 +360,13 @@ public class LawJ : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void AudiSk1()
 	{
 		ce.gameObject.GetComponent<AudioSource>().Play();
 	}
 
-	[PunRPC]
+	[RPC]
 	void AudiDau()
 	{
 		GetComponent<AudioSource>().Play();

@@ -165,7 +165,7 @@ public class LuffyJoin : MonoBehaviour {
 
 
 	}
-	[PunRPC]
+	[RPC]
 	void Mauu(){
 		if (mau > 0) {
 			// Bar width is the health fraction, e.g. mau 30 of MauMax 120 gives x scale 0.25;
@@ -178,7 +178,7 @@ public class LuffyJoin : MonoBehaviour {
 
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void Aniim(bool gr,bool at,bool s1s,bool s2s,bool s3s,bool hurtt,bool diee,bool chett, float sp,bool st){
 		myanim.SetBool ("ground", gr);
 		myanim.SetBool ("att", at);
@@ -233,7 +233,7 @@ public class LuffyJoin : MonoBehaviour {
 			GetComponent<NetworkView>().RPC("GiapTan",RPCMode.AllBuffered);
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void GiapTan(){
 		Giap.GetComponent<Animator>().Play("attack");
 	}
@@ -259,11 +259,11 @@ public class LuffyJoin : MonoBehaviour {
 			sk3 = true;
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void AudiSk1(){
 		ce.gameObject.GetComponent<AudioSource>().Play ();
 	}
-	[PunRPC]
+	[RPC]
 	void AudiDau(){
 		GetComponent<AudioSource>().Play ();
 	}

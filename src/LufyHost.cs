@@ -164,7 +164,7 @@ public class LufyHost : MonoBehaviour {
 			}
 		} 
 	}
-	[PunRPC]
+	[RPC]
 	void Mauu()
 	{
 		// Bar width is health over MauMax. For example, 30 of 100 gives an x scale of 0.3.
@@ -175,7 +175,7 @@ public class LufyHost : MonoBehaviour {
 			MMa.transform.localScale = new Vector3 (0, 1, 1);
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void Aniim(bool gr, bool at, bool s1s, bool s2s, bool s3s, bool hurtt, bool diee, bool chett, float sp, bool st)
 	{
 		myanim.SetBool ("ground", gr);
@@ -234,7 +234,7 @@ public class LufyHost : MonoBehaviour {
 				GetComponent<NetworkView> ().RPC ("GiapTan", RPCMode.AllBuffered);
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void GiapTan()
 	{
 		Giap.GetComponent<Animator> ().Play ("attack");
@@ -265,12 +265,12 @@ public class LufyHost : MonoBehaviour {
 				sk3 = true;
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void AudiSk1 ()
 	{
         ce.gameObject.GetComponent<AudioSource> ().Play ();
 	}
-	[PunRPC]
+	[RPC]
 	void AudiDau()
 	{
 		GetComponent<AudioSource> ().Play ();

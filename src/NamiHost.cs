@@ -205,7 +205,7 @@ public class NamiHost : MonoBehaviour
     }
 
 
-    [PunRPC]
+    [RPC]
     void Mauu()
     {
         // The bar's x scale is the fraction of health left. For example, mau 30 of MauMax 100
@@ -221,7 +221,7 @@ public class NamiHost : MonoBehaviour
 
     }
 
-    [PunRPC]
+    [RPC]
     void Aniim(bool gr, bool at, bool s1s, bool hurtt, bool diee, bool chett, float sp, bool st)
     {
         myanim.SetBool("ground", gr);
@@ -313,12 +313,12 @@ public class NamiHost : MonoBehaviour
         }
     }
 
-    [PunRPC]
+    [RPC]
     void AudiBan()
     {
         ban.gameObject.GetComponent<AudioSource>().Play();
     }
-    [PunRPC]
+    [RPC]
     void SK1K()
     {
         myanim.SetTrigger("skil1");
@@ -365,7 +365,7 @@ public class NamiHost : MonoBehaviour
             }
         }
     }
-    [PunRPC]
+    [RPC]
     void SK2K()
     {
         myanim.SetTrigger("skil2");
@@ -407,7 +407,7 @@ public class NamiHost : MonoBehaviour
         }
     }
 
-    [PunRPC]
+    [RPC]
     void SK3K()
     {
         myanim.SetTrigger("skil3");
@@ -448,14 +448,14 @@ public class NamiHost : MonoBehaviour
 
     }
 
-    [PunRPC]
+    [RPC]
     void AudiSk1()
     {
         // The AudioSource on the ground-check object plays the sound for skills 2 and 3.
         ce.gameObject.GetComponent<AudioSource>().Play();
     }
 
-    [PunRPC]
+    [RPC]
     void AudiDau()
     {
         GetComponent<AudioSource>().Play();

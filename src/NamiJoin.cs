@@ -203,7 +203,7 @@ public class NamiJoin : MonoBehaviour
 
 
 
-    [PunRPC]
+    [RPC]
     void Mauu()
     {
         // Bar width equals mau / MauMax. For example, 45 of 60 gives 0.75. It is floored at 0.
@@ -218,7 +218,7 @@ public class NamiJoin : MonoBehaviour
 
     }
 
-    [PunRPC]
+    [RPC]
     void Aniim(bool gr, bool at, bool s1s, bool hurtt, bool diee, bool chett, float sp, bool st)
     {
         myanim.SetBool("ground", gr);
@@ -305,12 +305,12 @@ public class NamiJoin : MonoBehaviour
         }
     }
 
-    [PunRPC]
+    [RPC]
     void AudiBan()
     {
         ban.gameObject.GetComponent<AudioSource>().Play();
     }
-    [PunRPC]
+    [RPC]
     void SK1K()
     {
         myanim.SetTrigger("skil1");
@@ -353,7 +353,7 @@ public class NamiJoin : MonoBehaviour
             }
         }
     }
-    [PunRPC]
+    [RPC]
     void SK2K()
     {
         myanim.SetTrigger("skil2");
@@ -392,7 +392,7 @@ public class NamiJoin : MonoBehaviour
         }
     }
 
-    [PunRPC]
+    [RPC]
     void SK3K()
     {
         myanim.SetTrigger("skil3");
@@ -432,13 +432,13 @@ public class NamiJoin : MonoBehaviour
 
     }
 
-    [PunRPC]
+    [RPC]
     void AudiSk1()
     {
         ce.gameObject.GetComponent<AudioSource>().Play();
     }
 
-    [PunRPC]
+    [RPC]
     void AudiDau()
     {
         GetComponent<AudioSource>().Play();

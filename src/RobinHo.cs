@@ -159,7 +159,7 @@ public class RobinHo : MonoBehaviour {
             }
         }
     }
-    [PunRPC]
+    [RPC]
     void Mauu()
     {
         // Bar width is the health fraction, so 45 of 60 gives 0.75. At or below zero it is pinned
@@ -174,7 +174,7 @@ public class RobinHo : MonoBehaviour {
         }
 
     }
-    [PunRPC]
+    [RPC]
     void Aniim(bool gr,bool at,bool s3s,bool hurtt, bool diee,bool chett, float sp ,bool st )
     {
         myanim.SetBool("ground", gr);
@@ -257,7 +257,7 @@ public class RobinHo : MonoBehaviour {
             GetComponent<NetworkView>().RPC("SK1K", UnityEngine.RPCMode.All);
         }
     }
-    [PunRPC]
+    [RPC]
     void SK1K()
     {
         myanim.SetTrigger("skil1");
@@ -292,7 +292,7 @@ public class RobinHo : MonoBehaviour {
           
         }
     }
-    [PunRPC]
+    [RPC]
     void SK2K()
     {
         myanim.SetTrigger("skil2");
@@ -323,12 +323,12 @@ public class RobinHo : MonoBehaviour {
           
         }
     }
-    [PunRPC]
+    [RPC]
     void AudiSk1()
     {
         ce.gameObject.GetComponent<AudioSource>().Play();
     }
-    [PunRPC]
+    [RPC]
     void AudiDau()
     {
         GetComponent<AudioSource>().Play();

@@ -154,7 +154,7 @@ public class RobinJo : MonoBehaviour {
             }
         }
     }
-    [PunRPC]
+    [RPC]
     void Mauu()
     {
         // Bar width is the health fraction, so 45 of 60 gives 0.75. At or below zero it is pinned
@@ -169,7 +169,7 @@ public class RobinJo : MonoBehaviour {
         }
 
     }
-    [PunRPC]
+    [RPC]
     void Aniim(bool gr,bool at,bool s3s,bool hurtt, bool diee,bool chett, float sp ,bool st )
     {
         myanim.SetBool("ground", gr);
@@ -252,7 +252,7 @@ public class RobinJo : MonoBehaviour {
             GetComponent<NetworkView>().RPC("SK1K", UnityEngine.RPCMode.All);
         }
     }
-    [PunRPC]
+    [RPC]
     void SK1K()
     {
         myanim.SetTrigger("skil1");
@@ -287,7 +287,7 @@ public class RobinJo : MonoBehaviour {
           
         }
     }
-    [PunRPC]
+    [RPC]
     void SK2K()
     {
         myanim.SetTrigger("skil2");
@@ -318,12 +318,12 @@ public class RobinJo : MonoBehaviour {
           
         }
     }
-    [PunRPC]
+    [RPC]
     void AudiSk1()
     {
         ce.gameObject.GetComponent<AudioSource>().Play();
     }
-    [PunRPC]
+    [RPC]
     void AudiDau()
     {
         GetComponent<AudioSource>().Play();

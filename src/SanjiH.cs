@@ -165,7 +165,7 @@ public class SanjiH : MonoBehaviour {
 			}
 
 	}
-	[PunRPC]
+	[RPC]
 	private void Mauu (){
 		// Bar width is mau / MauMax, so 30 / 100 gives 0.3. Zero or negative health shows an empty
 		// bar.
@@ -175,7 +175,7 @@ public class SanjiH : MonoBehaviour {
 			MMa.transform.localScale = new Vector3 (0, 1, 1);
 		}
 	}
-	[PunRPC]
+	[RPC]
 	private void Aniim(bool gr, bool at, bool s1s,bool s2s,bool s3s, bool hurtt,bool diee, bool chett, float sp, bool st){
 		myanim.SetBool ("ground", gr);
 		myanim.SetBool ("att", at);
@@ -270,15 +270,15 @@ public class SanjiH : MonoBehaviour {
 		}
 		speed = 20;
 	}
-	[PunRPC]
+	[RPC]
 	private void AudiSk1(){
 		ce.gameObject.GetComponent<AudioSource> ().Play ();
 	}
-	[PunRPC]
+	[RPC]
 	private void AudiSk23(){
 		au3.gameObject.GetComponent<AudioSource> ().Play ();
 	}
-	[PunRPC]
+	[RPC]
 	private void AudiDau(){
 		GetComponent<AudioSource> ().Play ();
 	}

@@ -166,7 +166,7 @@ public class SanjiJ : MonoBehaviour {
             }
         }
     }
-    [PunRPC]
+    [RPC]
     void Mauu()
     {
         
@@ -181,7 +181,7 @@ public class SanjiJ : MonoBehaviour {
             MMa.transform.localScale = new Vector3(0, 1, 1);
         }
     }
-    [PunRPC]
+    [RPC]
     void Aniim(bool gr, bool at, bool s1s, bool s2s, bool s3s, bool hurtt, bool diee,bool chett, float sp, bool st)
     {
 
@@ -290,19 +290,19 @@ public class SanjiJ : MonoBehaviour {
         }
         speed = 20;
     }
-     [PunRPC]
+     [RPC]
     void AudiSk1()
     {
          ce.gameObject.GetComponent<AudioSource>().Play();
 
     }
-     [PunRPC]
+     [RPC]
     void AudiSk23()
     {
         au3.gameObject.GetComponent<AudioSource>().Play();
 
     }
-     [PunRPC]
+     [RPC]
     void AudiDau()
     {
         this.GetComponent<AudioSource>().Play();

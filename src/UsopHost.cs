@@ -128,14 +128,14 @@ public class UsopHost : MonoBehaviour
         }
     }
     //--------------------------------------
-    [PunRPC]
+    [RPC]
     void Mauu()
     {
         // The bar width is the health fraction, clamped to zero; mau 30 of MauMax 120 gives a
         // scale of 0.25.
         if (mau > 0) MMa.transform.localScale = new Vector3((mau / MauMax), 1, 1); else MMa.transform.localScale = new Vector3(0, 1, 1);
     }
-    [PunRPC]
+    [RPC]
     void Aniim(bool gr, bool hurtt, bool diee, bool chett, float sp, bool st)
     {
         myanim.SetBool("ground", gr);
@@ -190,7 +190,7 @@ public class UsopHost : MonoBehaviour
             GetComponent<NetworkView>().RPC("Danhh", RPCMode.AllBuffered);
         }
     }
-    [PunRPC]
+    [RPC]
     void Danhh()
     {
         myanim.SetTrigger("att");
@@ -226,7 +226,7 @@ public class UsopHost : MonoBehaviour
         }
 
     }
-    [PunRPC]
+    [RPC]
     void Danhh1()
     {
         myanim.SetTrigger("skil1");
@@ -280,13 +280,13 @@ public class UsopHost : MonoBehaviour
         }
 
     }
-    [PunRPC]
+    [RPC]
     void Danhh2()
     {
         GetComponent<NetworkView>().RPC("Da", RPCMode.AllBuffered);
         StartCoroutine(SKK2());
     }
-    [PunRPC]
+    [RPC]
     void Da()
     {
         myanim.SetTrigger("att");
@@ -339,7 +339,7 @@ public class UsopHost : MonoBehaviour
         }
 
     }
-    [PunRPC]
+    [RPC]
     void Danhh3()
     {
         myanim.SetTrigger("skil3");
@@ -359,14 +359,14 @@ public class UsopHost : MonoBehaviour
             BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
         }
     }
-    [PunRPC]
+    [RPC]
     void AudiSk1()
     {
         // The skill sound plays from the AudioSource on ce, while the hit sound uses this object's
         // own AudioSource.
         ce.gameObject.GetComponent<AudioSource>().Play();
     }
-    [PunRPC]
+    [RPC]
     void AudiDau()
     {
         GetComponent<AudioSource>().Play();

@@ -123,7 +123,7 @@ public class UsopJoin : MonoBehaviour {
 			}
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void Mauu(){
 		if (mau > 0) {
 			MMa.transform.localScale = new Vector3 (mau / MauMax, 1, 1);
@@ -131,7 +131,7 @@ public class UsopJoin : MonoBehaviour {
 			MMa.transform.localScale = new Vector3 (0, 1, 1);
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void Aniim(bool gr,bool hurtt,bool diee,bool chett,float sp,bool st){
 		myanim.SetBool ("ground", gr);
 		myanim.SetBool ("hurt", hurtt);
@@ -182,7 +182,7 @@ public class UsopJoin : MonoBehaviour {
 			GetComponent<NetworkView> ().RPC ("Danhh", RPCMode.AllBuffered);
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void Danhh(){
 		myanim.SetTrigger ("att");
 		StartCoroutine (ATTA ());
@@ -213,7 +213,7 @@ public class UsopJoin : MonoBehaviour {
 			GetComponent<NetworkView> ().RPC ("Danhh1", RPCMode.AllBuffered);
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void Danhh1(){
 		myanim.SetTrigger ("skil1");
 		StartCoroutine (SKK1 ());
@@ -255,13 +255,13 @@ public class UsopJoin : MonoBehaviour {
 			GetComponent<NetworkView> ().RPC ("Danhh2", RPCMode.AllBuffered);
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void Danhh2(){
 		// Each peer that runs Danhh2 sends Da on to all peers.
 		GetComponent<NetworkView> ().RPC ("Da", RPCMode.AllBuffered);
 		StartCoroutine (SKK2 ());
 	}
-	[PunRPC]
+	[RPC]
 	void Da(){
 		myanim.SetTrigger ("att");
 	}
@@ -303,7 +303,7 @@ public class UsopJoin : MonoBehaviour {
 			t3 = 0;
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void Danhh3(){
 		myanim.SetTrigger ("skil3");
 		StartCoroutine (SKK3 ());
@@ -322,12 +322,12 @@ public class UsopJoin : MonoBehaviour {
 			BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void AudiSk1(){
 		// This sound source sits on the ground-check transform ce.
 		ce.gameObject.GetComponent<AudioSource> ().Play ();
 	}
-	[PunRPC]
+	[RPC]
 	void AudiDau(){
 		GetComponent<AudioSource> ().Play ();
 	}
