@@ -75,11 +75,11 @@ public class AceH : MonoBehaviour
 		if (mau <= 0) {
 			chet = true;
 		}
-		// Buffered, so the call also runs locally and is replayed for peers that connect later.
-		GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.AllBuffered);
+		// Sent to all, so the call also runs locally.
+		GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.All);
 		// Only the owner sends its state; other peers just mirror it into their Animator.
 		if (GetComponent<NetworkView> ().isMine) {
-			GetComponent<NetworkView> ().RPC ("Aniim", RPCMode.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, chet, Mathf.Abs (mybody.velocity.x), stone);
+			GetComponent<NetworkView> ().RPC ("Aniim", RPCMode.All, ground, att, sk1, sk2, sk3, hurt, die, chet, Mathf.Abs (mybody.velocity.x), stone);
 		}
 
 		// Ground is sampled after the Aniim send, so the animator gets last frame's value. The
@@ -279,7 +279,7 @@ public class AceH : MonoBehaviour
 			if (!hurt) {
 				if (!sk3) {
 					if (!sk2) {
-						GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.AllBuffered);
+						GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.All);
 						t1 = 0;
 						sk1 = true;
 					}
@@ -296,7 +296,7 @@ public class AceH : MonoBehaviour
 					if (!sk1) {
 						t2 = 0;
 						sk2 = true;
-						GetComponent<NetworkView> ().RPC ("SK2K", RPCMode.AllBuffered);
+						GetComponent<NetworkView> ().RPC ("SK2K", RPCMode.All);
 					}
 				}
 			}
@@ -340,7 +340,7 @@ public class AceH : MonoBehaviour
 					if (!sk2) {
 						t3 = 0;
 						sk3 = true;
-						GetComponent<NetworkView> ().RPC ("SK3K", RPCMode.AllBuffered);
+						GetComponent<NetworkView> ().RPC ("SK3K", RPCMode.All);
 					}
 				}
 			}
@@ -390,7 +390,7 @@ public class AceH : MonoBehaviour
 	void OnTriggerEnter2D (Collider2D col)
 	{
 		if (col.tag == "danh") {
-			GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.AllBuffered);
+			if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
 			int a = Random.Range (1, 9);
@@ -456,8 +456,8 @@ public class AceH : MonoBehaviour
 				mybody.velocity = new Vector2 (-10, jumpHigh);
 			}
 		}
-		// Every trigger entered must carry a SpriteRenderer, since it is dereferenced here.
-		if (col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
+		// A trigger without a SpriteRenderer leaves stone as it is.
+		if (col.gameObject.GetComponent<SpriteRenderer> () != null && col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
 			stone = true;
 		}
 	}

@@ -74,11 +74,11 @@ public class AceJ : MonoBehaviour
 		if (mau <= 0) {
 			chet = true;
 		}
-		// Buffered, so it runs locally too and is replayed for late joiners.
-		GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.AllBuffered);
+		// Sent to all, so it runs locally too.
+		GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.All);
 		// Only the owner sends animation state; other peers mirror it.
 		if (GetComponent<NetworkView> ().isMine) {
-			GetComponent<NetworkView> ().RPC ("Aniim", RPCMode.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, chet, Mathf.Abs (mybody.velocity.x), stone);
+			GetComponent<NetworkView> ().RPC ("Aniim", RPCMode.All, ground, att, sk1, sk2, sk3, hurt, die, chet, Mathf.Abs (mybody.velocity.x), stone);
 		}
 		
 		// Sampled after the Aniim send, so the animator gets last frame's ground value.
@@ -261,7 +261,7 @@ public class AceJ : MonoBehaviour
 			if (!hurt) {
 				if (!sk3) {
 					if (!sk2) {
-						GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.AllBuffered);
+						GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.All);
 						t1 = 0;
 						sk1 = true;
 					}
@@ -278,7 +278,7 @@ public class AceJ : MonoBehaviour
 					if (!sk1) {
 						t2 = 0;
 						sk2 = true;
-						GetComponent<NetworkView> ().RPC ("SK2K", RPCMode.AllBuffered);
+						GetComponent<NetworkView> ().RPC ("SK2K", RPCMode.All);
 					}
 				}
 			}
@@ -321,7 +321,7 @@ public class AceJ : MonoBehaviour
 					if (!sk2) {
 						t3 = 0;
 						sk3 = true;
-						GetComponent<NetworkView> ().RPC ("SK3K", RPCMode.AllBuffered);
+						GetComponent<NetworkView> ().RPC ("SK3K", RPCMode.All);
 					}
 				}
 			}
@@ -370,7 +370,7 @@ public class AceJ : MonoBehaviour
 	void OnTriggerEnter2D (Collider2D col)
 	{
 		if (col.tag == "danh") {
-			GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.AllBuffered);
+			if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
 			int a = Random.Range (1, 9);
@@ -435,8 +435,8 @@ public class AceJ : MonoBehaviour
 				mybody.velocity = new Vector2 (-10, jumpHigh);
 			}
 		}
-		// The collider entered needs a SpriteRenderer here.
-		if (col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
+		// A collider without a SpriteRenderer leaves stone as it is.
+		if (col.gameObject.GetComponent<SpriteRenderer> () != null && col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
 			stone = true;
 		}
 	}

@@ -372,7 +372,7 @@ public class AlongJ : MonoBehaviour {
 
 		if (col.tag == "danh") {
 		
-			GetComponent<NetworkView>().RPC ("AudiDau", RPCMode.All);
+			if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
 			int a = Random.Range (1, 9);
@@ -440,8 +440,9 @@ public class AlongJ : MonoBehaviour {
 				mybody.velocity = new Vector2 (-10, jumpHigh);
 		}
 
-		// Reads the SpriteRenderer of every collider entered. Either hurt tick clears stone.
-		if (col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
+		// Reads the SpriteRenderer of every collider entered that has one. Either hurt tick clears
+		// stone.
+		if (col.gameObject.GetComponent<SpriteRenderer> () != null && col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
 			stone=true;
 		}
 	}

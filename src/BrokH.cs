@@ -82,12 +82,11 @@ public class BrokH : MonoBehaviour {
             chet = true;
         }
 
-        // Every instance redraws the health bar each frame, sent to all players including ones
-        // joining later.
-        GetComponent<NetworkView>().RPC("Mauu", RPCMode.AllBuffered);
+        // Every instance redraws the health bar each frame, sent to all players.
+        GetComponent<NetworkView>().RPC("Mauu", RPCMode.All);
         // Only the owner sends animator state; other copies just mirror it.
         if (GetComponent<NetworkView>().isMine) {
-            GetComponent<NetworkView>().RPC("Aniim", RPCMode.AllBuffered, ground, att, sk1, sk3, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);
+            GetComponent<NetworkView>().RPC("Aniim", RPCMode.All, ground, att, sk1, sk3, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);
         }
 
 
@@ -248,7 +247,7 @@ public class BrokH : MonoBehaviour {
     public void Skill2() {
         if (ground && !hurt && !sk3 && !sk1) {
             t2 = 0;
-            GetComponent<NetworkView>().RPC("SK2K", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("SK2K", RPCMode.All);
         }
     }
     [RPC]
@@ -269,10 +268,10 @@ public class BrokH : MonoBehaviour {
     }
     public void Skill3() {
         if (ground && !hurt && !sk1) {
-            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
             t3 = 0;
             sk3 = true;
-            GetComponent<NetworkView>().RPC("SK3K", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("SK3K", RPCMode.All);
         }
     }
     [RPC]
@@ -353,7 +352,7 @@ public class BrokH : MonoBehaviour {
     void OnTriggerEnter2D(Collider2D col) {
        
         if (col.tag == "danh") {
-            GetComponent<NetworkView>().RPC("AudiDau", RPCMode.AllBuffered);
+            if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
             // Integer Range excludes the upper bound, so a is 1 to 8 and a knockdown with a full
@@ -423,9 +422,8 @@ public class BrokH : MonoBehaviour {
                 mybody.velocity = new Vector2(-10, jumpHigh);
             }
         }
-        // Runs for every trigger, so every trigger collider that reaches this line must carry a
-        // SpriteRenderer.
-        if (col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone") {
+        // Runs for every trigger; one without a SpriteRenderer leaves stone as it is.
+        if (col.gameObject.GetComponent<SpriteRenderer>() != null && col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone") {
             stone = true;
         }
     }

@@ -58,11 +58,11 @@ public class ChopJoi : MonoBehaviour {
 		if (mau <= 0) {
 			chet = true;
 		}
-		GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.AllBuffered);
+		GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.All);
 		if (GetComponent<NetworkView> ().isMine == true) {
 			// Only the owner reports state. ground is sent before it is recomputed below, so it
 			// carries last frame's value.
-			GetComponent<NetworkView> ().RPC ("Aniim", RPCMode.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, chet, Mathf.Abs (mybody.velocity.x), stone);
+			GetComponent<NetworkView> ().RPC ("Aniim", RPCMode.All, ground, att, sk1, sk2, sk3, hurt, die, chet, Mathf.Abs (mybody.velocity.x), stone);
 		}
 		ground = Physics2D.OverlapCircle (ce.transform.position, 0.1f, las);
 		// Input is ignored while hurt, knocked down or airborne against a wall. If L and R are
@@ -210,7 +210,7 @@ public class ChopJoi : MonoBehaviour {
 			}
 		}
 		if (sk3 == true) {
-			GetComponent<NetworkView> ().RPC ("GiapTan", RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("GiapTan", RPCMode.All);
 		}
 
 	}
@@ -223,7 +223,7 @@ public class ChopJoi : MonoBehaviour {
 		// dashes, and sk1 and sk2 block each other.
 		if (ground == true && hurt == false && sk3 == false && sk2 == false) {
 			t1 = 0;
-			GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.All);
 			sk1 = true;
 			StartCoroutine (SKK1 ());
 		}
@@ -241,7 +241,7 @@ public class ChopJoi : MonoBehaviour {
 		if (ground == true && hurt == false && sk3 == false && sk1 == false) {
 			t2 = 0;
 			sk2 = true;
-			GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.All);
 			StartCoroutine (SKK2 ());
 		}
 	}
@@ -273,7 +273,7 @@ public class ChopJoi : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D col){
 		if (col.tag == "danh") {
-			GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.AllBuffered);
+			if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
 			// Integer Random.Range excludes the max, so a is 1..8, a 1-in-8 knockdown.
@@ -338,8 +338,8 @@ public class ChopJoi : MonoBehaviour {
 				mybody.velocity = new Vector2 (-10, jumpHigh);
 			}
 		}
-		// Every trigger entered must carry a SpriteRenderer.
-		if (col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
+		// A trigger without a SpriteRenderer leaves stone as it is.
+		if (col.gameObject.GetComponent<SpriteRenderer> () != null && col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
 			stone = true;
 		}
 	}

@@ -91,11 +91,10 @@ public class CrocodiH : MonoBehaviour
             chet = true;
 
         }
-        GetComponent<NetworkView>().RPC("Mauu", RPCMode.AllBuffered);
-        // Only the owning instance broadcasts animation state. Buffered calls are replayed to
-        // players who join later.
+        GetComponent<NetworkView>().RPC("Mauu", RPCMode.All);
+        // Only the owning instance broadcasts animation state.
         if (GetComponent<NetworkView>().isMine)
-        GetComponent<NetworkView>().RPC("Aniim",RPCMode.AllBuffered, ground, att, sk1, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);
+        GetComponent<NetworkView>().RPC("Aniim",RPCMode.All, ground, att, sk1, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);
 
         ground = Physics2D.OverlapCircle(ce.transform.position,0.1f,las);
         // Steering is blocked while hurt, knocked down, or pinned against a wall in the air. If
@@ -278,7 +277,7 @@ public class CrocodiH : MonoBehaviour
             if (hurt == false && sk1 == false)
             {
                 t2 = 0;
-                GetComponent<NetworkView>().RPC("SK2K", RPCMode.AllBuffered);
+                GetComponent<NetworkView>().RPC("SK2K", RPCMode.All);
 
 
             }
@@ -320,7 +319,7 @@ public class CrocodiH : MonoBehaviour
             if (hurt == false && sk1 == false)
             {
                 t3 = 0;
-                GetComponent<NetworkView>().RPC("SK3K", RPCMode.AllBuffered);
+                GetComponent<NetworkView>().RPC("SK3K", RPCMode.All);
                 
             }
         }
@@ -391,7 +390,7 @@ public class CrocodiH : MonoBehaviour
 
         if (col.tag == "danh")
         {
-            GetComponent<NetworkView>().RPC("AudiDau", RPCMode.AllBuffered);
+            if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
             // Random.Range with ints excludes the upper bound, so a is 1 to 8 and a knockdown
@@ -512,7 +511,7 @@ public class CrocodiH : MonoBehaviour
 
         // Any collider that enters can set stone. The stone flag clears on the next frame a hurt
         // state is active.
-        if (col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone")
+        if (col.gameObject.GetComponent<SpriteRenderer>() != null && col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone")
         {
             stone = true;
 

@@ -55,11 +55,11 @@ public class CrocodiJ : MonoBehaviour {
 		if (mau <= 0) {
 			chet = true;
 		}
-			GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.All);
 		if (GetComponent<NetworkView>().isMine){
 			// Only the owning copy broadcasts animator state. Abs keeps the speed parameter
 			// positive whichever way the fighter faces.
-			GetComponent<NetworkView>().RPC("Aniim", RPCMode.AllBuffered, ground, att, 
+			GetComponent<NetworkView>().RPC("Aniim", RPCMode.All, ground, att, 
 				sk1, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);
 		}
         ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
@@ -198,7 +198,7 @@ public class CrocodiJ : MonoBehaviour {
 	public void Skill2(){
 		if (ground && !hurt && !sk1) {
 			t2 = 0;
-			GetComponent<NetworkView> ().RPC ("SK2K", RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("SK2K", RPCMode.All);
 		}
 	}
 	[RPC]
@@ -224,7 +224,7 @@ public class CrocodiJ : MonoBehaviour {
 	public void Skill3(){
 		if (ground && !hurt && !sk1) {
 			t3 = 0;
-			GetComponent<NetworkView> ().RPC ("SK3K", RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("SK3K", RPCMode.All);
 		}
 	}
 	[RPC]
@@ -273,7 +273,7 @@ public class CrocodiJ : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D col)
 	{
 		if (col.tag == "danh") {
-			GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.AllBuffered);
+			if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
 			// Integer Random.Range excludes the top, so a is 1 to 8 and the launch happens with a

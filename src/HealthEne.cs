@@ -32,11 +32,11 @@ public class HealthEne : MonoBehaviour
 
     public static void TruMau()
     {
-        Net.RPC("TruMau1", RPCMode.AllBuffered, null);
+        Net.RPC("TruMau1", RPCMode.All, null);
     }
     public static void TruNhiuMau()
     {
-        Net.RPC("TruNhiuMau1", RPCMode.AllBuffered, null);
+        Net.RPC("TruNhiuMau1", RPCMode.All, null);
     }
 
     [RPC]

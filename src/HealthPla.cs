@@ -29,11 +29,11 @@ public class HealthPla : MonoBehaviour
 
 
     public static void TruMau() {
-        Net.RPC("TruMau1", RPCMode.AllBuffered);
+        Net.RPC("TruMau1", RPCMode.All);
     }
 
     public static void TruNhiuMau() {
-        Net.RPC("TruNhiuMau1", RPCMode.AllBuffered);
+        Net.RPC("TruNhiuMau1", RPCMode.All);
     }
     [RPC]
     private void TruMau1() {

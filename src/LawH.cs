@@ -109,13 +109,13 @@ public class LawH : MonoBehaviour {
 			chet = true;
 		}
 
-		GetComponent<NetworkView>().RPC ("Mauu", RPCMode.AllBuffered);
+		GetComponent<NetworkView>().RPC ("Mauu", RPCMode.All);
  
 		// Only the owner broadcasts animator state, so remote copies mirror it. The argument order
 		// must match Aniim.
 		if (GetComponent<NetworkView>().isMine) {
 
-			GetComponent<NetworkView>().RPC ("Aniim", RPCMode.AllBuffered, ground,att,sk,sk1,sk2,sk3,hurt,die,chet, Mathf.Abs (mybody.velocity.x),stone);
+			GetComponent<NetworkView>().RPC ("Aniim", RPCMode.All, ground,att,sk,sk1,sk2,sk3,hurt,die,chet, Mathf.Abs (mybody.velocity.x),stone);
 		}
 
 		// This runs after the send above, so the ground value sent is the previous frame's.
@@ -299,10 +299,10 @@ public class LawH : MonoBehaviour {
 	{
 		if (ground && hurt == false && sk3 == false && sk2 == false) {
 			t1 = 0;
-			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.All);
 			sk = true;
 			sk1 = true;
-			GetComponent<NetworkView>().RPC ("SK1K", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("SK1K", RPCMode.All);
 		}
 	}
 
@@ -317,10 +317,10 @@ public class LawH : MonoBehaviour {
 	{
 		if (ground && hurt == false && sk3 == false && sk1 == false) {
 			t2 = 0;
-			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.All);
 			sk = true;
 			sk2 = true;
-			GetComponent<NetworkView>().RPC ("SK2K", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("SK2K", RPCMode.All);
 		}
 	}
 
@@ -344,11 +344,11 @@ public class LawH : MonoBehaviour {
 	public void Skill3()
 	{
 		if (ground && hurt == false && sk1 == false && sk2 == false) {
-			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.All);
 			t3 = 0;
 			sk = true;
 			sk3 = true;
-			GetComponent<NetworkView>().RPC ("SK3K", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("SK3K", RPCMode.All);
 		}
 	}
 
@@ -391,7 +391,7 @@ public class LawH : MonoBehaviour {
 
 		if (col.tag == "danh") {
 
-			GetComponent<NetworkView>().RPC ("AudiDau", RPCMode.AllBuffered);
+			if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
 
@@ -462,8 +462,8 @@ public class LawH : MonoBehaviour {
 			}
 		}
 
-		// Every trigger entered needs a SpriteRenderer, or this throws.
-		if (col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
+		// A trigger without a SpriteRenderer leaves stone as it is.
+		if (col.gameObject.GetComponent<SpriteRenderer> () != null && col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
 			stone = true;
 		}
 

@@ -100,13 +100,13 @@ public class LawJ : MonoBehaviour {
 			chet = true;
 		}
 
-		GetComponent<NetworkView>().RPC ("Mauu", RPCMode.AllBuffered);
+		GetComponent<NetworkView>().RPC ("Mauu", RPCMode.All);
 
 		// Only the owning peer sends animator state. The argument order must match Aniim's
 		// parameters.
 		if(GetComponent<NetworkView>().isMine)
 		{
-		GetComponent<NetworkView>().RPC ("Aniim", RPCMode.AllBuffered,ground,att,sk,sk1,sk2,sk3,hurt,die,chet, Mathf.Abs (mybody.velocity.x),stone);
+		GetComponent<NetworkView>().RPC ("Aniim", RPCMode.All,ground,att,sk,sk1,sk2,sk3,hurt,die,chet, Mathf.Abs (mybody.velocity.x),stone);
 		}
 
 		// Evaluated after the send, so the animator receives last frame's ground.
@@ -284,10 +284,10 @@ public class LawJ : MonoBehaviour {
 		// Requires ground, no hurt, and skills 2 and 3 inactive.
 		if (ground && hurt == false && sk3 == false && sk2 == false) {
 			t1 = 0;
-			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.All);
 			sk = true;
 			sk1 = true;
-			GetComponent<NetworkView>().RPC ("SK1K", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("SK1K", RPCMode.All);
 		}
 	}
 
@@ -303,10 +303,10 @@ public class LawJ : MonoBehaviour {
 	{
 		if (ground && hurt == false && sk3 == false && sk1 == false) {
 			t2 = 0;
-			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.All);
 			sk = true;
 			sk2 = true;
-			GetComponent<NetworkView>().RPC ("SK2K", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("SK2K", RPCMode.All);
 		}
 	}
 
@@ -330,11 +330,11 @@ public class LawJ : MonoBehaviour {
 	public void Skill3()
 	{
 		if (ground && hurt == false && sk1 == false && sk2 == false) {
-			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.All);
 			t3 = 0;
 			sk = true;
 			sk3 = true;
-			GetComponent<NetworkView>().RPC ("SK3K", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("SK3K", RPCMode.All);
 		}
 	}
 
@@ -377,7 +377,7 @@ public class LawJ : MonoBehaviour {
 
 		if (col.tag == "danh") {
 
-			GetComponent<NetworkView>().RPC ("AudiDau", RPCMode.AllBuffered);
+			if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
 
@@ -448,8 +448,8 @@ public class LawJ : MonoBehaviour {
 			}
 		}
 
-		// Any trigger entered must carry a SpriteRenderer, or this throws.
-		if (col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
+		// A trigger without a SpriteRenderer leaves stone as it is.
+		if (col.gameObject.GetComponent<SpriteRenderer> () != null && col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
 			stone = true;
 		}
 

@@ -73,12 +73,12 @@ public class LuffyJoin : MonoBehaviour {
 		if (mau <= 0) {
 			chet = true;
 		}
-		GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.AllBuffered);
+		GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.All);
 
 		if (GetComponent<NetworkView> ().isMine) {
 			// Only the owner sends animator state; the argument order must match Aniim's
 			// parameters.
-			GetComponent<NetworkView> ().RPC ("Aniim", RPCMode.AllBuffered, ground, att, sk1,sk2,sk3,hurt,die,chet,Mathf.Abs(mybody.velocity.x),stone);
+			GetComponent<NetworkView> ().RPC ("Aniim", RPCMode.All, ground, att, sk1,sk2,sk3,hurt,die,chet,Mathf.Abs(mybody.velocity.x),stone);
 
 		}
 
@@ -230,7 +230,7 @@ public class LuffyJoin : MonoBehaviour {
 		}
 
 		if (sk3) {
-			GetComponent<NetworkView>().RPC("GiapTan",RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC("GiapTan",RPCMode.All);
 		}
 	}
 	[RPC]
@@ -240,21 +240,21 @@ public class LuffyJoin : MonoBehaviour {
 	public void Skill1(){
 		// The three skills exclude each other and need the fighter grounded and not hurt.
 		if (ground && !hurt && !sk3 && !sk2) {
-			GetComponent<NetworkView> ().RPC ("AudiSk1" ,RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("AudiSk1" ,RPCMode.All);
 			t1 = 0;
 			sk1 = true;
 		}
 	}
 	public void Skill2(){
 		if (ground && !hurt && !sk3 && !sk1) {
-			GetComponent<NetworkView> ().RPC ("AudiSk1" ,RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("AudiSk1" ,RPCMode.All);
 			t2 = 0;
 			sk2 = true;
 		}
 	}
 	public void Skill3(){
 		if (ground && !hurt && !sk1 && !sk2) {
-			GetComponent<NetworkView> ().RPC ("AudiSk1" ,RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("AudiSk1" ,RPCMode.All);
 			t3 = 0;
 			sk3 = true;
 		}
@@ -270,7 +270,7 @@ public class LuffyJoin : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D col){
 		if (col.tag == "danh") {
 
-			GetComponent<NetworkView> ().RPC ("AudiDau" ,RPCMode.AllBuffered);
+			if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("AudiDau" ,RPCMode.All);
 
 			hurt = true;
 			hurt1 = true;
@@ -349,9 +349,9 @@ public class LuffyJoin : MonoBehaviour {
 
 		}
 
-		// Every trigger touched must carry a SpriteRenderer, since this is read for all tags;
-		// stone is set here; Update clears it while hurt1 or hurt2 is set.
-		if (col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone") {
+		// Read for all tags, where the trigger has a SpriteRenderer; stone is set here; Update
+		// clears it while hurt1 or hurt2 is set.
+		if (col.gameObject.GetComponent<SpriteRenderer>() != null && col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone") {
 			stone = true;
 
 		}

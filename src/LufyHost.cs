@@ -78,11 +78,11 @@ public class LufyHost : MonoBehaviour {
 		}
 
 		// Runs every frame on every client, whether or not this view is owned.
-		GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.AllBuffered);
+		GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.All);
 		if (GetComponent<NetworkView> ().isMine) {
 				// Only the owner sends. The ten arguments must stay in the same order as the Aniim
 				// parameters. ground is recomputed below, so the value sent here is last frame's.
-				GetComponent<NetworkView> ().RPC ("Aniim", RPCMode.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, chet, Mathf.Abs (mybody.velocity.x), stone);
+				GetComponent<NetworkView> ().RPC ("Aniim", RPCMode.All, ground, att, sk1, sk2, sk3, hurt, die, chet, Mathf.Abs (mybody.velocity.x), stone);
 		}
 		ground = Physics2D.OverlapCircle (ce.transform.position, 0.1f, las);
 		// Input movement is ignored while hurt, pinned to a wall (dinh) or knocked down (die).
@@ -231,7 +231,7 @@ public class LufyHost : MonoBehaviour {
 			mybody.velocity = new Vector2 (-speed / 4, mybody.velocity.y);
 		}
 		if (sk3) {
-				GetComponent<NetworkView> ().RPC ("GiapTan", RPCMode.AllBuffered);
+				GetComponent<NetworkView> ().RPC ("GiapTan", RPCMode.All);
 		}
 	}
 	[RPC]
@@ -244,7 +244,7 @@ public class LufyHost : MonoBehaviour {
 		// Skills are mutually exclusive and need ground and no hurt. All three play the same
 		// sound.
 		if (ground && !hurt && !sk3 && !sk2) {
-				GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.AllBuffered);
+				GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.All);
 				t1 = 0;
 				sk1 = true;
 		}
@@ -252,7 +252,7 @@ public class LufyHost : MonoBehaviour {
 	public void Skill2()
 	{
 		if (ground && !hurt && !sk3 && !sk1) {
-				GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.AllBuffered);
+				GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.All);
 				t2 = 0;
 				sk2 = true;
 		}
@@ -260,7 +260,7 @@ public class LufyHost : MonoBehaviour {
 	public void Skill3()
 	{
 		if (ground && !hurt && !sk1 && !sk2) {
-				GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.AllBuffered);
+				GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.All);
 				t3 = 0;
 				sk3 = true;
 		}
@@ -278,7 +278,7 @@ public class LufyHost : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D col)
 	{
 		if (col.tag == "danh") {
-				GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.AllBuffered);
+				if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.All);
 				hurt = true;
 				hurt1 = true;
 				// Random.Range with ints excludes the upper bound, so k runs from 1 to 8. That
@@ -354,8 +354,8 @@ public class LufyHost : MonoBehaviour {
 						mybody.velocity = new Vector2 (-10f, jumpHigh);
 				}
 		}
-		// Assumes every trigger touched has a SpriteRenderer.
-		if( col.GetComponent<SpriteRenderer>().sortingLayerName =="stone")
+		// A trigger without a SpriteRenderer leaves stone as it is.
+		if( col.GetComponent<SpriteRenderer>() != null && col.GetComponent<SpriteRenderer>().sortingLayerName =="stone")
 		{
 						stone = true;
 		}

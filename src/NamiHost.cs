@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Hosting fighter. Button calls set intent, Update turns it into motion and timers, and state is
-/// pushed to all peers through buffered RPCs every frame.
+/// pushed to all peers through RPCs every frame.
 /// </summary>
 public class NamiHost : MonoBehaviour
 {
@@ -100,13 +100,13 @@ public class NamiHost : MonoBehaviour
 
         // Mauu takes no arguments. It runs on every peer, including this one, and each peer scales
         // the bar from its own copy of mau.
-        GetComponent<NetworkView>().RPC("Mauu", RPCMode.AllBuffered);
+        GetComponent<NetworkView>().RPC("Mauu", RPCMode.All);
 
         if (GetComponent<NetworkView>().isMine)
         {
             // Only the owner sends state. Argument order must match Aniim's parameters. Speed is
             // sent as a magnitude because facing is carried by localScale.
-            GetComponent<NetworkView>().RPC("Aniim", RPCMode.AllBuffered, ground, att, sk1, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);
+            GetComponent<NetworkView>().RPC("Aniim", RPCMode.All, ground, att, sk1, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);
 
         }
 
@@ -307,8 +307,8 @@ public class NamiHost : MonoBehaviour
                 t1 = 0;
                 sk1 = true;
 
-                GetComponent<NetworkView>().RPC("AudiBan", RPCMode.AllBuffered);
-                GetComponent<NetworkView>().RPC("SK1K", RPCMode.AllBuffered);
+                GetComponent<NetworkView>().RPC("AudiBan", RPCMode.All);
+                GetComponent<NetworkView>().RPC("SK1K", RPCMode.All);
             }
         }
     }
@@ -360,8 +360,8 @@ public class NamiHost : MonoBehaviour
             if (sk1 == false)
             {
                 t2 = 0;
-                GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
-                GetComponent<NetworkView>().RPC("SK2K", RPCMode.AllBuffered);
+                GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+                GetComponent<NetworkView>().RPC("SK2K", RPCMode.All);
             }
         }
     }
@@ -398,10 +398,10 @@ public class NamiHost : MonoBehaviour
             {
                 if (sk1 == false)
                 {
-                    GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
+                    GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
 
                     t3 = 0;
-                    GetComponent<NetworkView>().RPC("SK3K", RPCMode.AllBuffered);
+                    GetComponent<NetworkView>().RPC("SK3K", RPCMode.All);
                 }
             }
         }
@@ -461,15 +461,15 @@ public class NamiHost : MonoBehaviour
         GetComponent<AudioSource>().Play();
     }
     /// <summary>
-    /// There is no isMine check here, so every peer applies enter hits to its own copy. Each tag is
-    /// tested on its own.
+    /// Only the owner sends the hit sound; every peer applies enter hits to its own copy. Each tag
+    /// is tested on its own.
     /// </summary>
     void OnTriggerEnter2D(Collider2D col)
     {
 
         if (col.tag == "danh")
         {
-            GetComponent<NetworkView>().RPC("AudiDau", RPCMode.AllBuffered);
+            if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
 
@@ -581,7 +581,7 @@ public class NamiHost : MonoBehaviour
 
 
         // The next hurt tick clears stone again.
-        if (col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone")
+        if (col.gameObject.GetComponent<SpriteRenderer>() != null && col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone")
         {
             stone = true;
         }

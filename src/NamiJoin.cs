@@ -98,13 +98,13 @@ public class NamiJoin : MonoBehaviour
 
 
         // Every peer, including this one, rescales the bar from its local mau.
-        GetComponent<NetworkView>().RPC("Mauu", RPCMode.AllBuffered);
+        GetComponent<NetworkView>().RPC("Mauu", RPCMode.All);
 
         if (GetComponent<NetworkView>().isMine)
         {
             // Only the owner broadcasts. Argument order must match Aniim's parameters. Horizontal
             // speed is sent unsigned.
-            GetComponent<NetworkView>().RPC("Aniim", RPCMode.AllBuffered, ground, att, sk1, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);
+            GetComponent<NetworkView>().RPC("Aniim", RPCMode.All, ground, att, sk1, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);
 
         }
 
@@ -299,8 +299,8 @@ public class NamiJoin : MonoBehaviour
                 sk1 = true;
 
 
-                GetComponent<NetworkView>().RPC("AudiBan", RPCMode.AllBuffered);
-                GetComponent<NetworkView>().RPC("SK1K", RPCMode.AllBuffered);
+                GetComponent<NetworkView>().RPC("AudiBan", RPCMode.All);
+                GetComponent<NetworkView>().RPC("SK1K", RPCMode.All);
             }
         }
     }
@@ -348,8 +348,8 @@ public class NamiJoin : MonoBehaviour
             if (sk1 == false)
             {
                 t2 = 0;
-                GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
-                GetComponent<NetworkView>().RPC("SK2K", RPCMode.AllBuffered);
+                GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+                GetComponent<NetworkView>().RPC("SK2K", RPCMode.All);
             }
         }
     }
@@ -383,10 +383,10 @@ public class NamiJoin : MonoBehaviour
             {
                 if (sk1 == false)
                 {
-                    GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
+                    GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
 
                     t3 = 0;
-                    GetComponent<NetworkView>().RPC("SK3K", RPCMode.AllBuffered);
+                    GetComponent<NetworkView>().RPC("SK3K", RPCMode.All);
                 }
             }
         }
@@ -444,14 +444,14 @@ public class NamiJoin : MonoBehaviour
         GetComponent<AudioSource>().Play();
     }
     /// <summary>
-    /// Every peer handles enter hits without an ownership check.
+    /// Every peer handles enter hits without an ownership check; only the owner sends the hit sound.
     /// </summary>
     void OnTriggerEnter2D(Collider2D col)
     {
 
         if (col.tag == "danh")
         {
-            GetComponent<NetworkView>().RPC("AudiDau", RPCMode.AllBuffered);
+            if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
 
@@ -558,7 +558,7 @@ public class NamiJoin : MonoBehaviour
         }
 
 
-        if (col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone")
+        if (col.gameObject.GetComponent<SpriteRenderer>() != null && col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone")
         {
             stone = true;
         }

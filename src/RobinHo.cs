@@ -342,7 +342,7 @@ public class RobinHo : MonoBehaviour {
 
         if (col.tag == "danh")
         {
-            GetComponent<NetworkView>().RPC("AudiDau", UnityEngine.RPCMode.All);
+            if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", UnityEngine.RPCMode.All);
             hurt = true;
             hurt1=true;
             // Range(1, 9) returns 1 to 8, so 1 hit in 8 knocks the fighter down and launches it
@@ -444,8 +444,8 @@ public class RobinHo : MonoBehaviour {
             }
 
         }
-        // Every trigger this fighter touches needs a SpriteRenderer for this check.
-        if (col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone")
+        // A trigger without a SpriteRenderer leaves stone as it is.
+        if (col.gameObject.GetComponent<SpriteRenderer>() != null && col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone")
         {
             stone = true;
         }

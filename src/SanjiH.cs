@@ -61,11 +61,11 @@ public class SanjiH : MonoBehaviour {
 			if (mau <= 0) {
 				chet = true;
 			}
-			// Every instance sends this each frame, not just the owner, with AllBuffered delivery.
-			GetComponent<NetworkView>().RPC("Mauu", RPCMode.AllBuffered);
+			// Every instance sends this each frame, not just the owner.
+			GetComponent<NetworkView>().RPC("Mauu", RPCMode.All);
 
 			if (GetComponent<NetworkView>().isMine) {
-				GetComponent<NetworkView>().RPC("Aniim", RPCMode.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, chet, Mathf.Abs (mybody.velocity.x), stone);
+				GetComponent<NetworkView>().RPC("Aniim", RPCMode.All, ground, att, sk1, sk2, sk3, hurt, die, chet, Mathf.Abs (mybody.velocity.x), stone);
 			}
 			ground = Physics2D.OverlapCircle (ce.transform.position, 0.1f, las);
 			if (hurt == false && dinh == false && die==false) {
@@ -236,21 +236,21 @@ public class SanjiH : MonoBehaviour {
 	/// </summary>
 	public void Skill1(){
 		if (ground == true && (hurt == false) && (sk3 == false) && (sk2 == false)) {
-			GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
 				t1 = 0;
 				sk1 = true;
 		}
 	}
 	public void Skill2(){
 		if (ground == true && (hurt == false)&& (sk3 == false) &&(sk1 == false)) {
-			GetComponent<NetworkView>().RPC("AudiSk23", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC("AudiSk23", RPCMode.All);
 				t2 = 0;
 				sk2 = true;
 		}
 	}
 	public void Skill3(){
 		if ((ground == true) && (hurt == false) && (sk1 == false) && (sk2 == false)) {
-			GetComponent<NetworkView>().RPC("AudiSk23", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC("AudiSk23", RPCMode.All);
 				t3 = 0;
 				sk3 = true;
 				StartCoroutine (SKK3());
@@ -284,7 +284,7 @@ public class SanjiH : MonoBehaviour {
 	}
 	void OnTriggerEnter2D(Collider2D col){
 		if (col.tag =="danh") {
-				GetComponent<NetworkView>().RPC("AudiDau", RPCMode.AllBuffered);
+				if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
 
 			hurt = true;
 			hurt1 = true;
@@ -361,7 +361,7 @@ public class SanjiH : MonoBehaviour {
 		}
 		// The tag checks do not return early, so a "stone"-layer collider also runs any matching
 		// tag branch above.
-		if (col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
+		if (col.gameObject.GetComponent<SpriteRenderer> () != null && col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
 
 			stone = true;
 

@@ -55,12 +55,12 @@ public class SanjiJ : MonoBehaviour {
         {
             chet = true;
         }
-        this.GetComponent<NetworkView>().RPC("Mauu", RPCMode.AllBuffered);
+        this.GetComponent<NetworkView>().RPC("Mauu", RPCMode.All);
         if (GetComponent<NetworkView>().isMine)
         {
             // Only the owner broadcasts its state; every peer, including the owner, applies it
             // through Aniim.
-            this.GetComponent<NetworkView>().RPC("Aniim", RPCMode.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);
+            this.GetComponent<NetworkView>().RPC("Aniim", RPCMode.All, ground, att, sk1, sk2, sk3, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);
         }
         // The ground check runs after the animation RPC, so the ground value sent reflects the
         // previous frame's check.
@@ -250,7 +250,7 @@ public class SanjiJ : MonoBehaviour {
         // Skills start only on the ground, when not hurt, and never overlap another skill.
         if (ground && !hurt && !sk3 && !sk2)
         {
-            this.GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
+            this.GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
             t1 = 0;
             sk1 = true;
         }
@@ -259,7 +259,7 @@ public class SanjiJ : MonoBehaviour {
     {
         if (ground && !hurt && !sk3 && !sk1)
         {
-            this.GetComponent<NetworkView>().RPC("AudiSk23", RPCMode.AllBuffered);
+            this.GetComponent<NetworkView>().RPC("AudiSk23", RPCMode.All);
             t2 = 0;
             sk2 = true;
         }
@@ -268,7 +268,7 @@ public class SanjiJ : MonoBehaviour {
     {
         if (ground && !hurt && !sk1 && !sk2)
         {
-            this.GetComponent<NetworkView>().RPC("AudiSk23", RPCMode.AllBuffered);
+            this.GetComponent<NetworkView>().RPC("AudiSk23", RPCMode.All);
             t3 = 0;
             sk3 = true;
             StartCoroutine(SKK3());
@@ -313,7 +313,7 @@ public class SanjiJ : MonoBehaviour {
     {
         if (col.tag == "danh")
         {
-            this.GetComponent<NetworkView>().RPC("AudiDau", RPCMode.AllBuffered);
+            if (this.GetComponent<NetworkView>().isMine) this.GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
 
@@ -417,8 +417,8 @@ public class SanjiJ : MonoBehaviour {
             }
 
         }
-        // Runs for every trigger, so each trigger object needs a SpriteRenderer.
-        if (col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone")
+        // Runs for every trigger; one without a SpriteRenderer leaves stone as it is.
+        if (col.gameObject.GetComponent<SpriteRenderer>() != null && col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone")
         {
             stone = true;
         }

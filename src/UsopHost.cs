@@ -62,9 +62,9 @@ public class UsopHost : MonoBehaviour
         }
         //---------------------------------------------
         if (mau <= 0) chet = true;
-        GetComponent<NetworkView>().RPC("Mauu", RPCMode.AllBuffered);
+        GetComponent<NetworkView>().RPC("Mauu", RPCMode.All);
         //--------------------------------------------- all
-        if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("Aniim", RPCMode.AllBuffered, ground, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);        
+        if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("Aniim", RPCMode.All, ground, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);        
         //------hoat ao----------------------------------
         ground = (bool)Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
         // Input moves the body only while it is not hurt, not knocked down and not pinned to a
@@ -186,8 +186,8 @@ public class UsopHost : MonoBehaviour
         if (att == false && hurt == false && die == false && chet == false)
         {
             att = true;
-            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
-            GetComponent<NetworkView>().RPC("Danhh", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+            GetComponent<NetworkView>().RPC("Danhh", RPCMode.All);
         }
     }
     [RPC]
@@ -220,8 +220,8 @@ public class UsopHost : MonoBehaviour
         {
             t1 = 0;
             //--------------------
-            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
-            GetComponent<NetworkView>().RPC("Danhh1", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+            GetComponent<NetworkView>().RPC("Danhh1", RPCMode.All);
             //--------------------
         }
 
@@ -274,8 +274,8 @@ public class UsopHost : MonoBehaviour
         {
             t2 = 0;
             //--------------------
-            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
-            GetComponent<NetworkView>().RPC("Danhh2", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+            GetComponent<NetworkView>().RPC("Danhh2", RPCMode.All);
             //--------------------
         }
 
@@ -283,7 +283,7 @@ public class UsopHost : MonoBehaviour
     [RPC]
     void Danhh2()
     {
-        GetComponent<NetworkView>().RPC("Da", RPCMode.AllBuffered);
+        if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("Da", RPCMode.All);
         StartCoroutine(SKK2());
     }
     [RPC]
@@ -327,11 +327,11 @@ public class UsopHost : MonoBehaviour
     }
     public void Skill3()
     {
-        if (hurt == false)
+        if (hurt == false && die == false && chet == false)
         {
             //--------------------
-            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
-            GetComponent<NetworkView>().RPC("Danhh3", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+            GetComponent<NetworkView>().RPC("Danhh3", RPCMode.All);
             //--------------------
 
             mybody.velocity = new Vector2(0, jumpHigh * 1.5f);
@@ -349,7 +349,7 @@ public class UsopHost : MonoBehaviour
     {
         // Skill 3 also triggers the basic attack, so one basic shot fires along with the skil3
         // projectile, both half a second later.
-        GetComponent<NetworkView>().RPC("Danhh", RPCMode.AllBuffered);
+        if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("Danhh", RPCMode.All);
         yield return new WaitForSeconds(0.5f);
         GameObject BanClone = (GameObject)Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
@@ -376,7 +376,7 @@ public class UsopHost : MonoBehaviour
     {
         if (col.tag == "danh")
         {
-            GetComponent<NetworkView>().RPC("AudiDau", RPCMode.AllBuffered);
+            if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
             // Random.Range with ints excludes the upper bound, so a is 1 to 8 and a full launch
@@ -474,8 +474,8 @@ public class UsopHost : MonoBehaviour
                 mybody.velocity = new Vector2(-10, jumpHigh);
             }
         }
-        // Every trigger this body enters must have a SpriteRenderer, or this lookup throws.
-        if (col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone")
+        // A trigger without a SpriteRenderer leaves stone as it is.
+        if (col.gameObject.GetComponent<SpriteRenderer>() != null && col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone")
         {
             stone = true;
         }

@@ -68,11 +68,11 @@ public class UsopJoin : MonoBehaviour {
 			chet = true;
 		}
 		// Redraws the health bar on every peer each frame. This call is not limited to the owner.
-		GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.AllBuffered);
+		GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.All);
 		if (GetComponent<NetworkView> ().isMine) {
 			// Only the owner broadcasts animator inputs, and other peers mirror them. ground is
 			// sampled below, so this sends last frame's value.
-			GetComponent<NetworkView> ().RPC ("Aniim", RPCMode.AllBuffered, ground, hurt, die, chet, Mathf.Abs (mybody.velocity.x), stone);
+			GetComponent<NetworkView> ().RPC ("Aniim", RPCMode.All, ground, hurt, die, chet, Mathf.Abs (mybody.velocity.x), stone);
 		}
 		ground = Physics2D.OverlapCircle (ce.transform.position, 0.1f, las);
 
@@ -178,8 +178,8 @@ public class UsopJoin : MonoBehaviour {
 		// Sound and the attack animation play on all peers through the same gate.
 		if (!att && !hurt && !die && !chet) {
 			att = true;
-			GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.AllBuffered);
-			GetComponent<NetworkView> ().RPC ("Danhh", RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.All);
+			GetComponent<NetworkView> ().RPC ("Danhh", RPCMode.All);
 		}
 	}
 	[RPC]
@@ -209,8 +209,8 @@ public class UsopJoin : MonoBehaviour {
 		// t1 restarts the skill's elapsed-time counter.
 		if (ground && !hurt && !att ) {
 			t1 = 0;
-			GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.AllBuffered);
-			GetComponent<NetworkView> ().RPC ("Danhh1", RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.All);
+			GetComponent<NetworkView> ().RPC ("Danhh1", RPCMode.All);
 		}
 	}
 	[RPC]
@@ -251,14 +251,14 @@ public class UsopJoin : MonoBehaviour {
 	public void Skill2(){
 		if (!hurt && !att ) {
 			t2 = 0;
-			GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.AllBuffered);
-			GetComponent<NetworkView> ().RPC ("Danhh2", RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.All);
+			GetComponent<NetworkView> ().RPC ("Danhh2", RPCMode.All);
 		}
 	}
 	[RPC]
 	void Danhh2(){
-		// Each peer that runs Danhh2 sends Da on to all peers.
-		GetComponent<NetworkView> ().RPC ("Da", RPCMode.AllBuffered);
+		// Only the owner sends Da on to all peers.
+		if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("Da", RPCMode.All);
 		StartCoroutine (SKK2 ());
 	}
 	[RPC]
@@ -296,9 +296,9 @@ public class UsopJoin : MonoBehaviour {
 		
 		// Needs neither ground nor a free attack slot. The launch is 1.5 times jumpHigh, e.g. 12
 		// gives 18.
-		if (!hurt ) {
-			GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.AllBuffered);
-			GetComponent<NetworkView> ().RPC ("Danhh3", RPCMode.AllBuffered);     
+		if (!hurt && !die && !chet) {
+			GetComponent<NetworkView> ().RPC ("AudiSk1", RPCMode.All);
+			GetComponent<NetworkView> ().RPC ("Danhh3", RPCMode.All);     
 			mybody.velocity = new Vector2 (0, jumpHigh * 1.5f);
 			t3 = 0;
 		}
@@ -309,11 +309,11 @@ public class UsopJoin : MonoBehaviour {
 		StartCoroutine (SKK3 ());
 	}
 	/// <summary>
-	/// Also starts the plain attack on all peers before waiting. The skil3 projectile then spawns
-	/// without a hurt check.
+	/// The owner also starts the plain attack on all peers before waiting. The skil3 projectile
+	/// then spawns without a hurt check.
 	/// </summary>
 	IEnumerator SKK3(){
-		GetComponent<NetworkView> ().RPC ("Danhh", RPCMode.AllBuffered);
+		if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("Danhh", RPCMode.All);
 		yield return new WaitForSeconds (0.5f);
 		GameObject BanClone = Instantiate (skil3, ban.transform.position, Quaternion.identity) as GameObject;
 		if (transform.localScale.x < 0) {
@@ -334,7 +334,7 @@ public class UsopJoin : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D col){
 
 		if(col.tag == "danh" ){
-			GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.AllBuffered);
+			if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.All);
 	
 			hurt = true;
 			hurt1 = true;
@@ -405,8 +405,8 @@ public class UsopJoin : MonoBehaviour {
 				mybody.velocity = new Vector2 (-10,jumpHigh);
 			}
 		}
-		// Assumes every trigger touched carries a SpriteRenderer. Its sorting layer decides stone.
-		if (col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
+		// Where the trigger carries a SpriteRenderer, its sorting layer decides stone.
+		if (col.gameObject.GetComponent<SpriteRenderer> () != null && col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
 			stone = true;
 		}
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -74,6 +75,48 @@ public class FighterSlipTests : StageTest
         stage.Run("wait 1.5");
         Assert.False((bool)Stage.Field(stage.Fighter, "hurt1"));
         Assert.False((bool)Stage.Field(stage.Fighter, "stone"));
+    }
+
+    // A trigger with no SpriteRenderer (an attack's hit box) hurts AlongJ and throws nothing.
+    [Fact]
+    public void AlongJ_takes_a_hit_from_a_trigger_without_a_sprite()
+    {
+        Stage stage = Stage.Fight("AlongJ", null);
+        GameObject box = new GameObject("hit");
+        box.tag = "danh";
+        box.transform.position = stage.Fighter.transform.position;
+        box.AddComponent<Collider2D>().isTrigger = true;
+        TextWriter console = Console.Error;
+        StringWriter errors = new StringWriter();
+        Console.SetError(errors);
+        try
+        {
+            stage.Run("wait 0.1");
+        }
+        finally
+        {
+            Console.SetError(console);
+        }
+        Assert.True((bool)Stage.Field(stage.Fighter, "hurt"));
+        Assert.Equal("", errors.ToString());
+    }
+
+    // UsopJoin and UsopHost at zero health: skill 3 neither launches nor fires.
+    [Theory]
+    [InlineData("UsopJoin")]
+    [InlineData("UsopHost")]
+    public void Usop_uses_no_skill_3_once_defeated(string name)
+    {
+        Stage stage = Stage.Fight(name, null);
+        stage.Fighter.GetType().GetField("mau").SetValue(stage.Fighter, 0f);
+        stage.Run("wait 0.1");
+        Assert.True((bool)Stage.Field(stage.Fighter, "chet"));
+        Assert.False((bool)Stage.Field(stage.Fighter, "hurt"));
+        int shots = UnityEngine.Object.FindObjectsOfType<SpriteRenderer>().Length;
+        stage.Run("Skill3");
+        stage.Run("wait 1");
+        Assert.True(stage.Fighter.transform.position.y < -3.5f, "no launch");
+        Assert.Equal(shots, UnityEngine.Object.FindObjectsOfType<SpriteRenderer>().Length);
     }
 
     // MarcoOnE plays the second player ("ene"): its skill-3 dash turns toward the first ("pla").
