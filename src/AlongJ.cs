@@ -190,7 +190,7 @@ public class AlongJ : MonoBehaviour {
 	/// <summary>
 	/// Scales the bar's x by mau/MauMax, clamped to 0. For example, mau 25 of 100 gives 0.25.
 	/// </summary>
-	[PunRPC]
+	[RPC]
 	void Mauu()
 	{
 		if (mau > 0) {
@@ -200,7 +200,7 @@ public class AlongJ : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void Aniim(bool gr, bool at, bool s1s, bool s2s, bool s3s, bool hurtt, bool diee, bool chett, float sp, bool st)
 	{
 
@@ -299,7 +299,7 @@ public class AlongJ : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void SK2K()
 	{
 		StartCoroutine (SKK2 ());
@@ -331,7 +331,7 @@ public class AlongJ : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void SK3K()
 	{
 		StartCoroutine (SKK3 ());
@@ -352,12 +352,12 @@ public class AlongJ : MonoBehaviour {
 		speed = 20f;
 	}
 
-	[PunRPC]
+	[RPC]
 	void AudiSk1()
 	{
 		ce.gameObject.GetComponent<AudioSource> ().Play ();
 	}
-	[PunRPC]
+	[RPC]
 	void AudiDau()
 	{
 		GetComponent<AudioSource> ().Play ();
@@ -372,7 +372,7 @@ public class AlongJ : MonoBehaviour {
 
 		if (col.tag == "danh") {
 		
-			GetComponent<NetworkView>().RPC ("AudiDau", RPCMode.All);
+			if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
 			int a = Random.Range (1, 9);
@@ -440,8 +440,9 @@ public class AlongJ : MonoBehaviour {
 				mybody.velocity = new Vector2 (-10, jumpHigh);
 		}
 
-		// Reads the SpriteRenderer of every collider entered. Either hurt tick clears stone.
-		if (col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
+		// Reads the SpriteRenderer of every collider entered that has one. Either hurt tick clears
+		// stone.
+		if (col.gameObject.GetComponent<SpriteRenderer> () != null && col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
 			stone=true;
 		}
 	}

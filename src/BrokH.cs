@@ -82,12 +82,11 @@ public class BrokH : MonoBehaviour {
             chet = true;
         }
 
-        // Every instance redraws the health bar each frame, sent to all players including ones
-        // joining later.
-        GetComponent<NetworkView>().RPC("Mauu", RPCMode.AllBuffered);
+        // Every instance redraws the health bar each frame, sent to all players.
+        GetComponent<NetworkView>().RPC("Mauu", RPCMode.All);
         // Only the owner sends animator state; other copies just mirror it.
         if (GetComponent<NetworkView>().isMine) {
-            GetComponent<NetworkView>().RPC("Aniim", RPCMode.AllBuffered, ground, att, sk1, sk3, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);
+            GetComponent<NetworkView>().RPC("Aniim", RPCMode.All, ground, att, sk1, sk3, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);
         }
 
 
@@ -175,7 +174,7 @@ public class BrokH : MonoBehaviour {
         #endregion
     }
 
-    [PunRPC]
+    [RPC]
     void Mauu() {
         if (mau > 0) {
             MMa.transform.localScale = new Vector3(mau / MauMax, 1, 1);
@@ -185,7 +184,7 @@ public class BrokH : MonoBehaviour {
     }
 
     #region ani
-    [PunRPC]
+    [RPC]
     void Aniim(bool gr, bool at, bool s1s,bool s3s,bool hurtt,bool diee,bool chett,float sp,bool st) {
         myanim.SetBool("ground", gr);
         myanim.SetBool("att", at);
@@ -248,10 +247,10 @@ public class BrokH : MonoBehaviour {
     public void Skill2() {
         if (ground && !hurt && !sk3 && !sk1) {
             t2 = 0;
-            GetComponent<NetworkView>().RPC("SK2K", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("SK2K", RPCMode.All);
         }
     }
-    [PunRPC]
+    [RPC]
     void SK2K() {
         myanim.SetTrigger("skil2");
         StartCoroutine(SKK2());
@@ -269,13 +268,13 @@ public class BrokH : MonoBehaviour {
     }
     public void Skill3() {
         if (ground && !hurt && !sk1) {
-            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
             t3 = 0;
             sk3 = true;
-            GetComponent<NetworkView>().RPC("SK3K", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("SK3K", RPCMode.All);
         }
     }
-    [PunRPC]
+    [RPC]
     void SK3K() {
         StartCoroutine(SKK3());
     }
@@ -341,19 +340,19 @@ public class BrokH : MonoBehaviour {
             BanClone7.transform.localScale = new Vector3(t, BanClone7.transform.localScale.y, 1);
         }
     }
-    [PunRPC]
+    [RPC]
     void AudiSk1() {
         ce.gameObject.GetComponent<AudioSource>().Play();
     }
     #endregion
-    [PunRPC]
+    [RPC]
     void AudiDau() {
        GetComponent<AudioSource>().Play();
     }
     void OnTriggerEnter2D(Collider2D col) {
        
         if (col.tag == "danh") {
-            GetComponent<NetworkView>().RPC("AudiDau", RPCMode.AllBuffered);
+            if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
             // Integer Range excludes the upper bound, so a is 1 to 8 and a knockdown with a full
@@ -423,9 +422,8 @@ public class BrokH : MonoBehaviour {
                 mybody.velocity = new Vector2(-10, jumpHigh);
             }
         }
-        // Runs for every trigger, so every trigger collider that reaches this line must carry a
-        // SpriteRenderer.
-        if (col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone") {
+        // Runs for every trigger; one without a SpriteRenderer leaves stone as it is.
+        if (col.gameObject.GetComponent<SpriteRenderer>() != null && col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone") {
             stone = true;
         }
     }

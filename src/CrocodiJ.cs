@@ -55,11 +55,11 @@ public class CrocodiJ : MonoBehaviour {
 		if (mau <= 0) {
 			chet = true;
 		}
-			GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.All);
 		if (GetComponent<NetworkView>().isMine){
 			// Only the owning copy broadcasts animator state. Abs keeps the speed parameter
 			// positive whichever way the fighter faces.
-			GetComponent<NetworkView>().RPC("Aniim", RPCMode.AllBuffered, ground, att, 
+			GetComponent<NetworkView>().RPC("Aniim", RPCMode.All, ground, att, 
 				sk1, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);
 		}
         ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
@@ -122,7 +122,7 @@ public class CrocodiJ : MonoBehaviour {
 		}
 
 	}
-	[PunRPC]
+	[RPC]
 	void Mauu(){
 		if (mau > 0) {
 			// Bar width is the health fraction, so mau 30 of MauMax 120 gives an x scale of 0.25.
@@ -131,7 +131,7 @@ public class CrocodiJ : MonoBehaviour {
 			MMa.transform.localScale = new Vector3 ( 0, 1, 1);
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void Aniim(bool gr,bool at,bool s1s, bool hurtt,bool diee, bool chett, float sp, bool st){
 		myanim.SetBool("ground", gr);
 		myanim.SetBool("att",at);
@@ -198,10 +198,10 @@ public class CrocodiJ : MonoBehaviour {
 	public void Skill2(){
 		if (ground && !hurt && !sk1) {
 			t2 = 0;
-			GetComponent<NetworkView> ().RPC ("SK2K", RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("SK2K", RPCMode.All);
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void SK2K(){
 			myanim.SetTrigger ("skil2");
 			StartCoroutine (BRINOLOR2 ());
@@ -224,10 +224,10 @@ public class CrocodiJ : MonoBehaviour {
 	public void Skill3(){
 		if (ground && !hurt && !sk1) {
 			t3 = 0;
-			GetComponent<NetworkView> ().RPC ("SK3K", RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("SK3K", RPCMode.All);
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void SK3K(){
 		myanim.SetTrigger ("skil2");
 		StartCoroutine (BRINOLOR3 ());
@@ -266,14 +266,14 @@ public class CrocodiJ : MonoBehaviour {
 		}
 
 	}
-	[PunRPC]
+	[RPC]
 	void AudiDau(){
 		GetComponent<AudioSource> ().Play ();
 	}
 	void OnTriggerEnter2D(Collider2D col)
 	{
 		if (col.tag == "danh") {
-			GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.AllBuffered);
+			if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
 			// Integer Random.Range excludes the top, so a is 1 to 8 and the launch happens with a

@@ -32,21 +32,21 @@ public class HealthEne : MonoBehaviour
 
     public static void TruMau()
     {
-        Net.RPC("TruMau1", RPCMode.AllBuffered, null);
+        Net.RPC("TruMau1", RPCMode.All, null);
     }
     public static void TruNhiuMau()
     {
-        Net.RPC("TruNhiuMau1", RPCMode.AllBuffered, null);
+        Net.RPC("TruNhiuMau1", RPCMode.All, null);
     }
 
-    [PunRPC]
+    [RPC]
     void TruMau1()
     {
         // The amount drained depends on the receiving client's frame time.
         Mau -= 1.5f * Time.deltaTime;
     }
 
-    [PunRPC]
+    [RPC]
     void TruNhiuMau1()
     {
         Mau -= 2.5f * Time.deltaTime;

@@ -109,13 +109,13 @@ public class LawH : MonoBehaviour {
 			chet = true;
 		}
 
-		GetComponent<NetworkView>().RPC ("Mauu", RPCMode.AllBuffered);
+		GetComponent<NetworkView>().RPC ("Mauu", RPCMode.All);
  
 		// Only the owner broadcasts animator state, so remote copies mirror it. The argument order
 		// must match Aniim.
 		if (GetComponent<NetworkView>().isMine) {
 
-			GetComponent<NetworkView>().RPC ("Aniim", RPCMode.AllBuffered, ground,att,sk,sk1,sk2,sk3,hurt,die,chet, Mathf.Abs (mybody.velocity.x),stone);
+			GetComponent<NetworkView>().RPC ("Aniim", RPCMode.All, ground,att,sk,sk1,sk2,sk3,hurt,die,chet, Mathf.Abs (mybody.velocity.x),stone);
 		}
 
 		// This runs after the send above, so the ground value sent is the previous frame's.
@@ -224,7 +224,7 @@ public class LawH : MonoBehaviour {
 	/// Bar width is health over maximum, e.g. 30 of 120 gives 0.25. At zero or below it is held at
 	/// 0.
 	/// </summary>
-	[PunRPC]
+	[RPC]
 	void Mauu()
 	{
 		if (mau > 0) {
@@ -234,7 +234,7 @@ public class LawH : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void Aniim(bool gr, bool at, bool ss, bool s1s, bool s2s, bool s3s, bool hurtt, bool diee, bool chett, float sp, bool st)
 	{
 		myanim.SetBool ("ground",gr);
@@ -299,14 +299,14 @@ public class LawH : MonoBehaviour {
 	{
 		if (ground && hurt == false && sk3 == false && sk2 == false) {
 			t1 = 0;
-			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.All);
 			sk = true;
 			sk1 = true;
-			GetComponent<NetworkView>().RPC ("SK1K", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("SK1K", RPCMode.All);
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void SK1K()
 	{
 		// Runs on every peer receiving the RPC, at this fighter's x and the prefab's own y and z.
@@ -317,14 +317,14 @@ public class LawH : MonoBehaviour {
 	{
 		if (ground && hurt == false && sk3 == false && sk1 == false) {
 			t2 = 0;
-			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.All);
 			sk = true;
 			sk2 = true;
-			GetComponent<NetworkView>().RPC ("SK2K", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("SK2K", RPCMode.All);
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void SK2K()
 	{
 		StartCoroutine (SKK2());
@@ -344,15 +344,15 @@ public class LawH : MonoBehaviour {
 	public void Skill3()
 	{
 		if (ground && hurt == false && sk1 == false && sk2 == false) {
-			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("AudiSk1", RPCMode.All);
 			t3 = 0;
 			sk = true;
 			sk3 = true;
-			GetComponent<NetworkView>().RPC ("SK3K", RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC ("SK3K", RPCMode.All);
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void SK3K()
 	{
 		StartCoroutine (SKK3());
@@ -374,13 +374,13 @@ public class LawH : MonoBehaviour {
 		}
 	}
 
-	[PunRPC]
+	[RPC]
 	void AudiSk1()
 	{
 		ce.gameObject.GetComponent<AudioSource>().Play();
 	}
 
-	[PunRPC]
+	[RPC]
 	void AudiDau()
 	{
 		GetComponent<AudioSource>().Play();
@@ -391,7 +391,7 @@ public class LawH : MonoBehaviour {
 
 		if (col.tag == "danh") {
 
-			GetComponent<NetworkView>().RPC ("AudiDau", RPCMode.AllBuffered);
+			if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
 
@@ -462,8 +462,8 @@ public class LawH : MonoBehaviour {
 			}
 		}
 
-		// Every trigger entered needs a SpriteRenderer, or this throws.
-		if (col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
+		// A trigger without a SpriteRenderer leaves stone as it is.
+		if (col.gameObject.GetComponent<SpriteRenderer> () != null && col.gameObject.GetComponent<SpriteRenderer> ().sortingLayerName == "stone") {
 			stone = true;
 		}
 

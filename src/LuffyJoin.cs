@@ -73,12 +73,12 @@ public class LuffyJoin : MonoBehaviour {
 		if (mau <= 0) {
 			chet = true;
 		}
-		GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.AllBuffered);
+		GetComponent<NetworkView> ().RPC ("Mauu", RPCMode.All);
 
 		if (GetComponent<NetworkView> ().isMine) {
 			// Only the owner sends animator state; the argument order must match Aniim's
 			// parameters.
-			GetComponent<NetworkView> ().RPC ("Aniim", RPCMode.AllBuffered, ground, att, sk1,sk2,sk3,hurt,die,chet,Mathf.Abs(mybody.velocity.x),stone);
+			GetComponent<NetworkView> ().RPC ("Aniim", RPCMode.All, ground, att, sk1,sk2,sk3,hurt,die,chet,Mathf.Abs(mybody.velocity.x),stone);
 
 		}
 
@@ -165,7 +165,7 @@ public class LuffyJoin : MonoBehaviour {
 
 
 	}
-	[PunRPC]
+	[RPC]
 	void Mauu(){
 		if (mau > 0) {
 			// Bar width is the health fraction, e.g. mau 30 of MauMax 120 gives x scale 0.25;
@@ -178,7 +178,7 @@ public class LuffyJoin : MonoBehaviour {
 
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void Aniim(bool gr,bool at,bool s1s,bool s2s,bool s3s,bool hurtt,bool diee,bool chett, float sp,bool st){
 		myanim.SetBool ("ground", gr);
 		myanim.SetBool ("att", at);
@@ -230,47 +230,47 @@ public class LuffyJoin : MonoBehaviour {
 		}
 
 		if (sk3) {
-			GetComponent<NetworkView>().RPC("GiapTan",RPCMode.AllBuffered);
+			GetComponent<NetworkView>().RPC("GiapTan",RPCMode.All);
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void GiapTan(){
 		Giap.GetComponent<Animator>().Play("attack");
 	}
 	public void Skill1(){
 		// The three skills exclude each other and need the fighter grounded and not hurt.
 		if (ground && !hurt && !sk3 && !sk2) {
-			GetComponent<NetworkView> ().RPC ("AudiSk1" ,RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("AudiSk1" ,RPCMode.All);
 			t1 = 0;
 			sk1 = true;
 		}
 	}
 	public void Skill2(){
 		if (ground && !hurt && !sk3 && !sk1) {
-			GetComponent<NetworkView> ().RPC ("AudiSk1" ,RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("AudiSk1" ,RPCMode.All);
 			t2 = 0;
 			sk2 = true;
 		}
 	}
 	public void Skill3(){
 		if (ground && !hurt && !sk1 && !sk2) {
-			GetComponent<NetworkView> ().RPC ("AudiSk1" ,RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("AudiSk1" ,RPCMode.All);
 			t3 = 0;
 			sk3 = true;
 		}
 	}
-	[PunRPC]
+	[RPC]
 	void AudiSk1(){
 		ce.gameObject.GetComponent<AudioSource>().Play ();
 	}
-	[PunRPC]
+	[RPC]
 	void AudiDau(){
 		GetComponent<AudioSource>().Play ();
 	}
 	void OnTriggerEnter2D(Collider2D col){
 		if (col.tag == "danh") {
 
-			GetComponent<NetworkView> ().RPC ("AudiDau" ,RPCMode.AllBuffered);
+			if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("AudiDau" ,RPCMode.All);
 
 			hurt = true;
 			hurt1 = true;
@@ -349,9 +349,9 @@ public class LuffyJoin : MonoBehaviour {
 
 		}
 
-		// Every trigger touched must carry a SpriteRenderer, since this is read for all tags;
-		// stone is set here; Update clears it while hurt1 or hurt2 is set.
-		if (col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone") {
+		// Read for all tags, where the trigger has a SpriteRenderer; stone is set here; Update
+		// clears it while hurt1 or hurt2 is set.
+		if (col.gameObject.GetComponent<SpriteRenderer>() != null && col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone") {
 			stone = true;
 
 		}

@@ -98,13 +98,13 @@ public class NamiJoin : MonoBehaviour
 
 
         // Every peer, including this one, rescales the bar from its local mau.
-        GetComponent<NetworkView>().RPC("Mauu", RPCMode.AllBuffered);
+        GetComponent<NetworkView>().RPC("Mauu", RPCMode.All);
 
         if (GetComponent<NetworkView>().isMine)
         {
             // Only the owner broadcasts. Argument order must match Aniim's parameters. Horizontal
             // speed is sent unsigned.
-            GetComponent<NetworkView>().RPC("Aniim", RPCMode.AllBuffered, ground, att, sk1, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);
+            GetComponent<NetworkView>().RPC("Aniim", RPCMode.All, ground, att, sk1, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);
 
         }
 
@@ -203,7 +203,7 @@ public class NamiJoin : MonoBehaviour
 
 
 
-    [PunRPC]
+    [RPC]
     void Mauu()
     {
         // Bar width equals mau / MauMax. For example, 45 of 60 gives 0.75. It is floored at 0.
@@ -218,7 +218,7 @@ public class NamiJoin : MonoBehaviour
 
     }
 
-    [PunRPC]
+    [RPC]
     void Aniim(bool gr, bool at, bool s1s, bool hurtt, bool diee, bool chett, float sp, bool st)
     {
         myanim.SetBool("ground", gr);
@@ -299,18 +299,18 @@ public class NamiJoin : MonoBehaviour
                 sk1 = true;
 
 
-                GetComponent<NetworkView>().RPC("AudiBan", RPCMode.AllBuffered);
-                GetComponent<NetworkView>().RPC("SK1K", RPCMode.AllBuffered);
+                GetComponent<NetworkView>().RPC("AudiBan", RPCMode.All);
+                GetComponent<NetworkView>().RPC("SK1K", RPCMode.All);
             }
         }
     }
 
-    [PunRPC]
+    [RPC]
     void AudiBan()
     {
         ban.gameObject.GetComponent<AudioSource>().Play();
     }
-    [PunRPC]
+    [RPC]
     void SK1K()
     {
         myanim.SetTrigger("skil1");
@@ -348,12 +348,12 @@ public class NamiJoin : MonoBehaviour
             if (sk1 == false)
             {
                 t2 = 0;
-                GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
-                GetComponent<NetworkView>().RPC("SK2K", RPCMode.AllBuffered);
+                GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+                GetComponent<NetworkView>().RPC("SK2K", RPCMode.All);
             }
         }
     }
-    [PunRPC]
+    [RPC]
     void SK2K()
     {
         myanim.SetTrigger("skil2");
@@ -383,16 +383,16 @@ public class NamiJoin : MonoBehaviour
             {
                 if (sk1 == false)
                 {
-                    GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
+                    GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
 
                     t3 = 0;
-                    GetComponent<NetworkView>().RPC("SK3K", RPCMode.AllBuffered);
+                    GetComponent<NetworkView>().RPC("SK3K", RPCMode.All);
                 }
             }
         }
     }
 
-    [PunRPC]
+    [RPC]
     void SK3K()
     {
         myanim.SetTrigger("skil3");
@@ -432,26 +432,26 @@ public class NamiJoin : MonoBehaviour
 
     }
 
-    [PunRPC]
+    [RPC]
     void AudiSk1()
     {
         ce.gameObject.GetComponent<AudioSource>().Play();
     }
 
-    [PunRPC]
+    [RPC]
     void AudiDau()
     {
         GetComponent<AudioSource>().Play();
     }
     /// <summary>
-    /// Every peer handles enter hits without an ownership check.
+    /// Every peer handles enter hits without an ownership check; only the owner sends the hit sound.
     /// </summary>
     void OnTriggerEnter2D(Collider2D col)
     {
 
         if (col.tag == "danh")
         {
-            GetComponent<NetworkView>().RPC("AudiDau", RPCMode.AllBuffered);
+            if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
 
@@ -558,7 +558,7 @@ public class NamiJoin : MonoBehaviour
         }
 
 
-        if (col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone")
+        if (col.gameObject.GetComponent<SpriteRenderer>() != null && col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone")
         {
             stone = true;
         }

@@ -62,9 +62,9 @@ public class UsopHost : MonoBehaviour
         }
         //---------------------------------------------
         if (mau <= 0) chet = true;
-        GetComponent<NetworkView>().RPC("Mauu", RPCMode.AllBuffered);
+        GetComponent<NetworkView>().RPC("Mauu", RPCMode.All);
         //--------------------------------------------- all
-        if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("Aniim", RPCMode.AllBuffered, ground, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);        
+        if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("Aniim", RPCMode.All, ground, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);        
         //------hoat ao----------------------------------
         ground = (bool)Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
         // Input moves the body only while it is not hurt, not knocked down and not pinned to a
@@ -128,14 +128,14 @@ public class UsopHost : MonoBehaviour
         }
     }
     //--------------------------------------
-    [PunRPC]
+    [RPC]
     void Mauu()
     {
         // The bar width is the health fraction, clamped to zero; mau 30 of MauMax 120 gives a
         // scale of 0.25.
         if (mau > 0) MMa.transform.localScale = new Vector3((mau / MauMax), 1, 1); else MMa.transform.localScale = new Vector3(0, 1, 1);
     }
-    [PunRPC]
+    [RPC]
     void Aniim(bool gr, bool hurtt, bool diee, bool chett, float sp, bool st)
     {
         myanim.SetBool("ground", gr);
@@ -186,11 +186,11 @@ public class UsopHost : MonoBehaviour
         if (att == false && hurt == false && die == false && chet == false)
         {
             att = true;
-            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
-            GetComponent<NetworkView>().RPC("Danhh", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+            GetComponent<NetworkView>().RPC("Danhh", RPCMode.All);
         }
     }
-    [PunRPC]
+    [RPC]
     void Danhh()
     {
         myanim.SetTrigger("att");
@@ -220,13 +220,13 @@ public class UsopHost : MonoBehaviour
         {
             t1 = 0;
             //--------------------
-            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
-            GetComponent<NetworkView>().RPC("Danhh1", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+            GetComponent<NetworkView>().RPC("Danhh1", RPCMode.All);
             //--------------------
         }
 
     }
-    [PunRPC]
+    [RPC]
     void Danhh1()
     {
         myanim.SetTrigger("skil1");
@@ -274,19 +274,19 @@ public class UsopHost : MonoBehaviour
         {
             t2 = 0;
             //--------------------
-            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
-            GetComponent<NetworkView>().RPC("Danhh2", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+            GetComponent<NetworkView>().RPC("Danhh2", RPCMode.All);
             //--------------------
         }
 
     }
-    [PunRPC]
+    [RPC]
     void Danhh2()
     {
-        GetComponent<NetworkView>().RPC("Da", RPCMode.AllBuffered);
+        if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("Da", RPCMode.All);
         StartCoroutine(SKK2());
     }
-    [PunRPC]
+    [RPC]
     void Da()
     {
         myanim.SetTrigger("att");
@@ -327,11 +327,11 @@ public class UsopHost : MonoBehaviour
     }
     public void Skill3()
     {
-        if (hurt == false)
+        if (hurt == false && die == false && chet == false)
         {
             //--------------------
-            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.AllBuffered);
-            GetComponent<NetworkView>().RPC("Danhh3", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+            GetComponent<NetworkView>().RPC("Danhh3", RPCMode.All);
             //--------------------
 
             mybody.velocity = new Vector2(0, jumpHigh * 1.5f);
@@ -339,7 +339,7 @@ public class UsopHost : MonoBehaviour
         }
 
     }
-    [PunRPC]
+    [RPC]
     void Danhh3()
     {
         myanim.SetTrigger("skil3");
@@ -349,7 +349,7 @@ public class UsopHost : MonoBehaviour
     {
         // Skill 3 also triggers the basic attack, so one basic shot fires along with the skil3
         // projectile, both half a second later.
-        GetComponent<NetworkView>().RPC("Danhh", RPCMode.AllBuffered);
+        if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("Danhh", RPCMode.All);
         yield return new WaitForSeconds(0.5f);
         GameObject BanClone = (GameObject)Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
@@ -359,14 +359,14 @@ public class UsopHost : MonoBehaviour
             BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
         }
     }
-    [PunRPC]
+    [RPC]
     void AudiSk1()
     {
         // The skill sound plays from the AudioSource on ce, while the hit sound uses this object's
         // own AudioSource.
         ce.gameObject.GetComponent<AudioSource>().Play();
     }
-    [PunRPC]
+    [RPC]
     void AudiDau()
     {
         GetComponent<AudioSource>().Play();
@@ -376,7 +376,7 @@ public class UsopHost : MonoBehaviour
     {
         if (col.tag == "danh")
         {
-            GetComponent<NetworkView>().RPC("AudiDau", RPCMode.AllBuffered);
+            if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
             // Random.Range with ints excludes the upper bound, so a is 1 to 8 and a full launch
@@ -474,8 +474,8 @@ public class UsopHost : MonoBehaviour
                 mybody.velocity = new Vector2(-10, jumpHigh);
             }
         }
-        // Every trigger this body enters must have a SpriteRenderer, or this lookup throws.
-        if (col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone")
+        // A trigger without a SpriteRenderer leaves stone as it is.
+        if (col.gameObject.GetComponent<SpriteRenderer>() != null && col.gameObject.GetComponent<SpriteRenderer>().sortingLayerName == "stone")
         {
             stone = true;
         }
