@@ -11,6 +11,7 @@ public class AceH : MonoBehaviour
 	Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 	bool R, L;
 	public bool ground;
 	public bool doubleJump;
@@ -47,6 +48,8 @@ public class AceH : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		startSpeed = speed;
+		startJumpHigh = jumpHigh;
 
 		// Health starts full. t1..t3 start at 0, so every skill begins on cooldown until DK10 sees
 		// tN reach maxN.
@@ -135,8 +138,8 @@ public class AceH : MonoBehaviour
 		} else {
 			demSkil2 = 0;
 		}
-		// These run every frame and overwrite inspector values: speed and jump are 0 during sk3,
-		// otherwise 10 and 12. The knockback and attack lunge read speed, so they are zero during
+		// These run every frame: speed and jump are 0 during sk3, otherwise their inspector
+		// values. The knockback and attack lunge read speed, so they are zero during
 		// sk3.
 		if (sk3) {
 			speed = 0;
@@ -147,8 +150,8 @@ public class AceH : MonoBehaviour
 				sk3 = false;
 			}
 		} else {
-			speed = 10;
-			jumpHigh = 12;
+			speed = startSpeed;
+			jumpHigh = startJumpHigh;
 			demSkil3 = 0;
 		}
 		// Timed damage is 1.5 per second for hu1 seconds, e.g. hu1 = 2 costs 3 health. hurt1 and

@@ -11,6 +11,7 @@ public class AceJ : MonoBehaviour
 	Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 	bool R, L;
 	public bool ground;
 	public bool doubleJump;
@@ -46,6 +47,8 @@ public class AceJ : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		startSpeed = speed;
+		startJumpHigh = jumpHigh;
 
 
 		// Health starts full and t1..t3 at 0, so every skill begins on cooldown.
@@ -131,8 +134,7 @@ public class AceJ : MonoBehaviour
 		} else {
 			demSkil2 = 0;
 		}
-		// Overwrites inspector values every frame: speed and jump are 0 during sk3, otherwise 10
-		// and 12. This also zeroes the knockback and lunge during sk3.
+		// Runs every frame: speed and jump are 0 during sk3, otherwise their inspector values. This also zeroes the knockback and lunge during sk3.
 		if (sk3) {
 			speed = 0;
 			jumpHigh = 0;
@@ -142,8 +144,8 @@ public class AceJ : MonoBehaviour
 				sk3 = false;
 			}
 		} else {
-			speed = 10;
-			jumpHigh = 12;
+			speed = startSpeed;
+			jumpHigh = startJumpHigh;
 			demSkil3 = 0;
 		}
 		// Loses 1.5 health per second for hu1 seconds, e.g. hu1 = 2 costs 3. Both timers can stack

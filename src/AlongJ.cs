@@ -13,6 +13,7 @@ public class AlongJ : MonoBehaviour {
 	private Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float startSpeed;
 
 	/// <summary>
 	/// Set by Left and Right and cleared only by Thooi, so a move continues every frame until Thooi
@@ -63,6 +64,7 @@ public class AlongJ : MonoBehaviour {
 	public GameObject MMa;
 	// Use this for initialization
 	void Start () {
+		startSpeed = speed;
 		// Mauu divides by MauMax, so it must be nonzero.
 		mau = MauMax;
 		t1=0;
@@ -140,9 +142,9 @@ public class AlongJ : MonoBehaviour {
 		if (sk3) {
 			demSkil3+=Time.deltaTime;
 			if (demSkil3 > 4) {
-				// Ending skill 3 sets speed to 10, replacing the 20 set in SKK3, whatever the
-				// Inspector value was.
-				speed = 10f;
+				// Ending skill 3 sets speed back to its inspector value, replacing the 20 set in
+				// SKK3.
+				speed = startSpeed;
 				demSkil3=0f;
 				sk3 = false;
 			}

@@ -11,6 +11,7 @@ public class ChopJoi : MonoBehaviour {
 	public GameObject Giap;
 	public float speed;
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 	bool R, L;
 	public bool ground = false;
 	public bool doubleJump;
@@ -36,6 +37,8 @@ public class ChopJoi : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		startSpeed = speed;
+		startJumpHigh = jumpHigh;
 		// MMa is the object tagged "Mau1", while ChopeH uses "Mau", so each class drives its own
 		// bar.
 		mau = MauMax;
@@ -107,8 +110,8 @@ public class ChopJoi : MonoBehaviour {
 		} else {
 				demSkil2 = 0;
 		}
-		// sk3 runs 10 s at speed 4 with jump height 0. Otherwise speed and jumpHigh are forced to
-		// 10 and 12 every frame, overwriting inspector values.
+		// sk3 runs 10 s at speed 4 with jump height 0. Otherwise speed and jumpHigh are set back to
+		// their inspector values every frame.
 		if (sk3 == true) {
 			speed = 4;
 			jumpHigh = 0;
@@ -119,8 +122,8 @@ public class ChopJoi : MonoBehaviour {
 			}
 
 		} else {
-			speed = 10;
-			jumpHigh = 12;
+			speed = startSpeed;
+			jumpHigh = startJumpHigh;
 			demSkil3 = 0;
 		}
 		// Drains 1.5 mau per second for hu1 seconds; hu1 = 2 costs 3 mau. hurt1 and hurt2 can run

@@ -12,6 +12,7 @@ public class ChopeH : MonoBehaviour {
 	public GameObject Giap;
 	public float speed;
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 	bool R, L;
 	public bool ground = false;
 	public bool doubleJump;
@@ -38,6 +39,8 @@ public class ChopeH : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		startSpeed = speed;
+		startJumpHigh = jumpHigh;
 		mau = MauMax;
 		t1 = 0;
 		t2 = 0;
@@ -112,8 +115,8 @@ public class ChopeH : MonoBehaviour {
 		} else {
 				demSkil2 = 0;
 		}
-		// sk3 runs 10 s at speed 4 with jump height 0. Otherwise speed and jumpHigh are forced to
-		// 10 and 12 every frame, overwriting inspector values.
+		// sk3 runs 10 s at speed 4 with jump height 0. Otherwise speed and jumpHigh are set back to
+		// their inspector values every frame.
 		if (sk3 == true) {
 			speed = 4;
 			jumpHigh = 0;
@@ -124,8 +127,8 @@ public class ChopeH : MonoBehaviour {
 			}
 
 		} else {
-			speed = 10;
-			jumpHigh = 12;
+			speed = startSpeed;
+			jumpHigh = startJumpHigh;
 			demSkil3 = 0;
 		}
 		// Drains 1.5 mau per second for hu1 seconds; hu1 = 2 costs 3 mau. Both hurt timers can run

@@ -14,6 +14,7 @@ public class CrocodiH : MonoBehaviour
 
     public float speed;
     public float jumpHigh;
+    float startSpeed, startJumpHigh;
 
     private bool R;
     private bool L;
@@ -59,6 +60,8 @@ public class CrocodiH : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        startSpeed = speed;
+        startJumpHigh = jumpHigh;
         // Health starts full; the health bar is scaled by mau / MauMax.
         mau = MauMax;
         t1 = 0;
@@ -129,8 +132,7 @@ public class CrocodiH : MonoBehaviour
         }
 
         // Skill1 roots the fighter by zeroing speed and jump for just over 1 second. The else
-        // branch rewrites 10 and 12 every frame, so values set in the Inspector for speed and
-        // jumpHigh do not last.
+        // branch sets their inspector values back every frame.
         if (sk1)
         {
             speed = 0;
@@ -144,8 +146,8 @@ public class CrocodiH : MonoBehaviour
         }
         else
         {
-            speed = 10;
-            jumpHigh = 12;
+            speed = startSpeed;
+            jumpHigh = startJumpHigh;
             demSkil1 = 0;
         }
         // Damage over time at 1.5 per second. For example, if hu1 is 2, about 3 health is lost

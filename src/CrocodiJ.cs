@@ -11,6 +11,7 @@ public class CrocodiJ : MonoBehaviour {
 	private Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 	bool R;
 	bool L;
 	public bool ground;
@@ -36,6 +37,8 @@ public class CrocodiJ : MonoBehaviour {
 	public GameObject MMa;
 
 	void Start () {
+        startSpeed = speed;
+        startJumpHigh = jumpHigh;
         mau = MauMax;
 		t1 = 0;
 		t2 = 0;
@@ -80,8 +83,8 @@ public class CrocodiJ : MonoBehaviour {
 				att = false;
 			}
 		}
-		// Skill1 roots the fighter for just over 1 second. speed and jumpHigh are rewritten every
-		// frame, so values set in the Inspector are replaced by 10 and 12.
+		// Skill1 roots the fighter for just over 1 second. Otherwise speed and jumpHigh are set
+		// back to their inspector values every frame.
 		if (sk1 == true) {
 			speed = 0;
 			jumpHigh = 0;
@@ -91,8 +94,8 @@ public class CrocodiJ : MonoBehaviour {
 				sk1 = false;
 			}
 		} else {
-			speed = 10;
-			jumpHigh = 12;
+			speed = startSpeed;
+			jumpHigh = startJumpHigh;
 			demSkil1 = 0;
 		}
 		// Drains 1.5 health per second until ht1 passes hu1, so hu1 = 2 costs about 3 health. A

@@ -10,6 +10,7 @@ public class RobinHo : MonoBehaviour {
     Animator myanim;
     public float speed;
     public float jumpHigh;
+    float startSpeed, startJumpHigh;
     bool R;
     bool L;
     public bool ground;
@@ -44,6 +45,8 @@ public class RobinHo : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
+        startSpeed = speed;
+        startJumpHigh = jumpHigh;
         mau = MauMax;
         t1 = 0;
         t2 = 0;
@@ -110,7 +113,7 @@ public class RobinHo : MonoBehaviour {
             }
         }
         // Skill 3 roots the fighter for 1.5 s by zeroing speed and jumpHigh. Outside it, both are
-        // rewritten to 10 and 12 every frame, so inspector values do not last.
+        // set back to their inspector values every frame.
         if (sk3)
         {
             speed = 0;
@@ -124,8 +127,8 @@ public class RobinHo : MonoBehaviour {
         }
         else
         {
-            speed = 10;
-            jumpHigh = 12;
+            speed = startSpeed;
+            jumpHigh = startJumpHigh;
             demSkil3 = 0;
         }
         // hurt1 drains 1.5 health per second for hu1 seconds, so hu1 = 2 costs 3 health. Only this

@@ -12,6 +12,7 @@ public class SanjiH : MonoBehaviour {
 	public GameObject Pla;
 	public float speed;
 	public float jumpHigh;
+	float startSpeed;
 	bool R,L;
 	public bool ground, doubleJump;
 	public Transform ce;
@@ -37,6 +38,7 @@ public class SanjiH : MonoBehaviour {
 	public GameObject MMa;
 	// Use this for initialization
 	void Start () {
+		startSpeed = speed;
 		mau = MauMax;
 		t1 = 0;
 		t2 = 0;
@@ -120,11 +122,11 @@ public class SanjiH : MonoBehaviour {
 			//skill3
 			if (sk3 == true) {
 				
-				// After 4 seconds speed goes back to 10, whatever the Inspector held, which undoes
-				// the 20 set in SKK3.
+				// After 4 seconds speed goes back to its inspector value, which undoes the 20 set in
+				// SKK3.
 				demSkil3 += Time.deltaTime;
 				if (demSkil3 > 4) {
-					speed = 10;
+					speed = startSpeed;
 					demSkil3 = 0;
 					sk3 = false;
 				}

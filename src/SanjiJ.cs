@@ -7,6 +7,7 @@ public class SanjiJ : MonoBehaviour {
     private Animator myanim;
     public float speed;
     public float jumpHigh;
+    float startSpeed;
     bool R, L;
     public bool ground;
     public bool doubleJump;
@@ -38,6 +39,7 @@ public class SanjiJ : MonoBehaviour {
     public GameObject MMa;
     
 	void Start () {
+        startSpeed = speed;
         mau = MauMax;
         t1 = 0;
         t2 = 0; t3 = 0;
@@ -125,8 +127,8 @@ public class SanjiJ : MonoBehaviour {
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 4)
             {
-                // Restores the speed that SKK3 raised to 20; this assumes a base speed of 10.
-                speed = 10;
+                // Restores the inspector speed that SKK3 raised to 20.
+                speed = startSpeed;
                 demSkil3 = 0;
                 sk3 = false;
             }
