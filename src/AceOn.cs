@@ -8,6 +8,7 @@ public class AceOn : MonoBehaviour {
 
 	public float speed;
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 
 
 	bool R;
@@ -69,6 +70,8 @@ public class AceOn : MonoBehaviour {
 	float dashWindow = 0.5f;
 	// Use this for initialization
 	void Start () {
+		startSpeed = speed;
+		startJumpHigh = jumpHigh;
 		mau = MauMax;
 		t1 = 0;
 		t2 = 0;
@@ -107,14 +110,13 @@ public class AceOn : MonoBehaviour {
 			chet = true;
 		}
 
-		GetComponent<PhotonView>().RPC("Mauu",PhotonTargets.AllBuffered);
+		GetComponent<PhotonView>().RPC("Mauu",PhotonTargets.All);
 
 		if (GetComponent<PhotonView>().isMine)
 		{
-			// Only the owner sends animator state, and every client applies it in Aniim, later
-			// joiners included through the buffer. Speed is sent as the absolute x velocity, so it
-			// is never negative.
-			GetComponent<PhotonView>().RPC("Aniim",PhotonTargets.AllBuffered , ground , att , sk1 , sk2 , sk3 , hurt , die , hoi , chet , Mathf.Abs(mybody.velocity.x));
+			// Only the owner sends animator state, and every client applies it in Aniim. Speed is
+			// sent as the absolute x velocity, so it is never negative.
+			GetComponent<PhotonView>().RPC("Aniim",PhotonTargets.All , ground , att , sk1 , sk2 , sk3 , hurt , die , hoi , chet , Mathf.Abs(mybody.velocity.x));
 		}
 		
 		// This is sampled after the send above, so the animator gets the ground value from the
@@ -197,8 +199,8 @@ public class AceOn : MonoBehaviour {
 			demSkil1 = 0;
 		}
 
-		// Movement and jumping are zeroed for just over 1 s. Afterwards they are set to 10 and 12,
-		// whatever they held before.
+		// Movement and jumping are zeroed for just over 1 s. Afterwards they get back the values
+		// they held at Start.
 		if (sk2)
 		{
 			speed = 0;
@@ -207,8 +209,8 @@ public class AceOn : MonoBehaviour {
 			demSkil2 += Time.deltaTime;
 			if (demSkil2 > 1)
 			{
-				speed = 10;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil2 = 0;
 				sk2 = false;
 			}
@@ -230,8 +232,8 @@ public class AceOn : MonoBehaviour {
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 1.5f)
 			{
-				speed = 10;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil3 = 0;
 				sk3 = false;
 			}
@@ -421,7 +423,7 @@ public class AceOn : MonoBehaviour {
 		{
 			t3 = 0;
 			sk3 = true;
-			GetComponent<PhotonView>().RPC("SKK3",PhotonTargets.AllBuffered);
+			GetComponent<PhotonView>().RPC("SKK3",PhotonTargets.All);
 		}
 	}
 
@@ -453,7 +455,10 @@ public class AceOn : MonoBehaviour {
 	{
 		if(col.tag == "danh")
 			{
-				GetComponent<PhotonView>().RPC("AudiDau",PhotonTargets.AllBuffered);
+				if (GetComponent<PhotonView>().isMine)
+				{
+					GetComponent<PhotonView>().RPC("AudiDau",PhotonTargets.All);
+				}
 
 				hurt = true;
 				hurt1 = true;

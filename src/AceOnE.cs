@@ -8,6 +8,7 @@ public class AceOnE : MonoBehaviour {
 
 	public float speed;
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 
 
 	bool R;
@@ -69,6 +70,8 @@ public class AceOnE : MonoBehaviour {
 	float dashWindow = 0.5f;
 	// Use this for initialization
 	void Start () {
+		startSpeed = speed;
+		startJumpHigh = jumpHigh;
 		mau = MauMax;
 		t1 = 0;
 		t2 = 0;
@@ -101,14 +104,13 @@ public class AceOnE : MonoBehaviour {
 			chet = true;
 		}
 
-		GetComponent<PhotonView>().RPC("Mauu",PhotonTargets.AllBuffered);
+		GetComponent<PhotonView>().RPC("Mauu",PhotonTargets.All);
 
 		if (GetComponent<PhotonView>().isMine)
 		{
-			// Only the owner sends animator state, and every client applies it in Aniim, later
-			// joiners included through the buffer. Speed is sent as the absolute x velocity, so it
-			// is never negative.
-			GetComponent<PhotonView>().RPC("Aniim",PhotonTargets.AllBuffered , ground , att , sk1 , sk2 , sk3 , hurt , die , hoi , chet , Mathf.Abs(mybody.velocity.x));
+			// Only the owner sends animator state, and every client applies it in Aniim. Speed is
+			// sent as the absolute x velocity, so it is never negative.
+			GetComponent<PhotonView>().RPC("Aniim",PhotonTargets.All , ground , att , sk1 , sk2 , sk3 , hurt , die , hoi , chet , Mathf.Abs(mybody.velocity.x));
 		}
 		
 		// This is sampled after the send above, so the animator gets the ground value from the
@@ -191,8 +193,8 @@ public class AceOnE : MonoBehaviour {
 			demSkil1 = 0;
 		}
 
-		// Movement and jumping are zeroed for just over 1 s. Afterwards they are set to 10 and 12,
-		// whatever they held before.
+		// Movement and jumping are zeroed for just over 1 s. Afterwards they get back the values
+		// they held at Start.
 		if (sk2)
 		{
 			speed = 0;
@@ -201,8 +203,8 @@ public class AceOnE : MonoBehaviour {
 			demSkil2 += Time.deltaTime;
 			if (demSkil2 > 1)
 			{
-				speed = 10;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil2 = 0;
 				sk2 = false;
 			}
@@ -224,8 +226,8 @@ public class AceOnE : MonoBehaviour {
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 1.5f)
 			{
-				speed = 10;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil3 = 0;
 				sk3 = false;
 			}
@@ -415,7 +417,7 @@ public class AceOnE : MonoBehaviour {
 		{
 			t3 = 0;
 			sk3 = true;
-			GetComponent<PhotonView>().RPC("SKK3",PhotonTargets.AllBuffered);
+			GetComponent<PhotonView>().RPC("SKK3",PhotonTargets.All);
 		}
 	}
 
@@ -447,7 +449,10 @@ public class AceOnE : MonoBehaviour {
 	{
 		if(col.tag == "danh")
 			{
-				GetComponent<PhotonView>().RPC("AudiDau",PhotonTargets.AllBuffered);
+				if (GetComponent<PhotonView>().isMine)
+				{
+					GetComponent<PhotonView>().RPC("AudiDau",PhotonTargets.All);
+				}
 
 				hurt = true;
 				hurt1 = true;

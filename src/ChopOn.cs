@@ -12,6 +12,7 @@ public class ChopOn : MonoBehaviour {
 	Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 	bool R, L;
 	public bool ground ;
 	public bool doubleJump ;
@@ -40,6 +41,8 @@ public class ChopOn : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		startSpeed = speed;
+		startJumpHigh = jumpHigh;
 		mau = MauMax;
 		t1 = 0;
 		t2 = 0;
@@ -72,12 +75,12 @@ public class ChopOn : MonoBehaviour {
 
 
 		// Sent to every client each frame. Each copy scales its own bar from its local mau.
-		GetComponent<PhotonView>().RPC("Mauu",PhotonTargets.AllBuffered);
+		GetComponent<PhotonView>().RPC("Mauu",PhotonTargets.All);
 
 		// Only the owner broadcasts animator state. The argument order must match the Aniim
 		// parameters.
 		if (GetComponent<PhotonView> ().isMine) {
-			GetComponent<PhotonView> ().RPC ("Aniim", PhotonTargets.AllBuffered,ground,att, sk1, sk2, sk3,hurt,die,hoi,chet, Mathf.Abs (mybody.velocity.x));
+			GetComponent<PhotonView> ().RPC ("Aniim", PhotonTargets.All,ground,att, sk1, sk2, sk3,hurt,die,hoi,chet, Mathf.Abs (mybody.velocity.x));
 		}
 
 		// Grounding is tested after the broadcast, so Aniim carries the previous frame's value.
@@ -145,14 +148,14 @@ public class ChopOn : MonoBehaviour {
 			demSkil2 = 0;
 		}
 		// Skill 3 drops speed to 5 and jump height to 0 for 7 s. Afterwards speed and jumpHigh
-		// become 10 and 12, whatever values they started with.
+		// get back the values they held at Start.
 		if (sk3 == true) {
 			speed = 5;
 			jumpHigh = 0;
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 7f) {
-				speed = 10f;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil3 = 0;
 				sk3 = false;
 			}
@@ -280,8 +283,8 @@ public class ChopOn : MonoBehaviour {
 		if (hurt == false && sk3 == false && sk2 == false && hoi == false && ground==true) {
 			t1 = 0;	
 			sk1 = true;
-			// Buffered to all clients so the lunge also runs on copies that join later.
-			GetComponent<PhotonView> ().RPC ("SKK1", PhotonTargets.AllBuffered);
+			// Sent to all clients so the lunge runs on every copy.
+			GetComponent<PhotonView> ().RPC ("SKK1", PhotonTargets.All);
 		}
 	}
 	[PunRPC]
@@ -307,7 +310,7 @@ public class ChopOn : MonoBehaviour {
 		if (hurt == false && sk3 == false && sk1 == false && hoi == false && ground == true) {
 			t2 = 0;	
 			sk2 = true;
-			GetComponent<PhotonView> ().RPC ("SKK2", PhotonTargets.AllBuffered);
+			GetComponent<PhotonView> ().RPC ("SKK2", PhotonTargets.All);
 		}
 	}
 	[PunRPC]
@@ -340,7 +343,9 @@ public class ChopOn : MonoBehaviour {
 	}
 	void OnTriggerEnter2D(Collider2D col){
 		if (col.tag == "danh") {
-			GetComponent<PhotonView>().RPC ("AudiDau",PhotonTargets.AllBuffered);
+			if (GetComponent<PhotonView> ().isMine) {
+				GetComponent<PhotonView>().RPC ("AudiDau",PhotonTargets.All);
+			}
 			hurt = true;
 			hurt1 = true;
 			// The integer Range excludes 9, giving 1 to 8, so one hit in eight sets die and

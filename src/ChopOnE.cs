@@ -12,6 +12,7 @@ public class ChopOnE : MonoBehaviour {
 	Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 	bool R, L;
 	public bool ground ;
 	public bool doubleJump ;
@@ -39,6 +40,8 @@ public class ChopOnE : MonoBehaviour {
 	public GameObject MMa;
 	// Use this for initialization
 	void Start () {
+		startSpeed = speed;
+		startJumpHigh = jumpHigh;
 		mau = MauMax;
 		t1 = 0;
 		t2 = 0;
@@ -68,12 +71,12 @@ public class ChopOnE : MonoBehaviour {
 
 
 		// Each copy scales its own bar from its local mau.
-		GetComponent<PhotonView>().RPC("Mauu",PhotonTargets.AllBuffered);
+		GetComponent<PhotonView>().RPC("Mauu",PhotonTargets.All);
 
 		// Only the owner broadcasts, and the argument order must match Aniim. ground is sampled
 		// after this call.
 		if (GetComponent<PhotonView> ().isMine) {
-			GetComponent<PhotonView> ().RPC ("Aniim", PhotonTargets.AllBuffered,ground,att, sk1, sk2, sk3,hurt,die,hoi,chet, Mathf.Abs (mybody.velocity.x));
+			GetComponent<PhotonView> ().RPC ("Aniim", PhotonTargets.All,ground,att, sk1, sk2, sk3,hurt,die,hoi,chet, Mathf.Abs (mybody.velocity.x));
 		}
 
 		ground = Physics2D.OverlapCircle (ce.transform.position, 0.1f, las);
@@ -137,14 +140,14 @@ public class ChopOnE : MonoBehaviour {
 		} else {
 			demSkil2 = 0;
 		}
-		// After 7 s, speed and jumpHigh are set to 10 and 12 regardless of their earlier values.
+		// After 7 s, speed and jumpHigh get back the values they held at Start.
 		if (sk3 == true) {
 			speed = 5;
 			jumpHigh = 0;
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 7f) {
-				speed = 10f;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil3 = 0;
 				sk3 = false;
 			}
@@ -266,8 +269,8 @@ public class ChopOnE : MonoBehaviour {
 		if (hurt == false && sk3 == false && sk2 == false && hoi == false && ground==true) {
 			t1 = 0;	
 			sk1 = true;
-			// Buffered so copies that join later also run the lunge.
-			GetComponent<PhotonView> ().RPC ("SKK1", PhotonTargets.AllBuffered);
+			// Sent to all so every copy runs the lunge.
+			GetComponent<PhotonView> ().RPC ("SKK1", PhotonTargets.All);
 		}
 	}
 	[PunRPC]
@@ -292,7 +295,7 @@ public class ChopOnE : MonoBehaviour {
 		if (hurt == false && sk3 == false && sk1 == false && hoi == false && ground == true) {
 			t2 = 0;	
 			sk2 = true;
-			GetComponent<PhotonView> ().RPC ("SKK2", PhotonTargets.AllBuffered);
+			GetComponent<PhotonView> ().RPC ("SKK2", PhotonTargets.All);
 		}
 	}
 	[PunRPC]
@@ -325,7 +328,9 @@ public class ChopOnE : MonoBehaviour {
 	}
 	void OnTriggerEnter2D(Collider2D col){
 		if (col.tag == "danh") {
-			GetComponent<PhotonView>().RPC ("AudiDau",PhotonTargets.AllBuffered);
+			if (GetComponent<PhotonView> ().isMine) {
+				GetComponent<PhotonView>().RPC ("AudiDau",PhotonTargets.All);
+			}
 			hurt = true;
 			hurt1 = true;
 			// Qualified because System also defines Random. The integer Range yields 1 to 8, a

@@ -19,6 +19,7 @@ public class DofOn : MonoBehaviour
     Animator myanim;
     public float speed;
     public float jumpHigh;
+    float startSpeed, startJumpHigh;
 
     /// <summary>
     /// Held-direction flags: Left and Right set them and Thooi clears both.
@@ -89,6 +90,8 @@ public class DofOn : MonoBehaviour
 
     private void Start()
     {
+        startSpeed = speed;
+        startJumpHigh = jumpHigh;
 
 
         mau = MauMax;
@@ -142,13 +145,13 @@ public class DofOn : MonoBehaviour
 
         // Every copy sends this each frame, whatever its ownership, and each receiver scales MMa
         // from its own local mau.
-        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.AllBuffered);
+        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.All);
 
         if (GetComponent<PhotonView>().isMine)
         {
             // The speed is sent without its sign, so the Animator sees running speed and not
             // direction. ground is still last frame's value here, because it is refreshed below.
-            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
+            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.All, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
         }
 
         ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
@@ -262,14 +265,14 @@ public class DofOn : MonoBehaviour
         if (sk3 == true)
         {
             // Skill 3 roots the fighter for 2.5 s. It then restores speed and jumpHigh to the
-            // fixed values 10 and 12, whatever they were before.
+            // values they held at Start.
             speed = 0;
             jumpHigh = 0;
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 2.5)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil3 = 0;
                 sk3 = false;
             }
@@ -471,7 +474,7 @@ public class DofOn : MonoBehaviour
         {
             t1 = 0;
             sk1 = true;
-            GetComponent<PhotonView>().RPC("SKK1", PhotonTargets.AllBuffered);
+            GetComponent<PhotonView>().RPC("SKK1", PhotonTargets.All);
 
 
         }
@@ -551,7 +554,10 @@ public class DofOn : MonoBehaviour
         if (col.tag == "danh")
         {
             // The hit sound is played on every client, but only for "danh".
-            GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.AllBuffered);
+            if (GetComponent<PhotonView>().isMine)
+            {
+                GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.All);
+            }
 
             hurt = true;
             hurt1 = true;

@@ -2,7 +2,7 @@
  * Drives one networked fighter. The input methods only set flags (L, R, att, sk1–sk3, hoi). Update
  * turns those flags into Rigidbody2D velocity and runs every timer, and the trigger callbacks
  * raise hurt flags and apply knockback, which Update then drains from mau. Every frame the health
- * bar is rescaled through the buffered Mauu RPC. On the owning client the animator flags and
+ * bar is rescaled through the Mauu RPC. On the owning client the animator flags and
  * horizontal speed are also broadcast through Aniim. hurt, die and dinh suppress steering, and sk1
  * and sk3 block turning.
  */
@@ -18,6 +18,7 @@ public class DofOnE : MonoBehaviour {
 	public float speed;
 	 
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 	 
 	private bool R;
 	 
@@ -104,6 +105,8 @@ public class DofOnE : MonoBehaviour {
 	private float b = 0.5f;
  
 	void Start () {
+		startSpeed = speed;
+		startJumpHigh = jumpHigh;
 		mau = MauMax;
 
 			t1 = 0;
@@ -137,13 +140,13 @@ public class DofOnE : MonoBehaviour {
 		}
 
 		// Sent to every client each frame, and each client scales MMa from its own copy of mau.
-		GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.AllBuffered);
+		GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.All);
 
 		if (GetComponent<PhotonView>().isMine)
         {
 			// Only the owner broadcasts, so remote copies animate from the owner's flags. The
 			// speed is sent unsigned because localScale carries the facing.
-			GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.AllBuffered, ground, att,sk1,sk2,sk3,hurt,die,hoi,chet,Mathf.Abs(mybody.velocity.x));
+			GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.All, ground, att,sk1,sk2,sk3,hurt,die,hoi,chet,Mathf.Abs(mybody.velocity.x));
 		}
 
 		// The ground test uses a 0.1-radius circle at ce against las. It runs after the broadcast,
@@ -227,14 +230,14 @@ public class DofOnE : MonoBehaviour {
 		}
 
 		if (sk3 == true) {
-			// Roots the fighter for 2.5 s by zeroing speed and jumpHigh, then sets them to 10 and
-			// 12.
+			// Roots the fighter for 2.5 s by zeroing speed and jumpHigh, then restores the values
+			// they held at Start.
 			speed = 0;
 			jumpHigh = 0;
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 2.5) {
-				speed = 10;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil3 = 0;
 				sk3 = false;
 			}
@@ -394,7 +397,7 @@ public class DofOnE : MonoBehaviour {
 			t1 = 0;
 			sk1 = true;
 
-			GetComponent<PhotonView>().RPC("SKK1", PhotonTargets.AllBuffered);
+			GetComponent<PhotonView>().RPC("SKK1", PhotonTargets.All);
 		}
 		
 	}
@@ -450,7 +453,9 @@ public class DofOnE : MonoBehaviour {
  
 		if (col.tag == "danh") {
 
-			 GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.AllBuffered);
+			if (GetComponent<PhotonView>().isMine) {
+				GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.All);
+			}
 
              hurt = true;
 			 hurt1 = true;

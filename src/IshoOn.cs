@@ -14,6 +14,7 @@ public class IshoOn : MonoBehaviour
 	private Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 	bool R;
 	bool L;
 	public bool ground;
@@ -58,6 +59,8 @@ public class IshoOn : MonoBehaviour
 
 	void Start()
 	{
+		startSpeed = speed;
+		startJumpHigh = jumpHigh;
 		mau = MauMax;
 		t1 = 0;
 		t2 = 0;
@@ -93,11 +96,11 @@ public class IshoOn : MonoBehaviour
 		{
 			chet = true;
 		}
-		GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.AllBuffered);
+		GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.All);
 		if(GetComponent<PhotonView>().isMine == true)
 		{
 			//Animator
-			GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.AllBuffered,
+			GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.All,
 			ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
 		}
       
@@ -175,8 +178,8 @@ public class IshoOn : MonoBehaviour
 		{
 
 			// MoveTowards with a 1000 step snaps y to -3.8 in one call. Zero speed and jumpHigh
-			// stop input and jumps for one second, after which they are set to 10 and 12 rather
-			// than to their earlier values.
+			// stop input and jumps for one second, after which they get back the values they held
+			// at Start.
 			transform.position = Vector3.MoveTowards(transform.position,
 			new Vector3(transform.position.x, -3.8f, transform.position.z), 1000f);
 
@@ -185,8 +188,8 @@ public class IshoOn : MonoBehaviour
 			demSkil2 += Time.deltaTime;
 			if (demSkil2 > 1f)
 			{
-				speed = 10f;
-				jumpHigh = 12f;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil2 = 0;
 				sk2 = false;
 			}
@@ -207,8 +210,8 @@ public class IshoOn : MonoBehaviour
 			{
 				transform.position = Vector3.MoveTowards(transform.position,
 				new Vector3(transform.position.x, -3.8f, transform.position.z), 1000f);
-				speed = 10f;
-				jumpHigh = 12f;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil3 = 0;
 				sk3 = false;
 				
@@ -375,7 +378,10 @@ public class IshoOn : MonoBehaviour
 	{
 		if (col.tag == "danh")
 		{
-			GetComponent<PhotonView>().RPC("AudiDau",PhotonTargets.AllBuffered);
+			if(GetComponent<PhotonView>().isMine == true)
+			{
+				GetComponent<PhotonView>().RPC("AudiDau",PhotonTargets.All);
+			}
 			hurt = true;
 			hurt1 = true;
 			// The int upper bound is excluded, so x is 1 to 8: one "danh" hit in eight sets die

@@ -14,6 +14,7 @@ public class IshoOnE : MonoBehaviour
     private Animator myanim;
     public float speed;
     public float jumpHigh;
+    float startSpeed, startJumpHigh;
     bool R;
     bool L;
     public bool ground;
@@ -59,6 +60,8 @@ public class IshoOnE : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        startSpeed = speed;
+        startJumpHigh = jumpHigh;
         mau = MauMax;
         t1 = 0;
         t2 = 0;
@@ -89,13 +92,13 @@ public class IshoOnE : MonoBehaviour
         {
             chet = true;
         }
-        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.AllBuffered);
+        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.All);
         // Only the owner reports its flags and horizontal speed; Aniim writes them into the
         // animator on every client.
         if (GetComponent<PhotonView>().isMine == true)
         {
         //Animator
-            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
+            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.All, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
         }
        
             ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
@@ -176,7 +179,7 @@ public class IshoOnE : MonoBehaviour
         {
             // Skill 2 snaps y to -3.8 in one call each frame (MoveTowards with a 1000 step), and
             // zero speed and jumpHigh freeze movement and jumps for one second; afterwards they
-            // are set to 10 and 12, not restored to earlier values.
+            // get back the values they held at Start.
             transform.position = Vector3.MoveTowards(transform.position,
           new Vector3(transform.position.x, -3.8f, transform.position.z), 1000f);
 
@@ -185,8 +188,8 @@ public class IshoOnE : MonoBehaviour
             demSkil2 += Time.deltaTime;
             if (demSkil2 > 1f)
             {
-                speed = 10f;
-                jumpHigh = 12f;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil2 = 0;
                 sk2 = false;
             }
@@ -208,8 +211,8 @@ public class IshoOnE : MonoBehaviour
             {
                 transform.position = Vector3.MoveTowards(transform.position,
               new Vector3(transform.position.x, -3.8f, transform.position.z), 1000f);
-                speed = 10f;
-                jumpHigh = 12f;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil3 = 0;
                 sk3 = false;
                 
@@ -388,7 +391,10 @@ public class IshoOnE : MonoBehaviour
     {
         if (col.tag == "danh")
         {
-            GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.AllBuffered);
+            if (GetComponent<PhotonView>().isMine == true)
+            {
+                GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.All);
+            }
             hurt = true;
             hurt1 = true;
             // x is 1 to 8 since the int upper bound is excluded, so one "danh" hit in eight sets

@@ -15,6 +15,7 @@ public class KizaruOnE : MonoBehaviour {
 	private Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 	private bool R ; 
 	private bool L ; 
 	/// <summary>
@@ -62,6 +63,8 @@ public class KizaruOnE : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		startSpeed = speed;
+		startJumpHigh = jumpHigh;
 		mau = MauMax ;
 		t1 = 0;
 		t2 = 0;
@@ -87,10 +90,10 @@ public class KizaruOnE : MonoBehaviour {
 		}
 
 		// Every copy sends this each frame, not only the owner.
-		GetComponent<PhotonView> ().RPC ("Mauu", PhotonTargets.AllBuffered);
+		GetComponent<PhotonView> ().RPC ("Mauu", PhotonTargets.All);
 
 		if (GetComponent<PhotonView>().isMine) {
-			GetComponent<PhotonView> ().RPC ("Aniim", PhotonTargets.AllBuffered , ground , att , sk1 , sk2 , sk3 , hurt , die , hoi , chet , Mathf.Abs(mybody.velocity.x ));
+			GetComponent<PhotonView> ().RPC ("Aniim", PhotonTargets.All , ground , att , sk1 , sk2 , sk3 , hurt , die , hoi , chet , Mathf.Abs(mybody.velocity.x ));
 
 			}
 
@@ -145,16 +148,16 @@ public class KizaruOnE : MonoBehaviour {
 		// skill 1 
 		if(sk1){
 			// A max step of 1000 snaps the fighter to y = -3.8 at once. Zeroing speed and jumpHigh
-			// freezes running, jumping and the attack lunge, and on expiry they are set to 10 and
-			// 12 whatever they were before.
+			// freezes running, jumping and the attack lunge, and on expiry they get back the
+			// values they held at Start.
 			transform.position = Vector3.MoveTowards(transform.position,new Vector3 (transform.position.x,-3.8f,transform.position.z),1000);
 			speed = 0;
 			jumpHigh = 0;
 			demSkil1 += Time.deltaTime;
 			if(demSkil1 > 2)
 			{
-				speed = 10;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil1 = 0;
 				sk1 = false;
 			}
@@ -173,8 +176,8 @@ public class KizaruOnE : MonoBehaviour {
 			demSkil2 +=  Time.deltaTime;
 			if(demSkil2 > 1.5f)
 			{
-				speed = 10;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil2 = 0;
 				sk2= false;
 			}
@@ -198,8 +201,8 @@ public class KizaruOnE : MonoBehaviour {
 			if(demSkil3 > 2)
 			{
 				skil3.transform.localScale = new Vector3( 0.3f ,skil3.transform.localScale.y ,1);
-				speed = 10;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil3 = 0;
 				sk3 = false;
 			}
@@ -354,7 +357,9 @@ public class KizaruOnE : MonoBehaviour {
 			// zeroed. "da" below behaves the same but plays no sound.
 			if(col.tag == "danh")
 			{
-			GetComponent<PhotonView> ().RPC ("AudiDau", PhotonTargets.AllBuffered);
+			if (GetComponent<PhotonView>().isMine) {
+				GetComponent<PhotonView> ().RPC ("AudiDau", PhotonTargets.All);
+			}
 				hurt = true;
 				hurt1 = true;
 				int a = Random.Range(1,9) ;

@@ -98,12 +98,11 @@ public class KumaOn : MonoBehaviour
         if (mau <= 0) {
             chet = true;
         }
-		// Every copy sends this each frame. AllBuffered also keeps each call for players who join
-		// later.
-		GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.AllBuffered, null);
+		// Every copy sends this each frame.
+		GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.All, null);
 		if (GetComponent<PhotonView> ().isMine) {
 			// Argument order must match Aniim. ground still holds last frame's value here.
-			GetComponent<PhotonView> ().RPC ("Aniim", PhotonTargets.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs (mybody.velocity.x));
+			GetComponent<PhotonView> ().RPC ("Aniim", PhotonTargets.All, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs (mybody.velocity.x));
 		}
 	
         //có mặt đất hay ko
@@ -376,7 +375,9 @@ public class KumaOn : MonoBehaviour
         // đồ vật trong game
         if (col.tag == "danh")
         {
-			GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.AllBuffered, null);
+			if (GetComponent<PhotonView> ().isMine) {
+				GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.All, null);
+			}
             hurt = true;
             hurt1 = true;
             // Integer Random.Range excludes 9, so one roll in eight launches with die set. The

@@ -8,6 +8,7 @@ public class LawOn : MonoBehaviour
     Animator myanim;
 
     public float speed, jumpHigh;
+    float startSpeed, startJumpHigh;
     bool R, L;
     public bool ground, doubleJump;
     public Transform ce;
@@ -38,6 +39,8 @@ public class LawOn : MonoBehaviour
     float b = 0.5f;
     void Start()
     {
+        startSpeed = speed;
+        startJumpHigh = jumpHigh;
         mau = MauMax;
         t1 = 0;
         t2 = 0;
@@ -74,12 +77,12 @@ public class LawOn : MonoBehaviour
             chet = true;
         }
         // Each peer redraws its own MMa bar from its own copy of mau. mau itself is not sent.
-        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.AllBuffered);
+        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.All);
         if (GetComponent<PhotonView>().isMine)
         {
             // Only the owner sends animator state. ground is still last frame's value here because
             // it is recomputed below.
-            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
+            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.All, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
         }
         ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las );
         //Di Chuyen
@@ -145,10 +148,9 @@ public class LawOn : MonoBehaviour
             demSkil1 += Time.deltaTime;
             if(demSkil1 > 2)
             {
-                // Every skill ends with speed 10 and jumpHigh 12, whatever they were before it
-                // started.
-                speed = 10;
-                jumpHigh = 12;
+                // Every skill ends with speed and jumpHigh back at the values they held at Start.
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil1 = 0;
                 sk1 = false;
             }
@@ -165,8 +167,8 @@ public class LawOn : MonoBehaviour
             demSkil2 += Time.deltaTime;
             if (demSkil2 > 1)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil2 = 0;
                 sk2 = false;
             }
@@ -185,8 +187,8 @@ public class LawOn : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 2)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil3 = 0;
                 sk3 = false;
             }
@@ -330,9 +332,8 @@ public class LawOn : MonoBehaviour
             {
                 t1 = 0;
             sk1 = true;
-            // Buffered, so every client, including ones joining later, runs its own copy of the
-            // effect coroutine.
-            GetComponent<PhotonView>().RPC("SKK1", PhotonTargets.AllBuffered);
+            // Sent to all, so every client runs its own copy of the effect coroutine.
+            GetComponent<PhotonView>().RPC("SKK1", PhotonTargets.All);
             }
         }
     }
@@ -363,7 +364,7 @@ public class LawOn : MonoBehaviour
             {
                 t2 = 0;
             sk2 = true;
-            GetComponent<PhotonView>().RPC("SKK2", PhotonTargets.AllBuffered);
+            GetComponent<PhotonView>().RPC("SKK2", PhotonTargets.All);
             }
         }
     }
@@ -394,7 +395,7 @@ public class LawOn : MonoBehaviour
             {
                 t3 = 0;
             sk3 = true;
-            GetComponent<PhotonView>().RPC("SKK3", PhotonTargets.AllBuffered);
+            GetComponent<PhotonView>().RPC("SKK3", PhotonTargets.All);
             }
         }
     }
@@ -424,7 +425,10 @@ public class LawOn : MonoBehaviour
     {
         if(col.tag == "danh" )
         {
-            GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.AllBuffered);
+            if (GetComponent<PhotonView>().isMine)
+            {
+                GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.All);
+            }
             hurt = true;
             hurt1 = true;
             // Random.Range with ints excludes the upper bound, so sl is 1 to 8. One hit in eight

@@ -15,6 +15,7 @@ public class LawOnE : MonoBehaviour
     private Animator myanim;
     public float speed;
     public float jumpHigh;
+    float startSpeed, startJumpHigh;
     bool R = false, L = false;
     public bool ground;
     public bool doubleJump;
@@ -51,6 +52,8 @@ public class LawOnE : MonoBehaviour
     float b = 0.5f;
     void Start()
     {
+        startSpeed = speed;
+        startJumpHigh = jumpHigh;
         mau = MauMax;
         t1= 0;
         t2 = 0;
@@ -84,14 +87,14 @@ public class LawOnE : MonoBehaviour
         }
 
 
-		// This is sent every frame by every client, buffered and without arguments. Each receiver
-		// sizes the bar from its own copy of mau.
-		GetComponent<PhotonView> ().RPC ("Mauu", PhotonTargets.AllBuffered);
+		// This is sent every frame by every client, without arguments. Each receiver sizes the bar
+		// from its own copy of mau.
+		GetComponent<PhotonView> ().RPC ("Mauu", PhotonTargets.All);
 		if (GetComponent<PhotonView> ().isMine) {
 			// Only the owner broadcasts animation state, and the argument order must match the
 			// Aniim parameters. The ground check runs below, so the ground value sent here is the
 			// previous frame's.
-			GetComponent<PhotonView> ().RPC ("Aniim", PhotonTargets.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs (mybody.velocity.x));
+			GetComponent<PhotonView> ().RPC ("Aniim", PhotonTargets.All, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs (mybody.velocity.x));
 
 		}
 
@@ -159,16 +162,15 @@ public class LawOnE : MonoBehaviour
             // snaps to y = -3.8.
             transform.position = Vector3.MoveTowards(transform.position,new Vector3(transform.position.x, -3.8f, transform.position.z),1000);
             // Movement and jumping are locked for the skill's duration: 2 s here and for sk3, 1 s
-            // for sk2. Afterwards they are set to 10 and 12, not to the values held before the
-            // skill.
+            // for sk2. Afterwards they get back the values they held at Start.
             speed = 0;
             jumpHigh = 0;
             demSkil1 += Time.deltaTime;
             if (demSkil1 > 2f)
             {
 
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil1 = 0;
                 sk1 = false;
             }
@@ -186,8 +188,8 @@ public class LawOnE : MonoBehaviour
             if (demSkil2 > 1f)
             {
                
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil2 = 0;
                 sk2 = false;
             }
@@ -206,8 +208,8 @@ public class LawOnE : MonoBehaviour
             if (demSkil3 > 2f)
             {
                
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil3 = 0;
                 sk3 = false;
             }
@@ -357,9 +359,9 @@ public class LawOnE : MonoBehaviour
         {
             t1 = 0;
             sk1 = true;
-			// AllBuffered runs the coroutine on every client, including clients that join later.
+			// All runs the coroutine on every client.
 			// Each client spawns its own local copy of the effect.
-			GetComponent<PhotonView> ().RPC ("SKK1", PhotonTargets.AllBuffered);
+			GetComponent<PhotonView> ().RPC ("SKK1", PhotonTargets.All);
         }
     }
 
@@ -389,7 +391,7 @@ public class LawOnE : MonoBehaviour
         {
             t2 = 0;
 			sk2 = true;
-			GetComponent<PhotonView> ().RPC ("SKK2", PhotonTargets.AllBuffered);
+			GetComponent<PhotonView> ().RPC ("SKK2", PhotonTargets.All);
 
         }
     }
@@ -420,7 +422,7 @@ public class LawOnE : MonoBehaviour
         {
             t3 = 0;
 			sk3 = true;
-			GetComponent<PhotonView> ().RPC ("SKK3", PhotonTargets.AllBuffered);
+			GetComponent<PhotonView> ().RPC ("SKK3", PhotonTargets.All);
 
         }
     }
@@ -451,7 +453,9 @@ public class LawOnE : MonoBehaviour
         if (col.tag == "danh")
         {
 			// Of all the hazards, only this one plays the hit sound on all clients.
-			GetComponent<PhotonView> ().RPC ("AudiDau", PhotonTargets.AllBuffered);
+			if (GetComponent<PhotonView> ().isMine) {
+				GetComponent<PhotonView> ().RPC ("AudiDau", PhotonTargets.All);
+			}
             hurt = true;
             hurt1 = true;
             // Integer Random.Range excludes the maximum, so a is 1 to 8. That gives a 1 in 8

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -49,6 +50,26 @@ public class FighterTests : StageTest
         stage.Run("wait 0.5");
         Assert.True(Health(stage) < health, "a hit drains health");
         Assert.True(Bar(stage).transform.localScale.x < 1, "the bar shrinks");
+    }
+
+    // A hit is seen by every copy of the fighter, but only the owner's copy sends the hit sound:
+    // the copy of the other player's fighter here sends none (its owner's reaches it over the net).
+    [Theory]
+    [InlineData("KumaOnE", "KumaOn")]
+    [InlineData("LawOn", "LawOnE")]
+    public void Only_the_owners_copy_sends_the_hit_sound(string name, string opponent)
+    {
+        Stage stage = Stage.Fight(name, opponent);
+        stage.Run("hit danh");
+        stage.Run("strike danh");
+        Assert.Equal(1, Plays(stage.Fighter));
+        Assert.Equal(0, Plays(stage.Rival));
+    }
+
+    static int Plays(Component fighter)
+    {
+        return (int)typeof(AudioSource).GetField("plays", BindingFlags.NonPublic | BindingFlags.Instance)
+            .GetValue(fighter.GetComponent<AudioSource>());
     }
 
     // The panel's button (cRight, dJumpp, fSkill1 or hSkill1...), else the fighter's method.
