@@ -98,7 +98,7 @@ public class AceOn : MonoBehaviour {
 
 		// While hoi is set, timers gain 2 more per second, 3 in all, so a max1 of 6 is reached in
 		// 2 s.
-		if (hoi)
+		if (hoi && plaa != null)
 		{
 			t1 += 2 * Time.deltaTime;
 			t2 += 2 * Time.deltaTime;

@@ -63,7 +63,7 @@ public class ChopOn : MonoBehaviour {
 		}
 		// Holding hoi adds twice the frame time on top. With an opponent present the clocks then
 		// run three times as fast, 0.05 s per frame at 60 fps.
-		if (hoi) {
+		if (hoi && plaa != null) {
 			t1 += 2 * Time.deltaTime;
 			t2 += 2 * Time.deltaTime;
 			t3 += 2 * Time.deltaTime;

@@ -129,7 +129,7 @@ public class DofOn : MonoBehaviour
 
         // This adds to the normal rate, so while hoi is on and plaa is found the timers run three
         // times faster: 1 s of play adds 3 s to t1.
-        if (hoi == true)
+        if (hoi == true && plaa != null)
         {
             t1 += 2 * Time.deltaTime;
             t2 += 2 * Time.deltaTime;

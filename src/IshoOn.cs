@@ -85,8 +85,8 @@ public class IshoOn : MonoBehaviour
 			t3 += Time.deltaTime;
 		}
 		// hoi adds two extra frame deltas, so at 0.02 s per frame each t grows 0.06 instead of
-		// 0.02; this runs even before an "ene" object is found.
-		if (hoi == true)
+		// 0.02; this too waits for an "ene" object.
+		if (hoi == true && plaa != null)
 		{
 			t1 += 2 * Time.deltaTime;
 			t2 += 2 * Time.deltaTime;

@@ -84,7 +84,7 @@ public class KizaruOn : MonoBehaviour {
 			t2 +=  Time.deltaTime;
 			t3 +=  Time.deltaTime;
 		}
-		if(hoi){
+		if(hoi && plaa != null){
 			t1 +=  2f * Time.deltaTime;
 			t2 +=  2f * Time.deltaTime;
 			t3 +=  2f * Time.deltaTime;

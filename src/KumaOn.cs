@@ -79,8 +79,8 @@ public class KumaOn : MonoBehaviour
 	float tapTimer=0, tapWindow=0.5f;
     void Update()
     {
-		// t1 to t3 advance only once an "ene"-tagged object exists. The hoi bonus runs regardless,
-		// so with both active they grow at three times real time.
+		// t1 to t3 advance only once an "ene"-tagged object exists. The hoi bonus waits for it too,
+		// and with both active they grow at three times real time.
 		if (plaa == null)
 		{
 			plaa = GameObject.FindGameObjectWithTag("ene");
@@ -89,7 +89,7 @@ public class KumaOn : MonoBehaviour
 			t2 += Time.deltaTime;
 			t3 += Time.deltaTime;
 		}
-		if (hoi) {
+		if (hoi && plaa != null) {
 			t1+=2*Time.deltaTime;
 			t2+=2*Time.deltaTime;
 			t3+=2*Time.deltaTime;

@@ -65,7 +65,7 @@ public class LawOn : MonoBehaviour
         }
         // While hoi is set, the timers gain an extra 2 per second. With "ene" present, one second
         // of hoi adds 3 to each.
-        if (hoi)
+        if (hoi && plaa != null)
         {
             t1 += 2 * Time.deltaTime;
             t2 += 2 * Time.deltaTime;
