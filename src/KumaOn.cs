@@ -79,8 +79,8 @@ public class KumaOn : MonoBehaviour
 	float tapTimer=0, tapWindow=0.5f;
     void Update()
     {
-		// t1 to t3 advance only once an "ene"-tagged object exists. The hoi bonus runs regardless,
-		// so with both active they grow at three times real time.
+		// t1 to t3 advance only once an "ene"-tagged object exists. The hoi bonus waits for it too,
+		// and with both active they grow at three times real time.
 		if (plaa == null)
 		{
 			plaa = GameObject.FindGameObjectWithTag("ene");
@@ -89,7 +89,7 @@ public class KumaOn : MonoBehaviour
 			t2 += Time.deltaTime;
 			t3 += Time.deltaTime;
 		}
-		if (hoi) {
+		if (hoi && plaa != null) {
 			t1+=2*Time.deltaTime;
 			t2+=2*Time.deltaTime;
 			t3+=2*Time.deltaTime;
@@ -98,12 +98,11 @@ public class KumaOn : MonoBehaviour
         if (mau <= 0) {
             chet = true;
         }
-		// Every copy sends this each frame. AllBuffered also keeps each call for players who join
-		// later.
-		GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.AllBuffered, null);
+		// Every copy sends this each frame.
+		GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.All, null);
 		if (GetComponent<PhotonView> ().isMine) {
 			// Argument order must match Aniim. ground still holds last frame's value here.
-			GetComponent<PhotonView> ().RPC ("Aniim", PhotonTargets.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs (mybody.velocity.x));
+			GetComponent<PhotonView> ().RPC ("Aniim", PhotonTargets.All, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs (mybody.velocity.x));
 		}
 	
         //có mặt đất hay ko
@@ -376,7 +375,9 @@ public class KumaOn : MonoBehaviour
         // đồ vật trong game
         if (col.tag == "danh")
         {
-			GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.AllBuffered, null);
+			if (GetComponent<PhotonView> ().isMine) {
+				GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.All, null);
+			}
             hurt = true;
             hurt1 = true;
             // Integer Random.Range excludes 9, so one roll in eight launches with die set. The
