@@ -11,11 +11,11 @@ public class ResMulti : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Looked up by tag every frame. chet comes from the animator, which Aniim sets on every
-        // copy.
+        // Looked up by tag every frame, and nothing is shown until both fighters exist. chet comes
+        // from the animator, which Aniim sets on every copy.
         plaa = GameObject.FindGameObjectWithTag("pla");
         open = GameObject.FindGameObjectWithTag("ene");
-        if (open.GetComponent<Animator>().GetBool("chet") == true || plaa.GetComponent<Animator>().GetBool("chet") == true)
+        if (open != null && plaa != null && (open.GetComponent<Animator>().GetBool("chet") == true || plaa.GetComponent<Animator>().GetBool("chet") == true))
         {
             KetThuc();
         }

@@ -46,6 +46,21 @@ public class HealthTests : StageTest
         Assert.True(stage.Result.Jwin.activeSelf);
     }
 
+    // The host's fighter waits alone for the second player: ResMulti throws nothing meanwhile.
+    [Fact]
+    public void H3_the_result_waits_for_both_fighters()
+    {
+        Stage stage = Stage.Fight("AceOn", null);
+        Object.Destroy(stage.Opponent);
+        System.IO.TextWriter console = System.Console.Error;
+        System.IO.StringWriter errors = new System.IO.StringWriter();
+        System.Console.SetError(errors);
+        stage.Run("wait 0.1");
+        System.Console.SetError(console);
+        Assert.Equal("", errors.ToString());
+        Assert.False(stage.Result.Hwin.activeSelf || stage.Result.Jwin.activeSelf);
+    }
+
     [Fact]
     public void H3_online_fights_show_the_result_too()
     {
