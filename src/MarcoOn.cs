@@ -13,6 +13,7 @@ public class MarcoOn : MonoBehaviour
 
     public float speed;
     public float jumpHigh;
+    float startSpeed, startJumpHigh;
 
     private bool R;
     private bool L;
@@ -65,6 +66,8 @@ public class MarcoOn : MonoBehaviour
 
     void Start()
     {
+        startSpeed = speed;
+        startJumpHigh = jumpHigh;
         mau = MauMax;
         t1 = 0;
         t2 = 0;
@@ -104,15 +107,14 @@ public class MarcoOn : MonoBehaviour
         {
             chet = true;
         }
-        // Every instance sends this each frame, redrawing the MMa bar on all clients. AllBuffered
-        // also keeps it for players who join later.
-        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.AllBuffered);
+        // Every instance sends this each frame, redrawing the MMa bar on all clients.
+        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.All);
 
         if (GetComponent<PhotonView>().isMine == true)
         {
             // Only the owner broadcasts animation state. The speed parameter is the absolute x
             // velocity, so facing does not change it.
-            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
+            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.All, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
         }
 
         // Ground is sampled after the RPC, so the animation state carries the previous frame's
@@ -161,7 +163,7 @@ public class MarcoOn : MonoBehaviour
                 a = 0;
             }
         }
-        else if (c == 2)
+        else if (c >= 2)
         {
             if (L)
             {
@@ -176,8 +178,7 @@ public class MarcoOn : MonoBehaviour
         }
         #endregion
         #region skill1
-        // Skill1 roots the fighter for 1 s and then restores fixed values 10 and 12, not the
-        // inspector values.
+        // Skill1 roots the fighter for 1 s and then restores the inspector values.
         if (sk1 == true)
         {
             speed = 0;
@@ -185,8 +186,8 @@ public class MarcoOn : MonoBehaviour
             demSkil1 = demSkil1 + Time.deltaTime;
             if (demSkil1 > 1)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil1 = 0;
                 sk1 = false;
             }
@@ -220,18 +221,18 @@ public class MarcoOn : MonoBehaviour
         {
             var playerr = GameObject.FindGameObjectWithTag("ene");
 
-            // From 1 s until the skill ends at 7 s, every frame sets att and sends a buffered
-            // turn-and-lunge RPC toward the "ene" object.
-            if (demSkil3 > 1)
+            // From 1 s until the skill ends at 7 s, while an "ene" object exists, every frame sets
+            // att and sends a turn-and-lunge RPC toward it.
+            if (demSkil3 > 1 && playerr != null)
             {
                 att = true;
                 if (transform.position.x > playerr.transform.position.x)
                 {
-                    GetComponent<PhotonView>().RPC ("SXoay1", PhotonTargets.AllBuffered);
+                    GetComponent<PhotonView>().RPC ("SXoay1", PhotonTargets.All);
                 }
                 else
                 {
-                    GetComponent<PhotonView>().RPC("SXoay2", PhotonTargets.AllBuffered);
+                    GetComponent<PhotonView>().RPC("SXoay2", PhotonTargets.All);
                 }
             }
 
@@ -241,8 +242,8 @@ public class MarcoOn : MonoBehaviour
             demSkil3 = demSkil3 + Time.deltaTime;
             if (demSkil3 > 7)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil3 = 0;
                 sk3 = false;
             }
@@ -408,7 +409,7 @@ public class MarcoOn : MonoBehaviour
 
             // Sent to all clients so each one runs the lunge: after 0.4 s, 3x speed with vertical
             // velocity zeroed.
-            GetComponent<PhotonView>().RPC("SKK2",PhotonTargets.AllBuffered);
+            GetComponent<PhotonView>().RPC("SKK2",PhotonTargets.All);
         }
     }
     [PunRPC]
@@ -485,7 +486,10 @@ public class MarcoOn : MonoBehaviour
         if (col.tag == "danh")
         {
 
-           GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.AllBuffered);
+            if (GetComponent<PhotonView>().isMine == true)
+            {
+                GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.All);
+            }
             hurt = true;
             hurt1 = true;
 

@@ -9,6 +9,7 @@ public class MarcoOnE : MonoBehaviour
 
     public float speed;
     public float jumpHigh;
+    float startSpeed, startJumpHigh;
     private bool R, L;
 
     public bool ground;
@@ -40,6 +41,8 @@ public class MarcoOnE : MonoBehaviour
 
     private void Start()
     {
+        startSpeed = speed;
+        startJumpHigh = jumpHigh;
         mau = MauMax;
         t1 = 0; t2 = 0; t3 = 0;
         mybody = GetComponent<Rigidbody2D>();
@@ -64,14 +67,14 @@ public class MarcoOnE : MonoBehaviour
         {
             chet = true;
         }
-        // Every instance sends this each frame, owned or not, and it is buffered. Each receiver
-        // redraws the bar in MMa from its own local mau.
-        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.AllBuffered);
+        // Every instance sends this each frame, owned or not. Each receiver redraws the bar in MMa
+        // from its own local mau.
+        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.All);
         if (GetComponent<PhotonView>().isMine)
         {
             // Only the owner broadcasts animator state, and remote copies just mirror it. The
             // argument order must match the Aniim parameters.
-            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
+            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.All, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
         }
         // The ground check runs after the Aniim send, so the "ground" value broadcast above is one
         // frame old.
@@ -118,7 +121,7 @@ public class MarcoOnE : MonoBehaviour
                 dashTimer = 0;
             }
         }
-        else if (tapCount == 2)
+        else if (tapCount >= 2)
         {
             if (L == true)
             {
@@ -132,8 +135,8 @@ public class MarcoOnE : MonoBehaviour
             dashTimer = 0;
             tapCount = 0;
         }
-        // Skill 1 roots the fighter for 1 s. It then restores the fixed values 10 and 12, whatever
-        // speed and jumpHigh were before.
+        // Skill 1 roots the fighter for 1 s. It then restores the speed and jumpHigh the fighter
+        // started with.
         if (sk1 == true)
         {
             speed = 0;
@@ -141,8 +144,8 @@ public class MarcoOnE : MonoBehaviour
             demSkil1 += Time.deltaTime;
             if (demSkil1 > 1)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil1 = 0;
                 sk1 = false;
             }
@@ -168,24 +171,24 @@ public class MarcoOnE : MonoBehaviour
             demSkil2 = 0;
         }
 
-        // Skill 3 lasts 7 s at speed 25 with jumping disabled. After the first second, every frame
-        // sets att and sends a dash toward the "pla" object, the opponent. An object with that tag
-        // must exist by then, or ke.transform throws.
+        // Skill 3 lasts 7 s at speed 25 with jumping disabled. After the first second, while an
+        // object tagged "pla" (the opponent) exists, every frame sets att and sends a dash toward
+        // it.
         if (sk3 == true)
         {
             GameObject ke = GameObject.FindGameObjectWithTag("pla");
 
-            if (demSkil3 > 1)
+            if (demSkil3 > 1 && ke != null)
             {
                 att = true;
 
                 if (transform.position.x > ke.transform.position.x)
                 {
-                    GetComponent<PhotonView>().RPC("SXoay1", PhotonTargets.AllBuffered);
+                    GetComponent<PhotonView>().RPC("SXoay1", PhotonTargets.All);
                 }
                 else
                 {
-                    GetComponent<PhotonView>().RPC("SXoay2", PhotonTargets.AllBuffered);
+                    GetComponent<PhotonView>().RPC("SXoay2", PhotonTargets.All);
                 }
             }
 
@@ -197,8 +200,8 @@ public class MarcoOnE : MonoBehaviour
 
             if (demSkil3 > 7)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil3 = 0;
                 sk3 = false;
             }
@@ -373,7 +376,7 @@ public class MarcoOnE : MonoBehaviour
             sk2 = true;
             // Sent to every client, so each copy lunges at 3 times speed 0.4 s later, with
             // vertical velocity zeroed.
-            GetComponent<PhotonView>().RPC("SKK2", PhotonTargets.AllBuffered);
+            GetComponent<PhotonView>().RPC("SKK2", PhotonTargets.All);
         }
     }
     [PunRPC]
@@ -441,7 +444,10 @@ public class MarcoOnE : MonoBehaviour
         // pushed right.
         if (col.tag == "danh")
         {
-            GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.AllBuffered);
+            if (GetComponent<PhotonView>().isMine)
+            {
+                GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.All);
+            }
             hurt = true;
             hurt1 = true;
             // The integer overload excludes 9, so ran is 1 to 8. That gives a 1-in-8 chance of a

@@ -85,14 +85,13 @@ public class MihawkOn : MonoBehaviour
         }
 
 
-        // This is sent every frame by every client, buffered; each receiver sizes the bar from its
-        // own mau.
-        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.AllBuffered);
+        // This is sent every frame by every client; each receiver sizes the bar from its own mau.
+        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.All);
         if (GetComponent<PhotonView>().isMine)
         {
             // Only the owner sends animation state, and the order must match Aniim. The ground
             // value sent here is last frame's, because the check runs below.
-            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
+            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.All, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
 
         }
 
@@ -136,7 +135,7 @@ public class MihawkOn : MonoBehaviour
                 a = 0;
             }
         }
-        else if (c == 2)
+        else if (c >= 2)
         {
             // The dash is 15x speed, so speed 10 gives 150. The steering block restores ±speed on
             // the next Update while the direction is held.
@@ -353,7 +352,10 @@ public class MihawkOn : MonoBehaviour
     {
         if (col.tag == "danh")
         {
-			GetComponent<PhotonView> ().RPC ("AudiDau", PhotonTargets.AllBuffered);
+			if (GetComponent<PhotonView> ().isMine)
+			{
+				GetComponent<PhotonView> ().RPC ("AudiDau", PhotonTargets.All);
+			}
             hurt = true;
             hurt1 = true;
             // a is 1 to 8 because the maximum is excluded. That gives a 1 in 8 chance of a launch

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Fighter driven by the on-screen button methods below. Update runs on every client's copy of the
-/// fighter; only the animator broadcast is limited to the owner.
+/// fighter; only the animator broadcast and the hit sound are limited to the owner.
 /// </summary>
 public class MoriaOnE : MonoBehaviour
 {
@@ -14,6 +14,7 @@ public class MoriaOnE : MonoBehaviour
     private Animator myanim;
     public float speed;
     public float jumpHigh;
+    float startSpeed, startJumpHigh;
     private bool R;
     private bool L;
     public bool ground;
@@ -70,6 +71,8 @@ public class MoriaOnE : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        startSpeed = speed;
+        startJumpHigh = jumpHigh;
         mau = MauMax;
         t1 = 0;
         t2 = 0;
@@ -105,13 +108,13 @@ public class MoriaOnE : MonoBehaviour
         }
 
         // Mauu carries no value, so each receiving client scales the bar from its own copy's mau.
-        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.AllBuffered);
+        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.All);
 
         // Only the owner sends. The ground value sent here is last frame's, because the check runs
         // below.
         if (GetComponent<PhotonView>().isMine)
         {
-            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
+            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.All, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
         }
 
         ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
@@ -156,7 +159,7 @@ public class MoriaOnE : MonoBehaviour
                 tapTimer = 0;
             }
         }
-        else if (tapCount == 2)
+        else if (tapCount >= 2)
         {
             // The dash sets 15x speed, so speed 10 gives 150 units/s. This lasts until the next
             // Update's movement write if the button is still held.
@@ -212,10 +215,9 @@ public class MoriaOnE : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 7f)
             {
-                // The end of skill 3 restores the fixed values 10 and 12, not what speed and
-                // jumpHigh held before.
-                speed = 10;
-                jumpHigh = 12;
+                // The end of skill 3 restores the speed and jumpHigh the fighter started with.
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil3 = 0;
                 sk3 = false;
             }
@@ -375,7 +377,7 @@ public class MoriaOnE : MonoBehaviour
         {
             t2 = 0;
             sk2 = true;
-            GetComponent<PhotonView>().RPC("SKK2", PhotonTargets.AllBuffered);
+            GetComponent<PhotonView>().RPC("SKK2", PhotonTargets.All);
         }
     }
     [PunRPC]
@@ -421,7 +423,10 @@ public class MoriaOnE : MonoBehaviour
     {
         if (col.tag == "danh")
         {
-            GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.AllBuffered);
+            if (GetComponent<PhotonView>().isMine)
+            {
+                GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.All);
+            }
             hurt = true;
             hurt1 = true;
             // The integer Random.Range excludes the upper bound, so r is 1 to 8 and one hit in 8

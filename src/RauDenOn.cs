@@ -16,6 +16,7 @@ public class RauDenOn : MonoBehaviour
     Animator myanim;
     public float speed;
     public float jumpHigh;
+    float startSpeed, startJumpHigh;
     /// <summary>
     /// Direction flags are set by Left and Right and cleared only by Thooi; the movement step in
     /// Update reads them every frame.
@@ -85,6 +86,8 @@ public class RauDenOn : MonoBehaviour
     /// </summary>
     void Start()
     {
+        startSpeed = speed;
+        startJumpHigh = jumpHigh;
         mau = MauMax;
         t1 = 0;
         t2 = 0;
@@ -124,12 +127,12 @@ public class RauDenOn : MonoBehaviour
         }
         // Runs on every client each frame, and each client scales the bar from its own copy of
         // mau.
-        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.AllBuffered);
+        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.All);
         // Only the owner sends its flags and absolute horizontal speed, so remote copies animate
         // from the owner's state rather than their own.
         if (GetComponent<PhotonView>().isMine)
         {
-            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
+            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.All, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
         }
 
         // OverlapCircle returns a collider or null, which converts to true or false; the test uses
@@ -175,7 +178,7 @@ public class RauDenOn : MonoBehaviour
             }
         }
         else
-        if (c==2)
+        if (c>=2)
         {
             // A second tap inside the window dashes. x velocity is set to 15 times speed in the
             // held direction (speed 10 gives 150) and stays until the next frame's movement step
@@ -209,7 +212,7 @@ public class RauDenOn : MonoBehaviour
         }
         // Skill 2 snaps the fighter to height -3.8 (a step of 1000 covers any normal distance at
         // once). It zeroes speed and jumpHigh, which also zeroes any knockback built from them,
-        // and after just over one second sets them to 10 and 12.
+        // and after just over one second restores their starting values.
         if (sk2)
         {
             transform.position= Vector3.MoveTowards(transform.position, new Vector3(transform.position.x, -3.8f,transform.position.z), 1000);
@@ -219,8 +222,8 @@ public class RauDenOn : MonoBehaviour
             if (demSkil2 > 1)
             {
                 
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil2 = 0;
                 sk2 = false;
             }
@@ -239,8 +242,8 @@ public class RauDenOn : MonoBehaviour
             if (demSkil3 > 2)
             {
 
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil3 = 0;
                 sk3= false;
             }
@@ -442,7 +445,10 @@ public class RauDenOn : MonoBehaviour
     {
         if ( col.tag=="danh")
         {
-            GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.AllBuffered);
+            if (GetComponent<PhotonView>().isMine)
+            {
+                GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.All);
+            }
             hurt = true;
             hurt1 = true;
             // Random.Range with ints excludes the upper bound, so batxu is 1 to 8 and one hit in

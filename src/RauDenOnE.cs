@@ -15,6 +15,7 @@ public class RauDenOnE : MonoBehaviour
     Animator myanim;
     public float speed;
     public float jumpHigh;
+    float startSpeed, startJumpHigh;
     /// <summary>
     /// Set by Left and Right and cleared only by Thooi; the movement step reads them every frame.
     /// </summary>
@@ -81,6 +82,8 @@ public class RauDenOnE : MonoBehaviour
     /// </summary>
     void Start()
     {
+        startSpeed = speed;
+        startJumpHigh = jumpHigh;
         mau = MauMax;
         t1 = 0;
         t2 = 0;
@@ -113,12 +116,12 @@ public class RauDenOnE : MonoBehaviour
             chet = true;
         }
         // Every client runs this each frame and scales the bar from its own mau.
-        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.AllBuffered);
+        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.All);
         // Only the owner sends its flags and absolute horizontal speed, so the other copies
         // animate from the owner's state.
         if (GetComponent<PhotonView>().isMine)
         {
-            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
+            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.All, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
         }
 
         // The overlap result is a collider or null, read as true or false; the radius is 0.1 at ce
@@ -164,7 +167,7 @@ public class RauDenOnE : MonoBehaviour
             }
         }
         else
-        if (c == 2)
+        if (c >= 2)
         {
             // Two taps within the window dash at 15 times speed in the held direction (150 for
             // speed 10) until the next frame's movement step or Thooi replaces it.
@@ -199,7 +202,7 @@ public class RauDenOnE : MonoBehaviour
         {
             // Skill 2 moves the fighter straight to height -3.8, since a step of 1000 reaches it
             // at once. It holds speed and jumpHigh at zero, so knockback built from them is zero
-            // too, then sets them to 10 and 12 after just over a second.
+            // too, then restores their starting values after just over a second.
             transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x, -3.8f , transform.position.z), 1000);
             speed = 0;
             jumpHigh = 0;
@@ -207,8 +210,8 @@ public class RauDenOnE : MonoBehaviour
             if (demSkil2 > 1)
             {
 
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil2 = 0;
                 sk2 = false;
             }
@@ -227,8 +230,8 @@ public class RauDenOnE : MonoBehaviour
             if (demSkil3 > 2)
             {
 
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil3 = 0;
                 sk3 = false;
             }
@@ -426,7 +429,10 @@ public class RauDenOnE : MonoBehaviour
         
         if (col.tag == "danh")
         {
-            GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.AllBuffered);
+            if (GetComponent<PhotonView>().isMine)
+            {
+                GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.All);
+            }
             hurt = true;
             hurt1 = true;
             // The integer Random.Range excludes its top, so batxu is 1 to 8 and one hit in eight

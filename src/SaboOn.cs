@@ -14,6 +14,7 @@ public class SaboOn : MonoBehaviour
     Animator myanim;
     public float speed;
     public float jumpHigh;
+    float startSpeed, startJumpHigh;
     /// <summary>
     /// L and R record which direction button is held. Update reapplies speed every frame while one
     /// is set, and Thooi clears both.
@@ -85,6 +86,8 @@ public class SaboOn : MonoBehaviour
     /// </summary>
     void Start()
     {
+        startSpeed = speed;
+        startJumpHigh = jumpHigh;
         mau = MauMax;
         t1 = 0;
         t2= 0;
@@ -123,13 +126,12 @@ public class SaboOn : MonoBehaviour
             chet = true;
         }
         // This runs on every client, and each one rescales the bar from its own copy of mau.
-        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.AllBuffered);
+        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.All);
         // Only the owner sends animator state, so remote copies mirror it. The ground value sent
-        // is from the previous frame, because the overlap check runs after this call. Buffered
-        // calls are also replayed to players who join later.
+        // is from the previous frame, because the overlap check runs after this call.
         if (GetComponent<PhotonView>().isMine)
         {
-            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.AllBuffered,ground,att,sk1,sk2,sk3,hurt,die,hoi,chet,Mathf.Abs(mybody.velocity.x));
+            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.All,ground,att,sk1,sk2,sk3,hurt,die,hoi,chet,Mathf.Abs(mybody.velocity.x));
         }
        
         // The fighter counts as grounded when any collider in las overlaps a 0.1-unit circle at
@@ -164,7 +166,7 @@ public class SaboOn : MonoBehaviour
                 a = 0;
             }
         }
-        else if (c == 2)
+        else if (c >= 2)
         {
             if (L) mybody.velocity = new Vector2(-15 * speed, mybody.velocity.y);
             if (R) mybody.velocity = new Vector2(15 * speed, mybody.velocity.y);
@@ -185,8 +187,7 @@ public class SaboOn : MonoBehaviour
             demSkil1 = 0;
         }
         // sk2 snaps y to -3.8 in one step, because a max distance of 1000 covers any gap. It holds
-        // speed and jumpHigh at 0 for 1.5 s, then sets them to 10 and 12 whatever they were
-        // before.
+        // speed and jumpHigh at 0 for 1.5 s, then restores their starting values.
         if (sk2 == true)
         {
             transform.position=Vector3.MoveTowards (transform.position,new Vector3(transform.position.x,-3.8f,transform.position.z),1000);
@@ -195,8 +196,8 @@ public class SaboOn : MonoBehaviour
             demSkil2 += Time.deltaTime;
             if (demSkil2 > 1.5f)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil2 = 0;
                 sk2 = false;
             }
@@ -205,7 +206,8 @@ public class SaboOn : MonoBehaviour
         {
             demSkil2 = 0;
         }
-        // sk3 runs for 7 s at speed 20 with jumping disabled, then sets speed 10 and jumpHigh 12.
+        // sk3 runs for 7 s at speed 20 with jumping disabled, then restores the starting speed and
+        // jumpHigh.
         if (sk3 == true)
         {
             speed = 20;
@@ -213,8 +215,8 @@ public class SaboOn : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 7)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil3 = 0;
                 sk3 = false;
             }
@@ -388,7 +390,7 @@ public class SaboOn : MonoBehaviour
         }
     }
     /// <summary>
-    /// Triggered for all clients from the "danh" branch below.
+    /// The owner triggers it for all clients from the "danh" branch below.
     /// </summary>
     [PunRPC]
     void AudiDau()
@@ -402,7 +404,10 @@ public class SaboOn : MonoBehaviour
     {
         if (col.tag == "danh")
         {
-            GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.AllBuffered);
+            if (GetComponent<PhotonView>().isMine)
+            {
+                GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.All);
+            }
             hurt = true;
             hurt1 = true;
             // Random.Range(1, 9) returns 1 to 8, so a knock-up at (speed, jumpHigh) happens one

@@ -14,6 +14,7 @@ public class SaboOnE : MonoBehaviour
      Animator myanim;
     public float speed;
     public float jumpHigh;
+    float startSpeed, startJumpHigh;
      /// <summary>
      /// L and R hold the pressed direction until Thooi clears them. Update turns them into
      /// horizontal velocity every frame.
@@ -85,6 +86,8 @@ public class SaboOnE : MonoBehaviour
      /// </summary>
      void Start()
     {
+        startSpeed = speed;
+        startJumpHigh = jumpHigh;
         mau = MauMax;
         t1 = 0;
         t2 = 0;
@@ -112,12 +115,12 @@ public class SaboOnE : MonoBehaviour
             chet = true;
         }
         // Every client runs the bar update against its own mau.
-        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.AllBuffered);
-        // Only the owner broadcasts, buffered for late joiners. The ground value sent comes from
-        // the previous frame, because the check below runs after this call.
+        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.All);
+        // Only the owner broadcasts. The ground value sent comes from the previous frame, because
+        // the check below runs after this call.
         if (GetComponent<PhotonView>().isMine)
         {
-            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
+            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.All, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
         }
 
         // Ground means a collider in las overlaps a 0.1-unit circle at ce.
@@ -153,7 +156,7 @@ public class SaboOnE : MonoBehaviour
                 a = 0;
             }
         }
-        else if (c == 2)
+        else if (c >= 2)
         {
             if (L) mybody.velocity = new Vector2(-15 * speed, mybody.velocity.y);
             if (R)  mybody.velocity = new Vector2(15 * speed, mybody.velocity.y);
@@ -175,7 +178,7 @@ public class SaboOnE : MonoBehaviour
             demSkil1 = 0;
         }
         // sk2 drops y to -3.8 in a single step and freezes speed and jumpHigh at 0 for 1.5 s, then
-        // sets them to 10 and 12 regardless of earlier values.
+        // restores their starting values.
         if (sk2 == true)
         {
             transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x, -3.8f, transform.position.z), 1000);
@@ -184,8 +187,8 @@ public class SaboOnE : MonoBehaviour
             demSkil2 += Time.deltaTime;
             if (demSkil2 > 1.5f)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil2 = 0;
                 sk2 = false;
             }
@@ -194,7 +197,7 @@ public class SaboOnE : MonoBehaviour
         {
             demSkil2 = 0;
         }
-        // sk3 gives speed 20 and no jumping for 7 s, then sets 10 and 12.
+        // sk3 gives speed 20 and no jumping for 7 s, then restores the starting values.
         if (sk3 == true)
         {
             speed = 20;
@@ -202,8 +205,8 @@ public class SaboOnE : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 7)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil3 = 0;
                 sk3 = false;
             }
@@ -376,7 +379,7 @@ public class SaboOnE : MonoBehaviour
         }
     }
     /// <summary>
-    /// Called on all clients when a "danh" trigger is entered.
+    /// Called on all clients when the owner's copy enters a "danh" trigger.
     /// </summary>
     [PunRPC]
     void AudiDau()
@@ -390,7 +393,10 @@ public class SaboOnE : MonoBehaviour
     {
         if (col.tag == "danh")
         {
-            GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.AllBuffered);
+            if (GetComponent<PhotonView>().isMine)
+            {
+                GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.All);
+            }
             hurt = true;
             hurt1 = true;
             // Random.Range(1, 9) yields 1 to 8, so one hit in eight knocks up at (speed,

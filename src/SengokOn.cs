@@ -14,6 +14,7 @@ public class SengokOn : MonoBehaviour
     private Animator myanim;
     public float speed;
     public float jumpHigh;
+    float startSpeed, startJumpHigh;
     /// <summary>
     /// Held-direction flags. Left and Right set them, Thooi clears both, and Update turns them into
     /// horizontal velocity.
@@ -83,6 +84,8 @@ public class SengokOn : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        startSpeed = speed;
+        startJumpHigh = jumpHigh;
         // Health starts full, so the bar begins at scale 1.
         mau = MauMax;
         t1 = 0;
@@ -129,13 +132,13 @@ void Update()
 
 
         // Every copy sends Mauu to all players each frame, and each receiver scales the bar from
-        // its own copy's mau. AllBuffered also stores the call for players who join later.
-        GetComponent<PhotonView>().RPC("Mauu",PhotonTargets.AllBuffered);
+        // its own copy's mau.
+        GetComponent<PhotonView>().RPC("Mauu",PhotonTargets.All);
         if (GetComponent<PhotonView>().isMine)
         {
             // Only the owner reports its flags and absolute horizontal speed. This runs before
             // ground is refreshed, so the animator gets last frame's ground value.
-            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.AllBuffered, ground, att,sk1,sk2,sk3,hurt,die,hoi,chet, Mathf.Abs(mybody.velocity.x));
+            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.All, ground, att,sk1,sk2,sk3,hurt,die,hoi,chet, Mathf.Abs(mybody.velocity.x));
            
         }
 
@@ -190,7 +193,7 @@ if(tapCount == 1)
         tapTimer = 0;
     }
 }
-else if(tapCount == 2)
+else if(tapCount >= 2)
 {
 // Dash: the held direction gets 15 times speed for one frame, so speed 10 gives 150. If neither
 // direction is still held, the two taps are simply discarded.
@@ -218,8 +221,8 @@ if (R)
 
 
         // The skill roots the fighter by zeroing speed and jumpHigh, which also weakens the dash,
-        // the attack lunge and knockback, since they read these values. When it ends, both are set
-        // to the fixed 10 and 12, not to whatever they were before.
+        // the attack lunge and knockback, since they read these values. When it ends, both return
+        // to their starting values.
         if (sk1)
         {
             speed = 0;
@@ -227,8 +230,8 @@ if (R)
             demSkil1 += Time.deltaTime;
             if (demSkil1 > 1)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil1 = 0;
                 sk1 = false;
             }
@@ -245,8 +248,8 @@ if (R)
             demSkil2 += Time.deltaTime;
             if (demSkil2 > 1)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil2 = 0;
                 sk2 = false;
             }
@@ -264,8 +267,8 @@ if (R)
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 8)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil3 = 0;
                 sk3 = false;
             }
@@ -478,7 +481,10 @@ if (!hurt && !die && !chet)
     {
         if (col.tag == "danh")
         {
-            GetComponent<PhotonView>().RPC("AudiDau",PhotonTargets.AllBuffered);
+            if (GetComponent<PhotonView>().isMine)
+            {
+                GetComponent<PhotonView>().RPC("AudiDau",PhotonTargets.All);
+            }
             hurt = true;
             hurt1 = true;
             // Integer Random.Range excludes the upper bound, so x is 1 to 8. One hit in eight

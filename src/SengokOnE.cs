@@ -3,8 +3,7 @@
  * skill timers advance every frame without waiting for an "ene" object. Input methods set flags
  * and velocities, and Update turns those into movement, skill windows, dashes and the health
  * drain. Contact callbacks set hurt, die and wall state and apply knockback. The owner replicates
- * its animator flags through a buffered RPC, and every copy asks all players each frame to redraw
- * the bar.
+ * its animator flags through an RPC, and every copy asks all players each frame to redraw the bar.
  */
 using UnityEngine;
 public class SengokOnE : MonoBehaviour
@@ -13,6 +12,7 @@ public class SengokOnE : MonoBehaviour
     private Animator myanim;
     public float speed;
     public float jumpHigh;
+    float startSpeed, startJumpHigh;
     /// <summary>
     /// Held-direction flags, set by Left and Right and cleared by Thooi.
     /// </summary>
@@ -72,6 +72,8 @@ public class SengokOnE : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        startSpeed = speed;
+        startJumpHigh = jumpHigh;
         mau = MauMax;
         t1 = 0;
         t2 = 0;
@@ -108,14 +110,13 @@ void Update()
         }
 
 
-        // Buffered, so a player who joins later also receives the redraw. Each receiver uses its
-        // own copy's mau.
-        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.AllBuffered);
+        // Each receiver redraws the bar from its own copy's mau.
+        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.All);
         if (GetComponent<PhotonView>().isMine)
         {
             // The owner's state drives every copy's animator. The ground value sent here is from
             // the previous frame, because the ground check runs next.
-            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
+            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.All, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
         }
 
 ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
@@ -166,7 +167,7 @@ if(tapCount == 1)
         tapTimer = 0;
     }
 }
-else if(tapCount == 2)
+else if(tapCount >= 2)
 {
 // A dash multiplies speed by 15, so speed 10 gives 150 for one frame, and it then clears the tap
 // state.
@@ -194,7 +195,7 @@ if (R)
 
 
         // During Skill1 the fighter cannot move or jump. After just over 1 second, speed and
-        // jumpHigh return to the fixed 10 and 12.
+        // jumpHigh return to their starting values.
         if (sk1)
         {
             speed = 0;
@@ -202,8 +203,8 @@ if (R)
             demSkil1 += Time.deltaTime;
             if (demSkil1 > 1)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil1 = 0;
                 sk1 = false;
             }
@@ -220,8 +221,8 @@ if (R)
             demSkil2 += Time.deltaTime;
             if (demSkil2 > 1)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil2 = 0;
                 sk2 = false;
             }
@@ -239,8 +240,8 @@ if (R)
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 8)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil3 = 0;
                 sk3 = false;
             }
@@ -442,7 +443,7 @@ if (!hurt && !die && !chet)
         }
     }
     /// <summary>
-    /// Plays this copy's AudioSource. The "danh" hit sends it to all players.
+    /// Plays this copy's AudioSource. The owner's "danh" hit sends it to all players.
     /// </summary>
     [PunRPC]
     void AudiDau()
@@ -456,7 +457,10 @@ if (!hurt && !die && !chet)
     {
         if (col.tag == "danh")
         {
-            GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.AllBuffered);
+            if (GetComponent<PhotonView>().isMine)
+            {
+                GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.All);
+            }
             hurt = true;
             hurt1 = true;
             // x ranges over 1 to 8, so one hit in eight becomes a launch with die set, and the

@@ -16,6 +16,7 @@ public class WhiteOn : MonoBehaviour {
 	Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 
 
 	/// <summary>
@@ -97,6 +98,8 @@ public class WhiteOn : MonoBehaviour {
 	float b = 0.5f;
 	// Use this for initialization
 	void Start () {
+		startSpeed = speed;
+		startJumpHigh = jumpHigh;
 		mau = MauMax;
 		t1 = 0;
 		t2 = 0;
@@ -157,11 +160,10 @@ public class WhiteOn : MonoBehaviour {
 		if (mau <= 0) {
 			chet = true;
 		}
-		// Buffered RPCs are kept by the server and replayed to later joiners. Speed is sent as an
-		// absolute value so the animator ignores facing.
-		GetComponent<PhotonView> ().RPC ("Mauu", PhotonTargets.AllBuffered);
+		// Speed is sent as an absolute value so the animator ignores facing.
+		GetComponent<PhotonView> ().RPC ("Mauu", PhotonTargets.All);
 		if (GetComponent<PhotonView> ().isMine){
-			GetComponent<PhotonView> ().RPC ("Aniim", PhotonTargets.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs (mybody.velocity.x));
+			GetComponent<PhotonView> ().RPC ("Aniim", PhotonTargets.All, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs (mybody.velocity.x));
 			
 		}
 		// Ground is sampled after the animation RPC, so the animator gets the previous frame's
@@ -200,7 +202,7 @@ public class WhiteOn : MonoBehaviour {
 				a = 0;
 			}
 		
-		} else if (c == 2) {
+		} else if (c >= 2) {
 			if(L == true){
 				mybody.velocity = new Vector2(-15*speed,mybody.velocity.y);
 			}
@@ -224,14 +226,14 @@ public class WhiteOn : MonoBehaviour {
 		
 		if (sk2 == true) {
 			// A MoveTowards step of 1000 puts the fighter at y -3.8 at once. Movement and jumping
-			// stay at 0 for one second, then become 10 and 12 whatever they were before.
+			// stay at 0 for one second, then return to their starting values.
 			transform.position = Vector3.MoveTowards (transform.position, new Vector3 (transform.position.x, -3.8f, transform.position.z), 1000);
 			speed = 0;
 			jumpHigh = 0;
 			demSkil2 += Time.deltaTime;
 			if (demSkil2 > 1) {
-				speed = 10;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil2 = 0;
 				sk2 = false;
 			}
@@ -244,8 +246,8 @@ public class WhiteOn : MonoBehaviour {
 			jumpHigh = 0;
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 2) {
-				speed = 10;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil3 = 0;
 				sk3 = false;
 			}
@@ -384,9 +386,12 @@ public class WhiteOn : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D col){
 		// Integer Random.Range excludes 9, so danh and da knock down 1 time in 8, launching the
 		// fighter at speed and jumpHigh away from the hitter. Otherwise the fighter is pushed at
-		// half speed with vertical velocity zeroed. Only danh plays the sound on all clients.
+		// half speed with vertical velocity zeroed. Only danh plays the sound, which the owner
+		// sends to all clients.
 		if(col.tag == "danh"){
-			GetComponent<PhotonView> ().RPC ("AudiDau", PhotonTargets.AllBuffered);
+			if (GetComponent<PhotonView> ().isMine){
+				GetComponent<PhotonView> ().RPC ("AudiDau", PhotonTargets.All);
+			}
 			hurt = true;
 			hurt1 = true;
 			int die1 = Random.Range(1,9);

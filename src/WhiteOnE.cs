@@ -15,6 +15,7 @@ public class WhiteOnE : MonoBehaviour {
 	Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 	
 	
 	/// <summary>
@@ -94,6 +95,8 @@ public class WhiteOnE : MonoBehaviour {
 	float b = 0.5f;
 	// Use this for initialization
 	void Start () {
+		startSpeed = speed;
+		startJumpHigh = jumpHigh;
 		mau = MauMax;
 		t1 = 0;
 		t2 = 0;
@@ -153,9 +156,9 @@ public class WhiteOnE : MonoBehaviour {
 		}
 		// Every client runs the bar update from its own mau. Only the owner sends animation flags,
 		// with absolute horizontal speed.
-		GetComponent<PhotonView> ().RPC ("Mauu", PhotonTargets.AllBuffered);
+		GetComponent<PhotonView> ().RPC ("Mauu", PhotonTargets.All);
 		if (GetComponent<PhotonView> ().isMine){
-			GetComponent<PhotonView> ().RPC ("Aniim", PhotonTargets.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs (mybody.velocity.x));
+			GetComponent<PhotonView> ().RPC ("Aniim", PhotonTargets.All, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs (mybody.velocity.x));
 			
 		}
 		ground = Physics2D.OverlapCircle (ce.transform.position, 0.1f, las);
@@ -194,7 +197,7 @@ public class WhiteOnE : MonoBehaviour {
 				a = 0;
 			}
 			
-		} else if (c == 2) {
+		} else if (c >= 2) {
 			if(L == true){
 				mybody.velocity = new Vector2(-15*speed,mybody.velocity.y);
 			}
@@ -217,15 +220,15 @@ public class WhiteOnE : MonoBehaviour {
 		}
 		
 		if (sk2 == true) {
-			// The fighter is pinned to y -3.8. Speed and jump are zeroed for one second, then set
-			// to 10 and 12 rather than restored.
+			// The fighter is pinned to y -3.8. Speed and jump are zeroed for one second, then
+			// restored.
 			transform.position = Vector3.MoveTowards (transform.position, new Vector3 (transform.position.x, -3.8f, transform.position.z), 1000);
 			speed = 0;
 			jumpHigh = 0;
 			demSkil2 += Time.deltaTime;
 			if (demSkil2 > 1) {
-				speed = 10;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil2 = 0;
 				sk2 = false;
 			}
@@ -239,8 +242,8 @@ public class WhiteOnE : MonoBehaviour {
 			jumpHigh = 0;
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 2) {
-				speed = 10;
-				jumpHigh = 12;
+				speed = startSpeed;
+				jumpHigh = startJumpHigh;
 				demSkil3 = 0;
 				sk3 = false;
 			}
@@ -371,7 +374,9 @@ public class WhiteOnE : MonoBehaviour {
 		// from the hitter; the rest give a flat half-speed push. Only danh triggers the networked
 		// sound.
 		if(col.tag == "danh"){
-			GetComponent<PhotonView> ().RPC ("AudiDau", PhotonTargets.AllBuffered);
+			if (GetComponent<PhotonView> ().isMine){
+				GetComponent<PhotonView> ().RPC ("AudiDau", PhotonTargets.All);
+			}
 			hurt = true;
 			hurt1 = true;
 			int die1 = Random.Range(1,9);

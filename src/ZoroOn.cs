@@ -8,6 +8,7 @@ public class ZoroOn : MonoBehaviour {
 	private Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float startSpeed, startJumpHigh;
 	private bool R;
 	private bool L;
 	public bool ground;
@@ -49,6 +50,8 @@ public class ZoroOn : MonoBehaviour {
 	float a;
 	float b=0.5f;
 	void Start () {
+		startSpeed = speed;
+		startJumpHigh = jumpHigh;
 		mau = MauMax;
 		t1 = 0;
 		t2 = 0;
@@ -82,12 +85,11 @@ public class ZoroOn : MonoBehaviour {
 		}
 		// The bar scale is mau / MauMax, so 30 of 120 gives 0.25. Mauu pins it at 0 once health is
 		// gone.
-		GetComponent<PhotonView>().RPC("Mauu",PhotonTargets.AllBuffered);
+		GetComponent<PhotonView>().RPC("Mauu",PhotonTargets.All);
 
 		if(GetComponent<PhotonView>().isMine){
-		// Only the owner broadcasts animator state. Buffering replays it to players who join
-		// later.
-		GetComponent<PhotonView>().RPC ("Aniim", PhotonTargets.AllBuffered,ground,att,sk1,sk2,sk3,hurt,die,hoi,chet,Mathf.Abs(mybody.velocity.x));
+		// Only the owner broadcasts animator state.
+		GetComponent<PhotonView>().RPC ("Aniim", PhotonTargets.All,ground,att,sk1,sk2,sk3,hurt,die,hoi,chet,Mathf.Abs(mybody.velocity.x));
 		}
 		ground = Physics2D.OverlapCircle (ce.transform.position, 0.1f, las);
 		// Run input is ignored while stunned, launched or pressed against a wall in the air.
@@ -121,7 +123,7 @@ public class ZoroOn : MonoBehaviour {
 				c = 0;
 					a = 0;
 				}
-		}else if(c==2){
+		}else if(c>=2){
 				if (L == true) {
 					mybody.velocity = new Vector2 (-15*speed, mybody.velocity.y);
 				}
@@ -132,15 +134,15 @@ public class ZoroOn : MonoBehaviour {
 				c = 0;
 		}
 
-		// Skill 1 freezes running and jumping for one second. Afterwards speed and jumpHigh become
-		// 10 and 12, not the values they held before.
+		// Skill 1 freezes running and jumping for one second. Afterwards speed and jumpHigh return
+		// to their starting values.
 		if(sk1 == true){
 			speed = 0;
 			jumpHigh = 0;
 			demSkil1 += Time.deltaTime;
 							if(demSkil1>1){
-							speed = 10;
-							jumpHigh = 12;
+							speed = startSpeed;
+							jumpHigh = startJumpHigh;
 							demSkil1 = 0;
 							sk1 = false;
 		}
@@ -293,7 +295,7 @@ public class ZoroOn : MonoBehaviour {
 		if (hurt == false && sk3 == false && sk1 == false && hoi == false && ground == true) {
 			t2 = 0;
 			sk2 = true;
-			GetComponent<PhotonView> ().RPC ("SKK2", PhotonTargets.AllBuffered);
+			GetComponent<PhotonView> ().RPC ("SKK2", PhotonTargets.All);
 		}
 	}
 	[PunRPC]
@@ -301,8 +303,8 @@ public class ZoroOn : MonoBehaviour {
 		StartCoroutine(SK2K ());
 	}
 	/// <summary>
-	/// Every client runs this through the buffered RPC. After 0.4 s it lunges at 5 × speed and
-	/// zeroes vertical velocity.
+	/// Every client runs this through the RPC. After 0.4 s it lunges at 5 × speed and zeroes
+	/// vertical velocity.
 	/// </summary>
 	IEnumerator SK2K(){
 		yield return new WaitForSeconds (0.4f);
@@ -325,7 +327,9 @@ public class ZoroOn : MonoBehaviour {
 	}
 	void OnTriggerEnter2D(Collider2D col){
 		if(col.tag =="danh"){
-			GetComponent<PhotonView>().RPC("AudiDau",PhotonTargets.AllBuffered);
+			if(GetComponent<PhotonView>().isMine){
+				GetComponent<PhotonView>().RPC("AudiDau",PhotonTargets.All);
+			}
 			hurt = true;
 			hurt1 = true;
 			// The integer overload excludes the upper bound, so min is 1 to 8 and a launch happens

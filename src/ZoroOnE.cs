@@ -17,6 +17,7 @@ public class ZoroOnE : MonoBehaviour
     private Animator myanim;
     public float speed;
     public float jumpHigh;
+    float startSpeed, startJumpHigh;
     /// <summary>
     /// R and L record a held direction button; Update applies speed while they are set, and only
     /// Thooi clears them.
@@ -87,6 +88,8 @@ public class ZoroOnE : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        startSpeed = speed;
+        startJumpHigh = jumpHigh;
         mau = MauMax;
         t1 = 0f;
         t2 = 0f;
@@ -121,13 +124,13 @@ public class ZoroOnE : MonoBehaviour
 
         // Every copy on every client sends this each frame, and each receiver rescales MMa from
         // its own mau.
-        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.AllBuffered);
+        GetComponent<PhotonView>().RPC("Mauu", PhotonTargets.All);
 
         // Only the owner sends its flags, so remote copies animate from the owner's state rather
         // than from their own fields.
         if (GetComponent<PhotonView>().isMine)
         {
-            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
+            GetComponent<PhotonView>().RPC("Aniim", PhotonTargets.All, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
 
         }
 
@@ -172,7 +175,7 @@ public class ZoroOnE : MonoBehaviour
             }
 
         }
-        else if (tapCount == 2)
+        else if (tapCount >= 2)
         {
             if (L)
             {
@@ -186,7 +189,7 @@ public class ZoroOnE : MonoBehaviour
             tapCount = 0;
         }
         // Skill1 freezes the fighter for just over one second by zeroing speed and jumpHigh, then
-        // writes back the fixed values 10 and 12, not the values held before.
+        // writes back the values it started with.
         if (sk1)
         {
             speed = 0f;
@@ -194,8 +197,8 @@ public class ZoroOnE : MonoBehaviour
             demSkil1 += Time.deltaTime;
             if (demSkil1 > 1f)
             {
-                speed = 10f;
-                jumpHigh = 12f;
+                speed = startSpeed;
+                jumpHigh = startJumpHigh;
                 demSkil1 = 0f;
                 sk1 = false;
 
@@ -408,7 +411,7 @@ public class ZoroOnE : MonoBehaviour
             t2 = 0f;
             sk2 = true;
             // Sent to all clients so each copy runs the dash coroutine on its own body.
-            GetComponent<PhotonView>().RPC("SKK2", PhotonTargets.AllBuffered);
+            GetComponent<PhotonView>().RPC("SKK2", PhotonTargets.All);
 
         }
     }
@@ -457,11 +460,14 @@ public class ZoroOnE : MonoBehaviour
 
 
 
-        // Only this tag plays the hit sound, on every client.
+        // Only this tag plays the hit sound, which the owner sends to every client.
         if (col.tag == "danh")
         {
 
-            GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.AllBuffered);
+            if (GetComponent<PhotonView>().isMine)
+            {
+                GetComponent<PhotonView>().RPC("AudiDau", PhotonTargets.All);
+            }
             hurt = true;
             hurt1 = true;
             // The int Range excludes its upper bound, giving 1 to 8, so a knockdown launch has a

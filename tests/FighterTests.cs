@@ -57,6 +57,36 @@ public class FighterTests : StageTest
         return stage.Panel?.GetType().GetMethods().Select(m => m.Name)
             .FirstOrDefault(n => n.Length == button.Length + 1 && n.EndsWith(button)) ?? method;
     }
+
+    // MarcoOn's skill 3 turns toward the fighter tagged "ene"; with none in the scene (the other
+    // player gone) the skill still ends and gives the fighter its speed back.
+    [Fact]
+    public void MarcoOn_skill3_ends_with_no_opponent()
+    {
+        Stage stage = Stage.Fight("MarcoOn", null);
+        UnityEngine.Object.Destroy(stage.Opponent);
+        stage.Run("Skill3");
+        stage.Run("wait 8");
+        Assert.False((bool)Stage.Field(stage.Fighter, "sk3"), "skill 3 ends");
+        Assert.Equal(10f, (float)Stage.Field(stage.Fighter, "speed"));
+    }
+
+    // Two presses in one frame after a first one count three; the double tap still dashes after.
+    [Fact]
+    public void ZoroOnE_dashes_after_three_quick_presses()
+    {
+        Stage stage = Stage.Fight("ZoroOnE", null);
+        ZoroOnE f = (ZoroOnE)stage.Fighter;
+        stage.Run("Left");
+        f.Left();
+        f.Left();
+        stage.Run("Thooi");
+        stage.Run("wait 1");
+        stage.Run("Right");
+        float walked = f.transform.position.x;
+        stage.Run("Right");
+        Assert.True(f.transform.position.x - walked > 2, "a dash at 15x speed");
+    }
 }
 
 // Slips in single fighters.
