@@ -167,7 +167,7 @@ public class AceOn : MonoBehaviour {
             }
 		}
 
-		else if (tapCount == 2)
+		else if (tapCount >= 2)
 		{
 			if (L)
 			{

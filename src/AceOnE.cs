@@ -161,7 +161,7 @@ public class AceOnE : MonoBehaviour {
             }
 		}
 
-		else if (tapCount == 2)
+		else if (tapCount >= 2)
 		{
 			if (L)
 			{

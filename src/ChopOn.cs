@@ -116,7 +116,7 @@ public class ChopOn : MonoBehaviour {
 				tapCount = 0;
 				tapTimer = 0;
 			}
-		} else if (tapCount == 2) {
+		} else if (tapCount >= 2) {
 			if (L == true) {
 				mybody.velocity = new Vector2 (-15f * speed, mybody.velocity.y);
 			}

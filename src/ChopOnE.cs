@@ -109,7 +109,7 @@ public class ChopOnE : MonoBehaviour {
 				tapCount = 0;
 				tapTimer = 0;
 			}
-		} else if (tapCount == 2) {
+		} else if (tapCount >= 2) {
 			if (L == true) {
 				mybody.velocity = new Vector2 (-15f * speed, mybody.velocity.y);
 			}

@@ -193,7 +193,7 @@ public class DofOnE : MonoBehaviour {
       	  a=0;
     	  }
   		}
-  		else if(c == 2){
+  		else if(c >= 2){
       	if(L == true)
   		{
 			mybody.velocity = new Vector2(-15*speed,mybody.velocity.y);

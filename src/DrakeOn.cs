@@ -135,7 +135,7 @@ public class DrakeOn : MonoBehaviour
                 a = 0;
             }
         }
-        else if (c == 2)
+        else if (c >= 2)
         {
             // The dash is 15x speed, so speed 10 gives 150. The steering block restores ±speed on
             // the next Update while the direction is held.

@@ -142,7 +142,7 @@ public class IshoOnE : MonoBehaviour
                 a = 0;
             }
         }
-        else if (c == 2)
+        else if (c >= 2)
         {
             // A second Left or Right press within b seconds of the first gives one frame at 15
             // times speed in the held direction, then c and a reset; if the window lapses first, c

@@ -147,7 +147,7 @@ public class KumaOnE : MonoBehaviour
             {tapCount=0;tapTimer=0;}
         }
         //does long nhanh 
-        else if(tapCount == 2)
+        else if(tapCount >= 2)
         {
             // The dash lasts one frame at 15 times speed, e.g. speed 4 gives 60, then counting
             // starts over.

@@ -139,7 +139,7 @@ public class LawOnE : MonoBehaviour
                 c = 0;
                 a = 0;
             }
-        }else if(c == 2)
+        }else if(c >= 2)
         {
             // The dash multiplies speed by 15, so speed 10 gives 150 units/s. It lasts only until
             // the next Update, when the steering block above resets velocity to ±speed while the

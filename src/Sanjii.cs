@@ -97,7 +97,7 @@ public class Sanjii : MonoBehaviour {
 				c = 0;
 				a = 0;
 			}
-		} else if (c == 2) {
+		} else if (c >= 2) {
 			// Dash lasts one frame at 15 times speed (150 when speed is 10). Next frame's movement
 			// code overwrites it.
 			if (L) {
