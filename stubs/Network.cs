@@ -36,7 +36,6 @@ namespace UnityEngine
     public enum RPCMode
     {
         Others,
-        All,
-        AllBuffered
+        All
     }
 }

@@ -250,8 +250,7 @@ public class PunRPC : Attribute
 public enum PhotonTargets
 {
     Others,
-    All,
-    AllBuffered
+    All
 }
 
 public class RoomInfo
