@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -137,19 +136,8 @@ public class FighterSlipTests : StageTest
         box.tag = "danh";
         box.transform.position = stage.Fighter.transform.position;
         box.AddComponent<Collider2D>().isTrigger = true;
-        TextWriter console = Console.Error;
-        StringWriter errors = new StringWriter();
-        Console.SetError(errors);
-        try
-        {
-            stage.Run("wait 0.1");
-        }
-        finally
-        {
-            Console.SetError(console);
-        }
+        Assert.Equal("", Errors(stage, "wait 0.1"));
         Assert.True((bool)Stage.Field(stage.Fighter, "hurt"));
-        Assert.Equal("", errors.ToString());
     }
 
     // UsopJoin and UsopHost at zero health: skill 3 neither launches nor fires.

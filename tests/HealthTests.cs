@@ -52,12 +52,7 @@ public class HealthTests : StageTest
     {
         Stage stage = Stage.Fight("AceOn", null);
         Object.Destroy(stage.Opponent);
-        System.IO.TextWriter console = System.Console.Error;
-        System.IO.StringWriter errors = new System.IO.StringWriter();
-        System.Console.SetError(errors);
-        stage.Run("wait 0.1");
-        System.Console.SetError(console);
-        Assert.Equal("", errors.ToString());
+        Assert.Equal("", Errors(stage, "wait 0.1"));
         Assert.False(stage.Result.Hwin.activeSelf || stage.Result.Jwin.activeSelf);
     }
 

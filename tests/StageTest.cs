@@ -32,6 +32,23 @@ public abstract class StageTest : IDisposable
         return GameObject.FindGameObjectWithTag(Stage.IsSecond(stage.Fighter.GetType()) ? "Mau1" : "Mau");
     }
 
+    // What the scripts print to the console (their exceptions) while the command runs.
+    protected static string Errors(Stage stage, string command)
+    {
+        TextWriter console = Console.Error;
+        StringWriter errors = new StringWriter();
+        Console.SetError(errors);
+        try
+        {
+            stage.Run(command);
+        }
+        finally
+        {
+            Console.SetError(console);
+        }
+        return errors.ToString();
+    }
+
     // Runs the command until done holds, at most 400 times.
     protected static void RunUntil(Stage stage, string command, Func<bool> done)
     {
