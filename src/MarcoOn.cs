@@ -96,7 +96,7 @@ public class MarcoOn : MonoBehaviour
         }
         // This adds on top of the base rate, so with an opponent present, hoi recharges at 3x. For
         // example, max1 = 6 is reached in 2 s instead of 6.
-        if (hoi == true)
+        if (hoi == true && plaa != null)
         {
             t1 = t1 + 2 * Time.deltaTime;
             t2 = t2 + 2 * Time.deltaTime;

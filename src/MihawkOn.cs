@@ -60,7 +60,7 @@ public class MihawkOn : MonoBehaviour
     void Update()
     {
         // Skill timers start counting only after an object tagged "ene" is found. The hoi bonus
-        // below applies either way.
+        // below waits for it too.
         if (plaa == null)
         {
             plaa = GameObject.FindGameObjectWithTag("ene");
@@ -71,7 +71,7 @@ public class MihawkOn : MonoBehaviour
             t2 += Time.deltaTime;
             t3 += Time.deltaTime;
         }
-        if (hoi)
+        if (hoi && plaa != null)
         {
             t1 += 2 * Time.deltaTime;
             t2 += 2 * Time.deltaTime;

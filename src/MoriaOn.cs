@@ -101,7 +101,7 @@ public class MoriaOn : MonoBehaviour
 
         // The recharge stance adds twice the frame time on top of the normal count, so cooldowns
         // fill three times as fast. For example, a 6 s wait takes 2 s.
-        if (hoi)
+        if (hoi && plaa != null)
         {
             t1 += 2f * Time.deltaTime;
             t2 += 2f * Time.deltaTime;

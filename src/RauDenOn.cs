@@ -113,7 +113,7 @@ public class RauDenOn : MonoBehaviour
         }
         // While recharging, the timers gain an extra 2*deltaTime, so with ene present they run at
         // three times normal speed: at deltaTime 0.02 each frame adds 0.06 s.
-        if (hoi)
+        if (hoi && plaa != null)
         {
             t1 += 2*Time.deltaTime;
             t2 += 2 * Time.deltaTime;

@@ -101,8 +101,8 @@ public class SaboOn : MonoBehaviour
 
     void Update()
     {
-        // t1–t3 only advance once an object tagged "ene" exists. Until then the search repeats
-        // each frame and only the hoi bonus below moves the counters.
+        // t1–t3 only advance once an object tagged "ene" exists, the hoi bonus below too. Until
+        // then the search repeats each frame.
         if(plaa==null)
         {
             plaa = GameObject.FindGameObjectWithTag("ene");
@@ -115,7 +115,7 @@ public class SaboOn : MonoBehaviour
         }
         // While hoi is set the counters gain an extra 2 × deltaTime, so with plaa found they run
         // three times as fast: at deltaTime 0.02 each rises 0.06 per frame.
-        if(hoi)
+        if(hoi && plaa != null)
         {
             t1 +=2*Time.deltaTime;
             t2 += 2*Time.deltaTime;

@@ -115,7 +115,7 @@ void Update()
         t3 = t3 + Time.deltaTime;
 
         }
-        if (hoi)
+        if (hoi && plaa != null)
         {
             // The recharge stance adds two more frame times, so one second of hoi raises each
             // timer by 3.

@@ -150,7 +150,7 @@ public class WhiteOn : MonoBehaviour {
 		}
 		// Charging adds twice the frame time, so with an opponent present the clocks run three
 		// times as fast; a max1 of 6 is then reached in 2 seconds.
-		if (hoi == true) {
+		if (hoi == true && plaa != null) {
 			t1 += 2 * Time.deltaTime;
 			t2 += 2 * Time.deltaTime;
 			t3 += 2 * Time.deltaTime;

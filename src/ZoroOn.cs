@@ -75,7 +75,7 @@ public class ZoroOn : MonoBehaviour {
 			t3 += Time.deltaTime;
 		}
 
-		if (hoi == true) {
+		if (hoi == true && plaa != null) {
 			t1 += 2 * Time.deltaTime;
 			t2 += 2 * Time.deltaTime;
 			t3 += 2 * Time.deltaTime;
