@@ -139,6 +139,20 @@ namespace UnityEngine
             }
         }
 
+        // Calls the named method on the object's scripts where it carries the RPC mark (PunRPC or
+        // RPC); a null args array means none.
+        internal static void SendRpc(GameObject go, string name, Type mark, object[] args)
+        {
+            foreach (MonoBehaviour script in go.components.OfType<MonoBehaviour>().ToList())
+            {
+                MethodInfo method = Find(script.GetType(), name);
+                if (method != null && method.IsDefined(mark, false))
+                {
+                    Send(script, name, args ?? new object[0]);
+                }
+            }
+        }
+
         internal static void Broadcast(string name)
         {
             foreach (MonoBehaviour script in Scripts())

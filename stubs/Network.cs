@@ -2,7 +2,6 @@
 // scripts, as Unity's finds only methods that carry that attribute. No peer is connected here, so
 // calls to Others reach nobody.
 using System;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -12,17 +11,9 @@ namespace UnityEngine
 
         public void RPC(string name, RPCMode mode, params object[] args)
         {
-            if (mode == RPCMode.Others)
+            if (mode != RPCMode.Others)
             {
-                return;
-            }
-            foreach (MonoBehaviour script in gameObject.components.OfType<MonoBehaviour>().ToList())
-            {
-                System.Reflection.MethodInfo method = Engine.Find(script.GetType(), name);
-                if (method != null && method.IsDefined(typeof(RPC), false))
-                {
-                    Engine.Send(script, name, args ?? new object[0]);
-                }
+                Engine.SendRpc(gameObject, name, typeof(RPC), args);
             }
         }
     }

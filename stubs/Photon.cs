@@ -227,17 +227,9 @@ public class PhotonView : Component
     // Calls the [PunRPC] method on this object's scripts; a null args array means none.
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
-        if (target == PhotonTargets.Others)
+        if (target != PhotonTargets.Others)
         {
-            return;
-        }
-        foreach (MonoBehaviour script in gameObject.components.OfType<MonoBehaviour>().ToList())
-        {
-            System.Reflection.MethodInfo method = Engine.Find(script.GetType(), methodName);
-            if (method != null && method.IsDefined(typeof(PunRPC), false))
-            {
-                Engine.Send(script, methodName, parameters ?? new object[0]);
-            }
+            Engine.SendRpc(gameObject, methodName, typeof(PunRPC), parameters);
         }
     }
 }
