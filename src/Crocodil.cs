@@ -42,9 +42,9 @@ public class Crocodil : MonoBehaviour {
 	public bool chet;
 	public bool hoi;
 	public bool dinh;
-	int c;
-	float a;
-	float b = 0.5f;
+	int tapCount;
+	float tapTimer;
+	float tapWindow = 0.5f;
 
 	void Start () 
 	{
@@ -89,15 +89,15 @@ public class Crocodil : MonoBehaviour {
 				att = false;
 			}
 		}
-		// c counts Left and Right presses. After the first press, a second press within b (0.5 s)
-		// reaches c == 2.
-		if (c == 1) {
-			a += Time.deltaTime;
-			if (a > b) {
-				c = 0;
-				a = 0;
+		// tapCount counts Left and Right presses. After the first press, a second press within tapWindow
+		// (0.5 s) reaches tapCount == 2.
+		if (tapCount == 1) {
+			tapTimer += Time.deltaTime;
+			if (tapTimer > tapWindow) {
+				tapCount = 0;
+				tapTimer = 0;
 			}
-		} else if (c >= 2) {
+		} else if (tapCount >= 2) {
 			// Dash lasts one frame at 15 times speed (150 when speed is 10). Next frame's movement
 			// code overwrites it.
 			if (L) {
@@ -106,8 +106,8 @@ public class Crocodil : MonoBehaviour {
 			if (R) {
 				mybody.velocity = new Vector2 (15 * speed, mybody.velocity.y);
 			}
-			a = 0;
-			c = 0;
+			tapTimer = 0;
+			tapCount = 0;
 		}
 
 		
@@ -189,7 +189,7 @@ public class Crocodil : MonoBehaviour {
 			transform.localScale=new Vector3 (-3.5f, 3.5f, 1f);
 			L = true;
 			if (!hurt && !die && !chet) {
-				c+=1;
+				tapCount+=1;
 			}
 		}
 	}
@@ -199,7 +199,7 @@ public class Crocodil : MonoBehaviour {
 			transform.localScale=new Vector3 (3.5f, 3.5f, 1f);
 			R = true;
 			if (!hurt && !die && !chet) {
-				c+=1;
+				tapCount+=1;
 			}
 		}
 	}
@@ -265,9 +265,9 @@ public class Crocodil : MonoBehaviour {
 			GetComponent<AudioSource>().Play();
 			hurt = true;
 			hurt1 = true;
-			// There is a 1 in 8 knockdown chance, as k runs from 1 to 8.
-			int k = Random.Range (1, 9);
-			if (k == 1) {
+			// There is a 1 in 8 knockdown chance, as roll runs from 1 to 8.
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -285,8 +285,8 @@ public class Crocodil : MonoBehaviour {
 		if (col.tag == "da") {
 			hurt = true;
 			hurt1 = true;
-			int k = Random.Range (1, 9);
-			if (k == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -305,8 +305,8 @@ public class Crocodil : MonoBehaviour {
 		if (col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int k = Random.Range (1, 9);
-			if (k == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -372,8 +372,8 @@ public class Crocodil : MonoBehaviour {
 		if (col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int k = Random.Range (1, 9);
-			if (k == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);

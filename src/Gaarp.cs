@@ -29,9 +29,9 @@ public class Gaarp : MonoBehaviour {
 	public bool chet;
 	public bool hoi;
 	public bool dinh;
-	private int c;
-	private float a;
-	private float b = 0.5f;
+	private int tapCount;
+	private float tapTimer;
+	private float tapWindow = 0.5f;
 
 	// Use this for initialization
 	void Start () {
@@ -86,16 +86,16 @@ public class Gaarp : MonoBehaviour {
 				att = false;
 			}
 		}
-		// c counts direction presses. The first opens a 0.5 second window (b). A second press
+		// tapCount counts direction presses. The first opens a 0.5 second window (tapWindow). A second press
 		// inside that window sets velocity once to 15 times speed, e.g. 150 with speed 10.
-		if (c == 1) {
-			a += Time.deltaTime;
-			if (a > b) {
-				c = 0;
-				a = 0;
+		if (tapCount == 1) {
+			tapTimer += Time.deltaTime;
+			if (tapTimer > tapWindow) {
+				tapCount = 0;
+				tapTimer = 0;
 			}
 		}
-		else if (c >= 2) {
+		else if (tapCount >= 2) {
 
 			if (L) {
 				mybody.velocity = new Vector2 (-15 * speed, mybody.velocity.y);
@@ -103,8 +103,8 @@ public class Gaarp : MonoBehaviour {
 			if (R) {
 				mybody.velocity = new Vector2 (15 * speed, mybody.velocity.y);
 			}
-			a = 0;
-			c = 0;
+			tapTimer = 0;
+			tapCount = 0;
 		}
 
 		//skil
@@ -219,7 +219,7 @@ public class Gaarp : MonoBehaviour {
 			transform.localScale = new Vector3 (-3.7f, 3.7f, 1f);
 			L = true;
 			if ((hurt == false )&& (die == false) && (chet == false)) {
-				c++;
+				tapCount++;
 			}
 
 		}
@@ -229,7 +229,7 @@ public class Gaarp : MonoBehaviour {
 			transform.localScale = new Vector3 (3.7f, 3.7f, 1f);
 			R = true;
 			if ((hurt == false )&& (die == false)&& (chet == false)) {
-				c++;
+				tapCount++;
 			}
 		}
 	}
@@ -299,11 +299,11 @@ public class Gaarp : MonoBehaviour {
 			GetComponent<AudioSource> ().Play ();
 			hurt = true;
 			hurt1 = true;
-			// The integer Range excludes its top, so r runs from 1 to 8. On a 1 (1 in 8), the
+			// The integer Range excludes its top, so roll runs from 1 to 8. On a 1 (1 in 8), the
 			// fighter is launched away by speed and jumpHigh. Otherwise it is pushed away at half
 			// speed with no lift.
-			int r = Random.Range (1, 9);
-			if (r == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -326,8 +326,8 @@ public class Gaarp : MonoBehaviour {
 		if (col.tag == "da") {
 			hurt = true;
 			hurt1 = true;
-			int r = Random.Range (1, 9);
-			if (r == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -347,8 +347,8 @@ public class Gaarp : MonoBehaviour {
 		if (col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int r = Random.Range (1, 9);
-			if (r == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -423,8 +423,8 @@ public class Gaarp : MonoBehaviour {
 		if (col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int r = Random.Range (1, 9);
-			if (r == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
