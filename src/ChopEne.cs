@@ -46,27 +46,27 @@ public class ChopEne : MonoBehaviour {
 	public float demm;
 	public bool hoi;
 	public float Hoii;
-	float hho;
+	float restDuration;
 	public Transform stat;
 	public Transform attt;
 	public bool sightAtt;
 	public LayerMask mas;
 	public bool tele;
-	float a;
-	float b = 1.5f;
-	int m;
+	float teleTimer;
+	float teleCooldown = 1.5f;
+	int targetIndex;
 	// Use this for initialization
 	void Start () {
 		startSpeed = speed;
 		startJumpHigh = jumpHigh;
 		demm = 0;
-		// int Range gives 0 to Length-1. With no player found, m stays 0 and Update searches
+		// int Range gives 0 to Length-1. With no player found, targetIndex stays 0 and Update searches
 		// again.
 		plaa = GameObject.FindGameObjectsWithTag ("pla");
 		if (plaa.Length > 1) {
-			m = Random.Range (0, plaa.Length);
+			targetIndex = Random.Range (0, plaa.Length);
 		} else {
-			m = 0;
+			targetIndex = 0;
 		}
 		t1 = 0;
 		t2 = 0;
@@ -79,22 +79,22 @@ public class ChopEne : MonoBehaviour {
 	void Update () {
 		// Searches again when no target exists or the target was destroyed. Unity's == reports
 		// destroyed objects as null.
-		if (plaa.Length == 0 || (plaa.Length > 0 && plaa [m] == null)) {
+		if (plaa.Length == 0 || (plaa.Length > 0 && plaa [targetIndex] == null)) {
 			plaa = GameObject.FindGameObjectsWithTag ("pla");
 			if (plaa.Length > 1) {
-				m = Random.Range (0, plaa.Length);
+				targetIndex = Random.Range (0, plaa.Length);
 			} else {
-				m = 0;
+				targetIndex = 0;
 			}
 		}
 		t1 += Time.deltaTime;
 		t2 += Time.deltaTime;
 		t3 += Time.deltaTime;
-		// Rest state lasts hho seconds (1 to 3.5). Skill timers run three times as fast during it,
+		// Rest state lasts restDuration seconds (1 to 3.5). Skill timers run three times as fast during it,
 		// and movement is suspended.
 		if (hoi) {
 			Hoii += Time.deltaTime;
-			if (Hoii >= hho) {
+			if (Hoii >= restDuration) {
 				hoi = false;
 				Hoii = 0;
 			}
@@ -120,7 +120,7 @@ public class ChopEne : MonoBehaviour {
 		ground = Physics2D.OverlapCircle (ce.transform.position, 0.1f, las);
 		// While a target exists, a new coroutine starts every frame, so facing follows it with a
 		// 0.5 s lag. sk2 is checked only when each coroutine starts.
-		if (plaa.Length > 0 && transform.position.x > plaa[m].transform.position.x) {
+		if (plaa.Length > 0 && transform.position.x > plaa[targetIndex].transform.position.x) {
 			StartCoroutine (XOOay1());
 		} else if (plaa.Length > 0) {
 			StartCoroutine (XOOay2());
@@ -141,12 +141,12 @@ public class ChopEne : MonoBehaviour {
 		} else {
 			att = false;
 		}
-		// The dash in Movve is locked for b seconds (1.5).
+		// The dash in Movve is locked for teleCooldown seconds (1.5).
 		if (tele) {
-			a +=  Time.deltaTime;
-			if (a > b) {
+			teleTimer +=  Time.deltaTime;
+			if (teleTimer > teleCooldown) {
 				tele = false;
-				a = 0;
+				teleTimer = 0;
 			}
 		}
 		if (sk1) {
@@ -175,8 +175,8 @@ public class ChopEne : MonoBehaviour {
 		if (sk3) {
 			speed = 5;
 			jumpHigh = 0;
-			int a = Random.Range (1, 10);
-			if (a == 3) {
+			int roll = Random.Range (1, 10);
+			if (roll == 3) {
 				Attackk ();
 			}
 			demSkil3 += Time.deltaTime;
@@ -238,12 +238,12 @@ public class ChopEne : MonoBehaviour {
 		myanim.SetFloat ("speed", Mathf.Abs (mybody.velocity.x));
 	}
 	void Movve(){
-		// a is 1 to 99 and is drawn every frame. Bands: 1-10 walk, 11-14 stop, 20/30/40 skills,
+		// roll is 1 to 99 and is drawn every frame. Bands: 1-10 walk, 11-14 stop, 20/30/40 skills,
 		// 50-60 dash, 80 jump, 83 rest. The rest do nothing.
-		int a = Random.Range (1, 100);
+		int roll = Random.Range (1, 100);
 		if (!hurt) {
 			//left right
-			if (a >= 1 && a <= 10) {
+			if (roll >= 1 && roll <= 10) {
 				if (transform.localScale.x > 0) {
 					mybody.velocity = new Vector2 (speed, mybody.velocity.y);
 				} else {
@@ -251,7 +251,7 @@ public class ChopEne : MonoBehaviour {
 				}
 			}
 			//tele
-			if (a >= 50 && a <= 60 && !tele) {
+			if (roll >= 50 && roll <= 60 && !tele) {
 				if (transform.localScale.x > 0) {
 					// Dash at five times speed, e.g. 10 gives 50.
 					mybody.velocity = new Vector2 (5 * speed, mybody.velocity.y);
@@ -261,36 +261,36 @@ public class ChopEne : MonoBehaviour {
 				tele = true;
 			}
 			//stop
-			if (a > 10 && a < 15 && ground) {
+			if (roll > 10 && roll < 15 && ground) {
 				mybody.velocity = new Vector2 (0, mybody.velocity.y);
 			}
 
 			//jumppp
-			if (a == 80) {
+			if (roll == 80) {
 				Jumpp ();
 			}
 			//hoi skil
-			if (a == 83 && !att) {
+			if (roll == 83 && !att) {
 				HoiSkil ();
 			}
 			//skill1
-			if (a == 20 && t1 >= max1) {
+			if (roll == 20 && t1 >= max1) {
 				mybody.velocity = new Vector2 (0, mybody.velocity.y);
 				Skill1 ();
 			}
 			//skill2
-			if (a == 30 && t2 >= max2) {
+			if (roll == 30 && t2 >= max2) {
 				Skill2 ();
 			}
 			//skill3
-			if (a == 40 && t3 >= max3) {
+			if (roll == 40 && t3 >= max3) {
 				mybody.velocity = new Vector2 (0, mybody.velocity.y);
 				Skill3 ();
 			}
 		}
 	}
 	public void HoiSkil(){
-		hho = Random.Range (1f, 3.5f);
+		restDuration = Random.Range (1f, 3.5f);
 		hoi = true;
 	}
 	public void Jumpp(){
@@ -360,8 +360,8 @@ public class ChopEne : MonoBehaviour {
 			GetComponent<AudioSource> ().Play ();
 			hurt = true;
 			hurt1 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed,jumpHigh);
@@ -379,8 +379,8 @@ public class ChopEne : MonoBehaviour {
 		if(col.tag == "da" ){
 			hurt = true;
 			hurt1 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed,jumpHigh);
@@ -398,8 +398,8 @@ public class ChopEne : MonoBehaviour {
 		if(col.tag == "cau" ){
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed,jumpHigh);
@@ -461,8 +461,8 @@ public class ChopEne : MonoBehaviour {
 		if(col.tag == "cau" ){
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed,jumpHigh);
