@@ -48,7 +48,7 @@ public class PlayerNetwork : MonoBehaviour
         height = Screen.height;
 
         // The room name follows the text field every frame.
-        roomNamee = TenRoom.GetComponent<Text>().text.ToString();
+        roomNamee = TenRoom.GetComponent<Text>().text;
 
 
     }
