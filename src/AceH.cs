@@ -388,7 +388,7 @@ public class AceH : MonoBehaviour
 
 	/// <summary>
 	/// Knockback pushes away from the collider along x. Random.Range with ints excludes the max, so
-	/// a is 1..8 and a == 1 is a 1 in 8 knockdown.
+	/// roll is 1..8 and roll == 1 is a 1 in 8 knockdown.
 	/// </summary>
 	void OnTriggerEnter2D (Collider2D col)
 	{
@@ -396,8 +396,8 @@ public class AceH : MonoBehaviour
 			if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -416,8 +416,8 @@ public class AceH : MonoBehaviour
 
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -490,8 +490,8 @@ public class AceH : MonoBehaviour
 
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);

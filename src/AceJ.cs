@@ -375,8 +375,8 @@ public class AceJ : MonoBehaviour
 			if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -395,8 +395,8 @@ public class AceJ : MonoBehaviour
 			
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -467,8 +467,8 @@ public class AceJ : MonoBehaviour
 			
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);

@@ -384,8 +384,8 @@ public class AlongH : MonoBehaviour {
 			if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -405,8 +405,8 @@ public class AlongH : MonoBehaviour {
 
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -482,8 +482,8 @@ public class AlongH : MonoBehaviour {
 		if (col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);

@@ -355,11 +355,11 @@ public class BrokH : MonoBehaviour {
             if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
-            // Integer Range excludes the upper bound, so a is 1 to 8 and a knockdown with a full
+            // Integer Range excludes the upper bound, so roll is 1 to 8 and a knockdown with a full
             // launch comes once in eight hits. Other hits push at half speed away from the hitter
             // and zero vertical velocity.
-            int a = Random.Range(1, 9);
-            if (a == 1) {
+            int roll = Random.Range(1, 9);
+            if (roll == 1) {
                 die = true;
                 if (transform.position.x > col.transform.position.x) {
                     mybody.velocity = new Vector2(speed, jumpHigh);
@@ -377,8 +377,8 @@ public class BrokH : MonoBehaviour {
         if (col.tag == "cau") {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1) {
+            int roll = Random.Range(1, 9);
+            if (roll == 1) {
                 die = true;
                 if (transform.position.x > col.transform.position.x) {
                     mybody.velocity = new Vector2(speed, jumpHigh);
@@ -451,8 +451,8 @@ public class BrokH : MonoBehaviour {
             hurt2 = true;
             // Rolled on every physics step while overlapping, so a long stay makes a knockdown
             // close to certain.
-            int a = Random.Range(1, 9);
-            if (a == 1) {
+            int roll = Random.Range(1, 9);
+            if (roll == 1) {
                 die = true;
                 if (transform.position.x > col.transform.position.x) {
                     mybody.velocity = new Vector2(speed, jumpHigh);

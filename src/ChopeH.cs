@@ -283,9 +283,9 @@ public class ChopeH : MonoBehaviour {
 			if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
-			// Integer Random.Range excludes the max, so a is 1..8, a 1-in-8 knockdown.
-			int a = Random.Range (1, 9);
-			if(a == 1){
+			// Integer Random.Range excludes the max, so roll is 1..8, a 1-in-8 knockdown.
+			int roll = Random.Range (1, 9);
+			if(roll == 1){
 				die = true;
 				// Knockback points away from the collider; during sk3 it is (4, 0).
 				if(transform.position.x > col.transform.position.x){
@@ -302,8 +302,8 @@ public class ChopeH : MonoBehaviour {
 		if (col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if(a == 1){
+			int roll = Random.Range (1, 9);
+			if(roll == 1){
 				die = true;
 				if(transform.position.x > col.transform.position.x){
 					mybody.velocity =  new Vector2 (speed, jumpHigh);
@@ -375,8 +375,8 @@ public class ChopeH : MonoBehaviour {
 			if (col.tag == "cau") {
 				hurt = true;
 				hurt2 = true;
-				int a = Random.Range (1, 9);
-				if(a == 1){
+				int roll = Random.Range (1, 9);
+				if(roll == 1){
 					die = true;
 					if(transform.position.x > col.transform.position.x){
 						mybody.velocity =  new Vector2 (speed, jumpHigh);

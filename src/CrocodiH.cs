@@ -395,10 +395,10 @@ public class CrocodiH : MonoBehaviour
             if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
-            // Random.Range with ints excludes the upper bound, so a is 1 to 8 and a knockdown
+            // Random.Range with ints excludes the upper bound, so roll is 1 to 8 and a knockdown
             // happens 1 time in 8.
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 // Knockback always pushes away from the hitter. A knockdown uses full speed plus a
@@ -435,8 +435,8 @@ public class CrocodiH : MonoBehaviour
             hurt = true;
             hurt2 = true;
 
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -550,8 +550,8 @@ public class CrocodiH : MonoBehaviour
             hurt2 = true;
             // The 1 in 8 knockdown roll repeats on every physics step of contact, so the chance
             // grows the longer the overlap lasts.
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -279,10 +279,10 @@ public class CrocodiJ : MonoBehaviour {
 			if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
-			// Integer Random.Range excludes the top, so a is 1 to 8 and the launch happens with a
+			// Integer Random.Range excludes the top, so roll is 1 to 8 and the launch happens with a
 			// 1 in 8 chance.
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (this.transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed , jumpHigh );
@@ -300,8 +300,8 @@ public class CrocodiJ : MonoBehaviour {
 		if (col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (this.transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed , jumpHigh );
@@ -367,8 +367,8 @@ public class CrocodiJ : MonoBehaviour {
 		if (col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (this.transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed , jumpHigh );

@@ -395,11 +395,11 @@ public class LawH : MonoBehaviour {
 			hurt = true;
 			hurt1 = true;
 
-			// Int Random.Range excludes the top, so a is 1 to 8. That gives a 1-in-8 launch,
+			// Int Random.Range excludes the top, so roll is 1 to 8. That gives a 1-in-8 launch,
 			// otherwise a half-speed ground push, always away from the collider.
-			int a = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-			if (a == 1) {
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);			
@@ -417,9 +417,9 @@ public class LawH : MonoBehaviour {
 			hurt = true;
 			hurt2 = true;
 
-			int a = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-			if (a == 1) {
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);			
@@ -493,9 +493,9 @@ public class LawH : MonoBehaviour {
 			hurt = true;
 			hurt2 = true;
 
-			int a = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-			if (a == 1) {
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);			

@@ -381,11 +381,11 @@ public class LawJ : MonoBehaviour {
 			hurt = true;
 			hurt1 = true;
 
-			// The int overload excludes 9, so a is 1 to 8: one chance in eight of a launch,
+			// The int overload excludes 9, so roll is 1 to 8: one chance in eight of a launch,
 			// otherwise a half-speed push, always away from the collider.
-			int a = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-			if (a == 1) {
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);			
@@ -403,9 +403,9 @@ public class LawJ : MonoBehaviour {
 			hurt = true;
 			hurt2 = true;
 
-			int a = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-			if (a == 1) {
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);			
@@ -479,9 +479,9 @@ public class LawJ : MonoBehaviour {
 			hurt = true;
 			hurt2 = true;
 
-			int a = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-			if (a == 1) {
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);			

@@ -274,10 +274,10 @@ public class LuffyJoin : MonoBehaviour {
 
 			hurt = true;
 			hurt1 = true;
-			// Random.Range with ints excludes the upper bound, so idd is 1 to 8 and a knockdown
+			// Random.Range with ints excludes the upper bound, so roll is 1 to 8 and a knockdown
 			// happens one time in eight.
-			int idd = Random.Range (1, 9);
-			if (idd==1) {
+			int roll = Random.Range (1, 9);
+			if (roll==1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -295,8 +295,8 @@ public class LuffyJoin : MonoBehaviour {
 		if (col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int idd = Random.Range (1, 9);
-			if (idd==1) {
+			int roll = Random.Range (1, 9);
+			if (roll==1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -379,8 +379,8 @@ public class LuffyJoin : MonoBehaviour {
 			if (col.tag == "cau") {
 				hurt = true;
 				hurt2 = true;
-				int idd = Random.Range (1, 9);
-				if (idd==1) {
+				int roll = Random.Range (1, 9);
+				if (roll==1) {
 					die = true;
 					if (transform.position.x > col.transform.position.x) {
 						mybody.velocity = new Vector2 (speed, jumpHigh);

@@ -281,11 +281,11 @@ public class LufyHost : MonoBehaviour {
 				if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.All);
 				hurt = true;
 				hurt1 = true;
-				// Random.Range with ints excludes the upper bound, so k runs from 1 to 8. That
+				// Random.Range with ints excludes the upper bound, so roll runs from 1 to 8. That
 				// gives a 1 in 8 chance of a full knockdown (speed away plus jumpHigh up).
 				// Otherwise the fighter is pushed away at half speed with no vertical motion.
-				int k = Random.Range (1, 9);
-				if (k == 1) {
+				int roll = Random.Range (1, 9);
+				if (roll == 1) {
 						die = true;
 						// The push goes away from the collider's x position. At equal x it goes
 						// left.
@@ -305,8 +305,8 @@ public class LufyHost : MonoBehaviour {
 		if (col.tag == "cau") {
 				hurt = true;
 				hurt2 = true;
-				int k1 = Random.Range (1, 9);
-				if (k1 == 1) {
+				int roll = Random.Range (1, 9);
+				if (roll == 1) {
 						die = true;
 						if (transform.position.x > col.transform.position.x) {
 								mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -386,8 +386,8 @@ public class LufyHost : MonoBehaviour {
 			if (col.tag == "cau") {
 				hurt = true;
 				hurt2 = true;
-				int k1 = Random.Range (1, 9);
-				if (k1 == 1) {
+				int roll = Random.Range (1, 9);
+				if (roll == 1) {
 					die = true;
 					if (transform.position.x > col.transform.position.x) {
 						mybody.velocity = new Vector2 (speed, jumpHigh);

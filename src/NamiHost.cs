@@ -473,11 +473,11 @@ public class NamiHost : MonoBehaviour
             hurt = true;
             hurt1 = true;
 
-            // The integer Random.Range excludes the max, so a is 1–8. That gives a 1-in-8
+            // The integer Random.Range excludes the max, so roll is 1–8. That gives a 1-in-8
             // knockdown launch. Otherwise the fighter is pushed at half speed and vertical
             // velocity is zeroed.
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 // Knockback points away from the hitter: positive x when the fighter is to its
@@ -507,8 +507,8 @@ public class NamiHost : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -623,8 +623,8 @@ public class NamiHost : MonoBehaviour
             {
                 hurt = true;
                 hurt2 = true;
-                int a = Random.Range(1, 9);
-                if (a == 1)
+                int roll = Random.Range(1, 9);
+                if (roll == 1)
                 {
                     die = true;
                     if (transform.position.x > col.transform.position.x)

@@ -455,10 +455,10 @@ public class NamiJoin : MonoBehaviour
             hurt = true;
             hurt1 = true;
 
-            // a is in 1–8, so a == 1 is a 1-in-8 launch. Otherwise there is a half-speed push with
+            // roll is in 1–8, so roll == 1 is a 1-in-8 launch. Otherwise there is a half-speed push with
             // vertical velocity zeroed.
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -486,8 +486,8 @@ public class NamiJoin : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -598,8 +598,8 @@ public class NamiJoin : MonoBehaviour
             {
                 hurt = true;
                 hurt2 = true;
-                int a = Random.Range(1, 9);
-                if (a == 1)
+                int roll = Random.Range(1, 9);
+                if (roll == 1)
                 {
                     die = true;
                     if (transform.position.x > col.transform.position.x)

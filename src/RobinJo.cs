@@ -345,8 +345,8 @@ public class RobinJo : MonoBehaviour {
             hurt1=true;
             // Range(1, 9) returns 1 to 8, so 1 hit in 8 knocks the fighter down and launches it
             // upward. Otherwise it slides back at half speed, which is 0 during skill 3.
-            int a = Random.Range(1, 9);
-            if (a==1)
+            int roll = Random.Range(1, 9);
+            if (roll==1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -374,8 +374,8 @@ public class RobinJo : MonoBehaviour {
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {die = true;
                 if (transform.position.x > col.transform.position.x)
                 {
@@ -479,8 +479,8 @@ public class RobinJo : MonoBehaviour {
             {
                 hurt = true;
                 hurt2 = true;
-                int a = Random.Range(1, 9);
-                if (a == 1)
+                int roll = Random.Range(1, 9);
+                if (roll == 1)
                 {
                     die = true;
                     if (transform.position.x > col.transform.position.x)

@@ -290,10 +290,10 @@ public class SanjiH : MonoBehaviour {
 
 			hurt = true;
 			hurt1 = true;
-			// r runs from 1 to 8. On a 1 (1 in 8), the fighter is launched away by speed and
+			// roll runs from 1 to 8. On a 1 (1 in 8), the fighter is launched away by speed and
 			// jumpHigh. Otherwise it is pushed away at half speed with no lift.
-			int r = Random.Range (1, 9);
-			if (r == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -311,8 +311,8 @@ public class SanjiH : MonoBehaviour {
 		if (col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int r = Random.Range (1, 9);
-			if (r == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -395,8 +395,8 @@ public class SanjiH : MonoBehaviour {
 		if (col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int r = Random.Range (1, 9);
-			if (r == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);

@@ -319,10 +319,10 @@ public class SanjiJ : MonoBehaviour {
             hurt = true;
             hurt1 = true;
 
-            // Random.Range with int arguments excludes the upper bound, so i is 1 to 8 and the
+            // Random.Range with int arguments excludes the upper bound, so roll is 1 to 8 and the
             // launch branch has a 1-in-8 chance.
-            int i = Random.Range(1, 9);
-            if (i == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 // Knockback pushes away from the source: a fighter right of it goes right.
@@ -353,8 +353,8 @@ public class SanjiJ : MonoBehaviour {
         {
             hurt = true;
             hurt2 = true;
-            int i = Random.Range(1, 9);
-            if (i == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 
                 die = true;
@@ -458,8 +458,8 @@ public class SanjiJ : MonoBehaviour {
         {
             hurt = true;
             hurt2 = true;
-            int i = Random.Range(1, 9);
-            if (i == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

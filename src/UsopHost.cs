@@ -379,11 +379,11 @@ public class UsopHost : MonoBehaviour
             if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
-            // Random.Range with ints excludes the upper bound, so a is 1 to 8 and a full launch
+            // Random.Range with ints excludes the upper bound, so roll is 1 to 8 and a full launch
             // with die set happens one hit in eight; the rest push away at half speed with
             // vertical speed zeroed.
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 // The launch always points away from the collider's side.
@@ -411,8 +411,8 @@ public class UsopHost : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -511,8 +511,8 @@ public class UsopHost : MonoBehaviour
                 // Each step inside a "cau" area rolls the 1-in-8 launch again.
                 hurt = true;
                 hurt2 = true;
-                int a = Random.Range(1, 9);
-                if (a == 1)
+                int roll = Random.Range(1, 9);
+                if (roll == 1)
                 {
                     die = true;
                     if (transform.position.x > col.transform.position.x)

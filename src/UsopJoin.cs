@@ -338,10 +338,10 @@ public class UsopJoin : MonoBehaviour {
 	
 			hurt = true;
 			hurt1 = true;
-			// Random.Range with ints excludes the upper bound, so a is 1 to 8. That makes a
+			// Random.Range with ints excludes the upper bound, so roll is 1 to 8. That makes a
 			// knockdown 1 in 8; otherwise the player is pushed away at half speed.
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed,jumpHigh);
@@ -359,8 +359,8 @@ public class UsopJoin : MonoBehaviour {
 		if(col.tag == "cau" ){
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed,jumpHigh);
@@ -434,8 +434,8 @@ public class UsopJoin : MonoBehaviour {
 			if(col.tag == "cau" ){
 				hurt = true;
 				hurt2 = true;
-				int a = Random.Range (1, 9);
-				if (a == 1) {
+				int roll = Random.Range (1, 9);
+				if (roll == 1) {
 					die = true;
 					if (transform.position.x > col.transform.position.x) {
 						mybody.velocity = new Vector2 (speed,jumpHigh);
