@@ -326,9 +326,9 @@ public class AceH : MonoBehaviour
 				GameObject BanClone2 = (GameObject)Instantiate (skil2, new Vector3 (ban.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
 				// Mirror the clone when facing left.
 				if (transform.localScale.x < 0) {
-					float t = BanClone2.transform.localScale.x;
-					t = -t;
-					BanClone2.transform.localScale = new Vector3 (t, BanClone2.transform.localScale.y, 1);
+					float scale = BanClone2.transform.localScale.x;
+					scale = -scale;
+					BanClone2.transform.localScale = new Vector3 (scale, BanClone2.transform.localScale.y, 1);
 				}
 				}
 			}
@@ -367,9 +367,9 @@ public class AceH : MonoBehaviour
 		yield return  new WaitForSeconds (0.1f);
 		GameObject BanClone2 = (GameObject)Instantiate (cau, new Vector3 (c.transform.position.x, c.transform.position.y, cau.transform.position.z), Quaternion.identity);
 		if (transform.localScale.x < 0) {
-			float t = BanClone2.transform.localScale.x;
-			t = -t;
-			BanClone2.transform.localScale = new Vector3 (t, BanClone2.transform.localScale.y, 1);
+			float scale = BanClone2.transform.localScale.x;
+			scale = -scale;
+			BanClone2.transform.localScale = new Vector3 (scale, BanClone2.transform.localScale.y, 1);
 		}
 
 	}

@@ -261,9 +261,9 @@ public class BrokH : MonoBehaviour {
         GameObject BanClone = Instantiate(skil2, ban.transform.position, Quaternion.identity) as GameObject;
         // Mirrors the projectile prefab when facing left by negating its own scale x.
         if (transform.localScale.x < 0) {
-            float t = BanClone.transform.localScale.x;
-            t = -t;
-            BanClone.transform.localScale = new Vector3(t, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
     }
     public void Skill3() {
@@ -286,58 +286,58 @@ public class BrokH : MonoBehaviour {
         yield return new WaitForSeconds(0.2f);
         GameObject BanClone = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
         if (transform.localScale.x < 0) {
-            float t = BanClone.transform.localScale.x;
-            t = -t;
-            BanClone.transform.localScale = new Vector3(t, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
         GameObject BanClone1 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
         if (transform.localScale.x < 0) {
-            float t = BanClone1.transform.localScale.x;
-            t = -t;
-            BanClone1.transform.localScale = new Vector3(t, BanClone1.transform.localScale.y, 1);
+            float scale = BanClone1.transform.localScale.x;
+            scale = -scale;
+            BanClone1.transform.localScale = new Vector3(scale, BanClone1.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
         GameObject BanClone2 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
         if (transform.localScale.x < 0) {
-            float t = BanClone2.transform.localScale.x;
-            t = -t;
-            BanClone2.transform.localScale = new Vector3(t, BanClone2.transform.localScale.y, 1);
+            float scale = BanClone2.transform.localScale.x;
+            scale = -scale;
+            BanClone2.transform.localScale = new Vector3(scale, BanClone2.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
         GameObject BanClone3 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
         if (transform.localScale.x < 0) {
-            float t = BanClone3.transform.localScale.x;
-            t = -t;
-            BanClone3.transform.localScale = new Vector3(t, BanClone3.transform.localScale.y, 1);
+            float scale = BanClone3.transform.localScale.x;
+            scale = -scale;
+            BanClone3.transform.localScale = new Vector3(scale, BanClone3.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
         GameObject BanClone4 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
         if (transform.localScale.x < 0) {
-            float t = BanClone4.transform.localScale.x;
-            t = -t;
-            BanClone4.transform.localScale = new Vector3(t, BanClone4.transform.localScale.y, 1);
+            float scale = BanClone4.transform.localScale.x;
+            scale = -scale;
+            BanClone4.transform.localScale = new Vector3(scale, BanClone4.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
         GameObject BanClone5 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
         if (transform.localScale.x < 0) {
-            float t = BanClone5.transform.localScale.x;
-            t = -t;
-            BanClone5.transform.localScale = new Vector3(t, BanClone5.transform.localScale.y, 1);
+            float scale = BanClone5.transform.localScale.x;
+            scale = -scale;
+            BanClone5.transform.localScale = new Vector3(scale, BanClone5.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
         GameObject BanClone6 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
         if (transform.localScale.x < 0) {
-            float t = BanClone6.transform.localScale.x;
-            t = -t;
-            BanClone6.transform.localScale = new Vector3(t, BanClone6.transform.localScale.y, 1);
+            float scale = BanClone6.transform.localScale.x;
+            scale = -scale;
+            BanClone6.transform.localScale = new Vector3(scale, BanClone6.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
         GameObject BanClone7 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
         if (transform.localScale.x < 0) {
-            float t = BanClone7.transform.localScale.x;
-            t = -t;
-            BanClone7.transform.localScale = new Vector3(t, BanClone7.transform.localScale.y, 1);
+            float scale = BanClone7.transform.localScale.x;
+            scale = -scale;
+            BanClone7.transform.localScale = new Vector3(scale, BanClone7.transform.localScale.y, 1);
         }
     }
     [RPC]

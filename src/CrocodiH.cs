@@ -305,9 +305,9 @@ public class CrocodiH : MonoBehaviour
             // When the fighter faces left, the clone's x scale is mirrored to match.
             if(transform.localScale.x<0)
             {
-                float a = BanClone2.transform.localScale.x;
-                a = -a;
-                BanClone2.transform.localScale = new Vector3(a, BanClone2.transform.localScale.y, 1f);
+                float scale = BanClone2.transform.localScale.x;
+                scale = -scale;
+                BanClone2.transform.localScale = new Vector3(scale, BanClone2.transform.localScale.y, 1f);
                 
             }
             
@@ -344,9 +344,9 @@ public class CrocodiH : MonoBehaviour
             GameObject BanClone2 = Instantiate(skil3, new Vector3(ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
             if (transform.localScale.x < 0)
             {
-                float a = BanClone2.transform.localScale.x;
-                a = -a;
-                BanClone2.transform.localScale = new Vector3(a, BanClone2.transform.localScale.y, 1f);
+                float scale = BanClone2.transform.localScale.x;
+                scale = -scale;
+                BanClone2.transform.localScale = new Vector3(scale, BanClone2.transform.localScale.y, 1f);
 
             }
         }
@@ -358,9 +358,9 @@ public class CrocodiH : MonoBehaviour
             GameObject BanClone2 = Instantiate(skil3, new Vector3(ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
             if (transform.localScale.x < 0)
             {
-                float a = BanClone2.transform.localScale.x;
-                a = -a;
-                BanClone2.transform.localScale = new Vector3(a, BanClone2.transform.localScale.y, 1f);
+                float scale = BanClone2.transform.localScale.x;
+                scale = -scale;
+                BanClone2.transform.localScale = new Vector3(scale, BanClone2.transform.localScale.y, 1f);
 
             }
         }
@@ -372,9 +372,9 @@ public class CrocodiH : MonoBehaviour
             GameObject BanClone2 = Instantiate(skil3, new Vector3(ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
             if (transform.localScale.x < 0)
             {
-                float a = BanClone2.transform.localScale.x;
-                a = -a;
-                BanClone2.transform.localScale = new Vector3(a, BanClone2.transform.localScale.y, 1f);
+                float scale = BanClone2.transform.localScale.x;
+                scale = -scale;
+                BanClone2.transform.localScale = new Vector3(scale, BanClone2.transform.localScale.y, 1f);
 
             }
         }

@@ -218,9 +218,9 @@ public class CrocodiJ : MonoBehaviour {
 		if (hurt==false && die == false && chet == false) {
 			GameObject BanClone2 = Instantiate (skil2, new Vector3 (ce.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity) as GameObject;
 			if (transform.localScale.x < 0) {
-				float t = BanClone2.transform.localScale.x;
-				t = t*-1;
-				BanClone2.transform.localScale = new Vector3(t,BanClone2.transform.localScale.y,1);
+				float scale = BanClone2.transform.localScale.x;
+				scale = scale*-1;
+				BanClone2.transform.localScale = new Vector3(scale,BanClone2.transform.localScale.y,1);
 			}
 		}
 	}
@@ -244,27 +244,27 @@ public class CrocodiJ : MonoBehaviour {
 		if (hurt==false && die == false && chet == false) {
 			GameObject BanClone2 = Instantiate (skil3, new Vector3 (ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
 			if (transform.localScale.x < 0) {
-				float t = BanClone2.transform.localScale.x;
-				t = t*-1;
-				BanClone2.transform.localScale = new Vector3(t,BanClone2.transform.localScale.y,1);
+				float scale = BanClone2.transform.localScale.x;
+				scale = scale*-1;
+				BanClone2.transform.localScale = new Vector3(scale,BanClone2.transform.localScale.y,1);
 			}
 		}
 		yield return new WaitForSeconds (0.5f);
 		if (hurt==false && die == false && chet == false) {
 			GameObject BanClone2 = Instantiate (skil3, new Vector3 (ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
 			if (transform.localScale.x < 0) {
-				float t = BanClone2.transform.localScale.x;
-				t = t*-1;
-				BanClone2.transform.localScale = new Vector3(t,BanClone2.transform.localScale.y,1);
+				float scale = BanClone2.transform.localScale.x;
+				scale = scale*-1;
+				BanClone2.transform.localScale = new Vector3(scale,BanClone2.transform.localScale.y,1);
 			}
 		}
 		yield return new WaitForSeconds (0.5f);
 		if (hurt==false && die == false && chet == false) {
 			GameObject BanClone2 = Instantiate (skil3, new Vector3 (ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
 			if (transform.localScale.x < 0) {
-				float t = BanClone2.transform.localScale.x;
-				t = t*-1;
-				BanClone2.transform.localScale = new Vector3(t,BanClone2.transform.localScale.y,1);
+				float scale = BanClone2.transform.localScale.x;
+				scale = scale*-1;
+				BanClone2.transform.localScale = new Vector3(scale,BanClone2.transform.localScale.y,1);
 			}
 		}
 

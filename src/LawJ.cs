@@ -352,11 +352,11 @@ public class LawJ : MonoBehaviour {
 		GameObject BanClone2 = (GameObject)Instantiate (skil3, dan.transform.position, Quaternion.identity);
 		// When facing left, the projectile's x scale is flipped to point left.
 		if (transform.localScale.x < 0) {
-			float t = BanClone2.transform.localScale.x;
+			float scale = BanClone2.transform.localScale.x;
 
-			t = -t;
+			scale = -scale;
 
-			BanClone2.transform.localScale = new Vector3 (t, BanClone2.transform.localScale.y, 1f);
+			BanClone2.transform.localScale = new Vector3 (scale, BanClone2.transform.localScale.y, 1f);
 		}
 	}
 

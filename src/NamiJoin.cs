@@ -327,9 +327,9 @@ public class NamiJoin : MonoBehaviour
             GameObject BanClone = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanClone.transform.localScale.x;
-                t = -t;
-                BanClone.transform.localScale = new Vector3(t, BanClone.transform.localScale.y, 1);
+                float scale = BanClone.transform.localScale.x;
+                scale = -scale;
+                BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
             }
         }
 
@@ -367,9 +367,9 @@ public class NamiJoin : MonoBehaviour
         GameObject BanClone = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanClone.transform.localScale.x;
-            t = -t;
-            BanClone.transform.localScale = new Vector3(t, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
     }
 
@@ -409,25 +409,25 @@ public class NamiJoin : MonoBehaviour
         GameObject BanClone = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanClone.transform.localScale.x;
-            t = -t;
-            BanClone.transform.localScale = new Vector3(t, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
         GameObject BanClone2 = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanClone2.transform.localScale.x;
-            t = -t;
-            BanClone2.transform.localScale = new Vector3(t, BanClone2.transform.localScale.y, 1);
+            float scale = BanClone2.transform.localScale.x;
+            scale = -scale;
+            BanClone2.transform.localScale = new Vector3(scale, BanClone2.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
         GameObject BanClone3 = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanClone3.transform.localScale.x;
-            t = -t;
-            BanClone3.transform.localScale = new Vector3(t, BanClone3.transform.localScale.y, 1);
+            float scale = BanClone3.transform.localScale.x;
+            scale = -scale;
+            BanClone3.transform.localScale = new Vector3(scale, BanClone3.transform.localScale.y, 1);
         }
 
     }

@@ -305,9 +305,9 @@ public class RobinJo : MonoBehaviour {
         var BanClone = (GameObject)Instantiate(skil2, new Vector3(k1.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanClone.transform.localScale.x;
-            t = -t;
-            BanClone.transform.localScale = new Vector3(t, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
     }
     public void Skill3()

@@ -208,9 +208,9 @@ public class UsopHost : MonoBehaviour
             GameObject BanClone = (GameObject)Instantiate(dan, ban.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
-                float a = BanClone.transform.localScale.x;
-                a = -a;
-                BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
+                float scale = BanClone.transform.localScale.x;
+                scale = -scale;
+                BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
             }
         }
     }
@@ -242,9 +242,9 @@ public class UsopHost : MonoBehaviour
             GameObject BanClone = (GameObject)Instantiate(dan, ban.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
-                float a = BanClone.transform.localScale.x;
-                a = -a;
-                BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
+                float scale = BanClone.transform.localScale.x;
+                scale = -scale;
+                BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
             }
         }
         if (hurt == false && die == false && chet == false)
@@ -252,9 +252,9 @@ public class UsopHost : MonoBehaviour
             GameObject BanClone = (GameObject)Instantiate(dan, ban1.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
-                float a = BanClone.transform.localScale.x;
-                a = -a;
-                BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
+                float scale = BanClone.transform.localScale.x;
+                scale = -scale;
+                BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
             }
         }
         if (hurt == false && die == false && chet == false)
@@ -262,9 +262,9 @@ public class UsopHost : MonoBehaviour
             GameObject BanClone = (GameObject)Instantiate(dan, ban2.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
-                float a = BanClone.transform.localScale.x;
-                a = -a;
-                BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
+                float scale = BanClone.transform.localScale.x;
+                scale = -scale;
+                BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
             }
         }
     }
@@ -299,9 +299,9 @@ public class UsopHost : MonoBehaviour
             GameObject BanClone = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
-                float a = BanClone.transform.localScale.x;
-                a = -a;
-                BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
+                float scale = BanClone.transform.localScale.x;
+                scale = -scale;
+                BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
             }
         }
         if (hurt == false && die == false && chet == false)
@@ -309,9 +309,9 @@ public class UsopHost : MonoBehaviour
             GameObject BanClone = (GameObject)Instantiate(skil2, ban1.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
-                float a = BanClone.transform.localScale.x;
-                a = -a;
-                BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
+                float scale = BanClone.transform.localScale.x;
+                scale = -scale;
+                BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
             }
         }
         if (hurt == false && die == false && chet == false)
@@ -319,9 +319,9 @@ public class UsopHost : MonoBehaviour
             GameObject BanClone = (GameObject)Instantiate(skil2, ban2.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
-                float a = BanClone.transform.localScale.x;
-                a = -a;
-                BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
+                float scale = BanClone.transform.localScale.x;
+                scale = -scale;
+                BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
             }
         }
     }
@@ -354,9 +354,9 @@ public class UsopHost : MonoBehaviour
         GameObject BanClone = (GameObject)Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float a = BanClone.transform.localScale.x;
-            a = -a;
-            BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
     }
     [RPC]

@@ -198,9 +198,9 @@ public class UsopJoin : MonoBehaviour {
 		if (!hurt) {
 			GameObject BanClone = Instantiate (dan, ban.transform.position, Quaternion.identity) as GameObject;
 			if (transform.localScale.x < 0) {
-				float t = BanClone.transform.localScale.x;
-				t = -t;
-				BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+				float scale = BanClone.transform.localScale.x;
+				scale = -scale;
+				BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 			}
 		}
 	}
@@ -226,25 +226,25 @@ public class UsopJoin : MonoBehaviour {
 		if (!hurt && !die && !chet) {
 			GameObject BanClone = Instantiate (dan, ban.transform.position, Quaternion.identity) as GameObject;
 			if (transform.localScale.x < 0) {
-				float t = BanClone.transform.localScale.x;
-				t = -t;
-				BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+				float scale = BanClone.transform.localScale.x;
+				scale = -scale;
+				BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 			}
 		}
 		if (!hurt && !die && !chet) {
 			GameObject BanClone = Instantiate (dan, ban1.transform.position, Quaternion.identity) as GameObject;
 			if (transform.localScale.x < 0) {
-				float t = BanClone.transform.localScale.x;
-				t = -t;
-				BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+				float scale = BanClone.transform.localScale.x;
+				scale = -scale;
+				BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 			}
 		}
 		if (!hurt && !die && !chet) {
 			GameObject BanClone = Instantiate (dan, ban2.transform.position, Quaternion.identity) as GameObject;
 			if (transform.localScale.x < 0) {
-				float t = BanClone.transform.localScale.x;
-				t = -t;
-				BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+				float scale = BanClone.transform.localScale.x;
+				scale = -scale;
+				BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 			}
 		}
 	}
@@ -270,25 +270,25 @@ public class UsopJoin : MonoBehaviour {
 		if (!hurt && !die && !chet) {
 			GameObject BanClone = Instantiate (skil2, ban.transform.position, Quaternion.identity) as GameObject;
 			if (transform.localScale.x < 0) {
-				float t = BanClone.transform.localScale.x;
-				t = -t;
-				BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+				float scale = BanClone.transform.localScale.x;
+				scale = -scale;
+				BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 			}
 		}
 		if (!hurt && !die && !chet) {
 			GameObject BanClone = Instantiate (skil2, ban1.transform.position, Quaternion.identity) as GameObject;
 			if (transform.localScale.x < 0) {
-				float t = BanClone.transform.localScale.x;
-				t = -t;
-				BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+				float scale = BanClone.transform.localScale.x;
+				scale = -scale;
+				BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 			}
 		}
 		if (!hurt && !die && !chet) {
 			GameObject BanClone = Instantiate (skil2, ban2.transform.position, Quaternion.identity) as GameObject;
 			if (transform.localScale.x < 0) {
-				float t = BanClone.transform.localScale.x;
-				t = -t;
-				BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+				float scale = BanClone.transform.localScale.x;
+				scale = -scale;
+				BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 			}
 		}
 	}
@@ -317,9 +317,9 @@ public class UsopJoin : MonoBehaviour {
 		yield return new WaitForSeconds (0.5f);
 		GameObject BanClone = Instantiate (skil3, ban.transform.position, Quaternion.identity) as GameObject;
 		if (transform.localScale.x < 0) {
-			float t = BanClone.transform.localScale.x;
-			t = -t;
-			BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+			float scale = BanClone.transform.localScale.x;
+			scale = -scale;
+			BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 		}
 	}
 	[RPC]
