@@ -43,7 +43,7 @@ public class AceH : MonoBehaviour
 	public float MauMax;
 	public float mau;
 	public bool dinh;
-	GameObject plaa;
+	GameObject enemy;
 	public GameObject MMa;
 	// Use this for initialization
 	void Start ()
@@ -68,8 +68,8 @@ public class AceH : MonoBehaviour
 	{
 		// Skill timers start counting only once an object tagged "ene" exists, so cooldowns do not
 		// run before an opponent is present.
-		if (plaa == null) {
-			plaa = GameObject.FindGameObjectWithTag ("ene");
+		if (enemy == null) {
+			enemy = GameObject.FindGameObjectWithTag ("ene");
 		} else {
 			t1 += Time.deltaTime;
 			t2 += Time.deltaTime;

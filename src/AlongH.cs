@@ -62,7 +62,7 @@ public class AlongH : MonoBehaviour {
 	public float MauMax;
 	public float mau;
 	public bool dinh;
-	GameObject plaa;
+	GameObject enemy;
 	public GameObject MMa;
 	// Use this for initialization
 	void Start () {
@@ -81,8 +81,8 @@ public class AlongH : MonoBehaviour {
 	void Update () {
 
 		// t1 to t3 advance only once an object tagged "ene" exists.
-		if (plaa == null) {
-			plaa = GameObject.FindGameObjectWithTag ("ene");
+		if (enemy == null) {
+			enemy = GameObject.FindGameObjectWithTag ("ene");
 		} else {
 			t1+=Time.deltaTime;
 			t2+=Time.deltaTime;

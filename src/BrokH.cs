@@ -50,7 +50,7 @@ public class BrokH : MonoBehaviour {
 
     public bool dinh;
 
-    GameObject plaa;
+    GameObject enemy;
 
     public GameObject MMa;
 
@@ -68,8 +68,8 @@ public class BrokH : MonoBehaviour {
 
 	void Update () {
         // Skill timers only advance once an object tagged "ene" exists.
-        if (plaa == null) {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+        if (enemy == null) {
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }
         else {
             t1 += Time.deltaTime;

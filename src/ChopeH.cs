@@ -34,7 +34,7 @@ public class ChopeH : MonoBehaviour {
 	public float MauMax;
 	public float mau;
 	public bool dinh;
-	private GameObject plaa;
+	private GameObject enemy;
 	public GameObject MMa;
 
 	// Use this for initialization
@@ -55,8 +55,8 @@ public class ChopeH : MonoBehaviour {
 	void Update () {
 		// Skill timers advance only once an object tagged "ene" exists, so skill buttons stay
 		// hidden until then.
-		if (plaa == null) {
-			plaa = GameObject.FindGameObjectWithTag ("ene");
+		if (enemy == null) {
+			enemy = GameObject.FindGameObjectWithTag ("ene");
 		} else {
 			t1 += Time.deltaTime;
 			t2 += Time.deltaTime;

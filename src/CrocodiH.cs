@@ -55,7 +55,7 @@ public class CrocodiH : MonoBehaviour
 
     public bool dinh;
 
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
     // Use this for initialization
     void Start()
@@ -78,9 +78,9 @@ public class CrocodiH : MonoBehaviour
     {
         // The skill cooldown timers t1 to t3 only advance once an object tagged "ene" has been
         // found.
-        if (plaa == null)
+        if (enemy == null)
         {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }
         else
         {

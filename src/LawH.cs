@@ -73,7 +73,7 @@ public class LawH : MonoBehaviour {
 
 	public bool dinh;
 
-	private GameObject plaa;
+	private GameObject enemy;
 
 	public GameObject MMa;
 
@@ -93,8 +93,8 @@ public class LawH : MonoBehaviour {
 	void Update () {
 
 		// t1 to t3 only advance once an object tagged "ene" exists.
-		if (plaa == null) {
-			plaa = GameObject.FindGameObjectWithTag ("ene");
+		if (enemy == null) {
+			enemy = GameObject.FindGameObjectWithTag ("ene");
 		}
 		else {
 			t1 += Time.deltaTime;

@@ -44,7 +44,7 @@ public class LufyHost : MonoBehaviour {
 	public float MauMax;
 	public float mau;
 	public bool dinh;
-	private GameObject plaa;
+	private GameObject enemy;
 	public GameObject MMa;
 	void Start () 
 	{
@@ -61,9 +61,9 @@ public class LufyHost : MonoBehaviour {
 	void Update () 
 	{
 		// Skill timers t1 to t3 stay at zero until an object tagged "ene" exists.
-		if (plaa == null)
+		if (enemy == null)
 		{
-			plaa = GameObject.FindGameObjectWithTag ("ene");
+			enemy = GameObject.FindGameObjectWithTag ("ene");
 		}
 		else
 		{

@@ -48,7 +48,7 @@ public class NamiHost : MonoBehaviour
     public float MauMax;
     public float mau;
     public bool dinh;
-    GameObject plaa;
+    GameObject enemy;
 
     public GameObject MMa;
 
@@ -73,9 +73,9 @@ public class NamiHost : MonoBehaviour
 
         // Skill timers only run once an object tagged "ene" exists. On the frame it is found they
         // still do not advance.
-        if (plaa == null)
+        if (enemy == null)
         {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }
         else
         {

@@ -48,7 +48,7 @@ public class NamiJoin : MonoBehaviour
     public float MauMax;
     public float mau;
     public bool dinh;
-    GameObject plaa;
+    GameObject enemy;
 
     public GameObject MMa;
 

@@ -40,7 +40,7 @@ public class RobinHo : MonoBehaviour {
     public float MauMax;
     public float mau;
     public bool dinh;
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
     // Use this for initialization
     void Start()
@@ -62,8 +62,8 @@ public class RobinHo : MonoBehaviour {
     {
         // Cooldown timers only advance once an opponent tagged "ene" is found, so skills stay
         // unavailable until then.
-        if (plaa == null) {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+        if (enemy == null) {
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }else
         {
             t1 += Time.deltaTime;

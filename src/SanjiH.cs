@@ -34,7 +34,7 @@ public class SanjiH : MonoBehaviour {
 	public float MauMax;
 	public float mau;
 	public bool dinh;
-	private GameObject plaa;
+	private GameObject enemy;
 	public GameObject MMa;
 	// Use this for initialization
 	void Start () {
@@ -52,8 +52,8 @@ public class SanjiH : MonoBehaviour {
 	void Update () {
 		// Cooldowns start only once an "ene"-tagged opponent is found, and the frame that finds it
 		// adds no time.
-		if (plaa == null) {
-			plaa = GameObject.FindGameObjectWithTag ("ene");
+		if (enemy == null) {
+			enemy = GameObject.FindGameObjectWithTag ("ene");
 		} else {
 			t1 += Time.deltaTime;
 			t2 += Time.deltaTime;

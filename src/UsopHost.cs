@@ -34,7 +34,7 @@ public class UsopHost : MonoBehaviour
     public float MauMax;
     public float mau;
     public bool dinh;
-    GameObject plaa;
+    GameObject enemy;
     //---------------------------------------------
     public GameObject MMa;
     // Start is called before the first frame update
@@ -54,7 +54,7 @@ public class UsopHost : MonoBehaviour
     {
         // The skill timers t1 to t3 only start counting once an object tagged "ene" has been
         // found; until then they stay at zero.
-        if (plaa == null)  plaa = GameObject.FindGameObjectWithTag("ene"); else
+        if (enemy == null)  enemy = GameObject.FindGameObjectWithTag("ene"); else
         {
             t1 += Time.deltaTime;
             t2 += Time.deltaTime;
