@@ -304,7 +304,7 @@ public class AceJ : MonoBehaviour
 		if (!hurt) {
 			if (!die) {
 				if(!chet){
-					GameObject BanClone2 = (GameObject)Instantiate (skil2, new Vector3 (ban.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
+					GameObject BanClone2 = Instantiate (skil2, new Vector3 (ban.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
 					if (transform.localScale.x < 0) {
 						float scale = BanClone2.transform.localScale.x;
 						scale = -scale;
@@ -344,7 +344,7 @@ public class AceJ : MonoBehaviour
 		Instantiate (Vong, new Vector3 (transform.position.x, Vong.transform.position.y, Vong.transform.position.z), Quaternion.identity);
 		
 		yield return  new WaitForSeconds (0.1f);
-		GameObject BanClone2 = (GameObject)Instantiate (cau, new Vector3 (c.transform.position.x, c.transform.position.y, cau.transform.position.z), Quaternion.identity);
+		GameObject BanClone2 = Instantiate (cau, new Vector3 (c.transform.position.x, c.transform.position.y, cau.transform.position.z), Quaternion.identity);
 		if (transform.localScale.x < 0) {
 			float scale = BanClone2.transform.localScale.x;
 			scale = -scale;

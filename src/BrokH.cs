@@ -258,7 +258,7 @@ public class BrokH : MonoBehaviour {
     IEnumerator SKK2() {
         // The 0.2 s delay lets the animation trigger start before the projectile appears.
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone = Instantiate(skil2, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         // Mirrors the projectile prefab when facing left by negating its own scale x.
         if (transform.localScale.x < 0) {
             float scale = BanClone.transform.localScale.x;
@@ -284,56 +284,56 @@ public class BrokH : MonoBehaviour {
     /// </summary>
     IEnumerator SKK3() {
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0) {
             float scale = BanClone.transform.localScale.x;
             scale = -scale;
             BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone1 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone1 = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0) {
             float scale = BanClone1.transform.localScale.x;
             scale = -scale;
             BanClone1.transform.localScale = new Vector3(scale, BanClone1.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone2 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone2 = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0) {
             float scale = BanClone2.transform.localScale.x;
             scale = -scale;
             BanClone2.transform.localScale = new Vector3(scale, BanClone2.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone3 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone3 = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0) {
             float scale = BanClone3.transform.localScale.x;
             scale = -scale;
             BanClone3.transform.localScale = new Vector3(scale, BanClone3.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone4 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone4 = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0) {
             float scale = BanClone4.transform.localScale.x;
             scale = -scale;
             BanClone4.transform.localScale = new Vector3(scale, BanClone4.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone5 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone5 = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0) {
             float scale = BanClone5.transform.localScale.x;
             scale = -scale;
             BanClone5.transform.localScale = new Vector3(scale, BanClone5.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone6 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone6 = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0) {
             float scale = BanClone6.transform.localScale.x;
             scale = -scale;
             BanClone6.transform.localScale = new Vector3(scale, BanClone6.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone7 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone7 = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0) {
             float scale = BanClone7.transform.localScale.x;
             scale = -scale;

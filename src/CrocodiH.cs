@@ -190,7 +190,7 @@ public class CrocodiH : MonoBehaviour
         {
             // For example, mau 30 with MauMax 120 gives an x scale of 0.25. Health at or below 0
             // pins the bar at 0 instead of letting the scale go negative.
-            MMa.transform.localScale = new Vector3((float)mau / MauMax, 1f, 1f);
+            MMa.transform.localScale = new Vector3(mau / MauMax, 1f, 1f);
         }
         else
         {
@@ -301,7 +301,7 @@ public class CrocodiH : MonoBehaviour
         {
             // x comes from the ground check point, while y and z are kept from the prefab's own
             // position.
-            GameObject BanClone2 = Instantiate(skil2, new Vector3(ce.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity) as GameObject;
+            GameObject BanClone2 = Instantiate(skil2, new Vector3(ce.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
             // When the fighter faces left, the clone's x scale is mirrored to match.
             if(transform.localScale.x<0)
             {
@@ -341,7 +341,7 @@ public class CrocodiH : MonoBehaviour
         if (hurt == false && die == false && chet == false)
         {
 
-            GameObject BanClone2 = Instantiate(skil3, new Vector3(ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
+            GameObject BanClone2 = Instantiate(skil3, new Vector3(ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float scale = BanClone2.transform.localScale.x;
@@ -355,7 +355,7 @@ public class CrocodiH : MonoBehaviour
         if (hurt == false && die == false && chet == false)
         {
 
-            GameObject BanClone2 = Instantiate(skil3, new Vector3(ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
+            GameObject BanClone2 = Instantiate(skil3, new Vector3(ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float scale = BanClone2.transform.localScale.x;
@@ -369,7 +369,7 @@ public class CrocodiH : MonoBehaviour
         if (hurt == false && die == false && chet == false)
         {
 
-            GameObject BanClone2 = Instantiate(skil3, new Vector3(ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
+            GameObject BanClone2 = Instantiate(skil3, new Vector3(ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float scale = BanClone2.transform.localScale.x;

@@ -216,7 +216,7 @@ public class CrocodiJ : MonoBehaviour {
 	IEnumerator BRINOLOR2(){
 		yield return new WaitForSeconds (0.2f);
 		if (hurt==false && die == false && chet == false) {
-			GameObject BanClone2 = Instantiate (skil2, new Vector3 (ce.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity) as GameObject;
+			GameObject BanClone2 = Instantiate (skil2, new Vector3 (ce.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
 			if (transform.localScale.x < 0) {
 				float scale = BanClone2.transform.localScale.x;
 				scale = scale*-1;
@@ -242,7 +242,7 @@ public class CrocodiJ : MonoBehaviour {
 	IEnumerator BRINOLOR3(){
 		yield return new WaitForSeconds (0.2f);
 		if (hurt==false && die == false && chet == false) {
-			GameObject BanClone2 = Instantiate (skil3, new Vector3 (ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
+			GameObject BanClone2 = Instantiate (skil3, new Vector3 (ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity);
 			if (transform.localScale.x < 0) {
 				float scale = BanClone2.transform.localScale.x;
 				scale = scale*-1;
@@ -251,7 +251,7 @@ public class CrocodiJ : MonoBehaviour {
 		}
 		yield return new WaitForSeconds (0.5f);
 		if (hurt==false && die == false && chet == false) {
-			GameObject BanClone2 = Instantiate (skil3, new Vector3 (ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
+			GameObject BanClone2 = Instantiate (skil3, new Vector3 (ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity);
 			if (transform.localScale.x < 0) {
 				float scale = BanClone2.transform.localScale.x;
 				scale = scale*-1;
@@ -260,7 +260,7 @@ public class CrocodiJ : MonoBehaviour {
 		}
 		yield return new WaitForSeconds (0.5f);
 		if (hurt==false && die == false && chet == false) {
-			GameObject BanClone2 = Instantiate (skil3, new Vector3 (ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
+			GameObject BanClone2 = Instantiate (skil3, new Vector3 (ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity);
 			if (transform.localScale.x < 0) {
 				float scale = BanClone2.transform.localScale.x;
 				scale = scale*-1;

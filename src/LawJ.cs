@@ -349,7 +349,7 @@ public class LawJ : MonoBehaviour {
 	{
 		Instantiate(rommth, new Vector3(transform.position.x, rommth.transform.position.y, rommth.transform.position.z),Quaternion.identity);
 		yield return new WaitForSeconds (0.6f);
-		GameObject BanClone2 = (GameObject)Instantiate (skil3, dan.transform.position, Quaternion.identity);
+		GameObject BanClone2 = Instantiate (skil3, dan.transform.position, Quaternion.identity);
 		// When facing left, the projectile's x scale is flipped to point left.
 		if (transform.localScale.x < 0) {
 			float scale = BanClone2.transform.localScale.x;

@@ -334,7 +334,7 @@ public class NamiHost : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         if (hurt == false && die == false && chet == false)
         {
-            GameObject BanClone = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanClone = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             // The prefab is spawned facing right, so it is mirrored when the caster faces left.
             if (transform.localScale.x < 0)
             {
@@ -379,7 +379,7 @@ public class NamiHost : MonoBehaviour
     {
 
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+        GameObject BanClone = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
             float scale = BanClone.transform.localScale.x;
@@ -422,7 +422,7 @@ public class NamiHost : MonoBehaviour
 
 
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+        GameObject BanClone = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
             float scale = BanClone.transform.localScale.x;
@@ -430,7 +430,7 @@ public class NamiHost : MonoBehaviour
             BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone2 = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+        GameObject BanClone2 = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
             float scale = BanClone2.transform.localScale.x;
@@ -438,7 +438,7 @@ public class NamiHost : MonoBehaviour
             BanClone2.transform.localScale = new Vector3(scale, BanClone2.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone3 = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+        GameObject BanClone3 = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
             float scale = BanClone3.transform.localScale.x;

@@ -302,7 +302,7 @@ public class RobinJo : MonoBehaviour {
     IEnumerator SKK2()
     {
         yield return new WaitForSeconds(0.3f);
-        var BanClone = (GameObject)Instantiate(skil2, new Vector3(k1.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
+        var BanClone = Instantiate(skil2, new Vector3(k1.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
         if (transform.localScale.x < 0)
         {
             float scale = BanClone.transform.localScale.x;

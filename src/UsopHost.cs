@@ -205,7 +205,7 @@ public class UsopHost : MonoBehaviour
         mybody.velocity = new Vector2(0, mybody.velocity.y);
         if (hurt == false)
         {
-            GameObject BanClone = (GameObject)Instantiate(dan, ban.transform.position, Quaternion.identity); // phfn vaf spawn danj
+            GameObject BanClone = Instantiate(dan, ban.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
                 float scale = BanClone.transform.localScale.x;
@@ -239,7 +239,7 @@ public class UsopHost : MonoBehaviour
         // not fired yet.
         if (hurt == false && die == false && chet == false)
         {
-            GameObject BanClone = (GameObject)Instantiate(dan, ban.transform.position, Quaternion.identity); // phfn vaf spawn danj
+            GameObject BanClone = Instantiate(dan, ban.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
                 float scale = BanClone.transform.localScale.x;
@@ -249,7 +249,7 @@ public class UsopHost : MonoBehaviour
         }
         if (hurt == false && die == false && chet == false)
         {
-            GameObject BanClone = (GameObject)Instantiate(dan, ban1.transform.position, Quaternion.identity); // phfn vaf spawn danj
+            GameObject BanClone = Instantiate(dan, ban1.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
                 float scale = BanClone.transform.localScale.x;
@@ -259,7 +259,7 @@ public class UsopHost : MonoBehaviour
         }
         if (hurt == false && die == false && chet == false)
         {
-            GameObject BanClone = (GameObject)Instantiate(dan, ban2.transform.position, Quaternion.identity); // phfn vaf spawn danj
+            GameObject BanClone = Instantiate(dan, ban2.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
                 float scale = BanClone.transform.localScale.x;
@@ -296,7 +296,7 @@ public class UsopHost : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         if (hurt == false && die == false && chet == false)
         {
-            GameObject BanClone = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity); // phfn vaf spawn danj
+            GameObject BanClone = Instantiate(skil2, ban.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
                 float scale = BanClone.transform.localScale.x;
@@ -306,7 +306,7 @@ public class UsopHost : MonoBehaviour
         }
         if (hurt == false && die == false && chet == false)
         {
-            GameObject BanClone = (GameObject)Instantiate(skil2, ban1.transform.position, Quaternion.identity); // phfn vaf spawn danj
+            GameObject BanClone = Instantiate(skil2, ban1.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
                 float scale = BanClone.transform.localScale.x;
@@ -316,7 +316,7 @@ public class UsopHost : MonoBehaviour
         }
         if (hurt == false && die == false && chet == false)
         {
-            GameObject BanClone = (GameObject)Instantiate(skil2, ban2.transform.position, Quaternion.identity); // phfn vaf spawn danj
+            GameObject BanClone = Instantiate(skil2, ban2.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
                 float scale = BanClone.transform.localScale.x;
@@ -351,7 +351,7 @@ public class UsopHost : MonoBehaviour
         // projectile, both half a second later.
         if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("Danhh", RPCMode.All);
         yield return new WaitForSeconds(0.5f);
-        GameObject BanClone = (GameObject)Instantiate(skil3, ban.transform.position, Quaternion.identity);
+        GameObject BanClone = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
             float scale = BanClone.transform.localScale.x;

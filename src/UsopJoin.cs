@@ -196,7 +196,7 @@ public class UsopJoin : MonoBehaviour {
 		mybody.velocity = new Vector2 (0, mybody.velocity.y);
 
 		if (!hurt) {
-			GameObject BanClone = Instantiate (dan, ban.transform.position, Quaternion.identity) as GameObject;
+			GameObject BanClone = Instantiate (dan, ban.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
 				float scale = BanClone.transform.localScale.x;
 				scale = -scale;
@@ -224,7 +224,7 @@ public class UsopJoin : MonoBehaviour {
 	IEnumerator SKK1(){
 		yield return new WaitForSeconds (0.5f);
 		if (!hurt && !die && !chet) {
-			GameObject BanClone = Instantiate (dan, ban.transform.position, Quaternion.identity) as GameObject;
+			GameObject BanClone = Instantiate (dan, ban.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
 				float scale = BanClone.transform.localScale.x;
 				scale = -scale;
@@ -232,7 +232,7 @@ public class UsopJoin : MonoBehaviour {
 			}
 		}
 		if (!hurt && !die && !chet) {
-			GameObject BanClone = Instantiate (dan, ban1.transform.position, Quaternion.identity) as GameObject;
+			GameObject BanClone = Instantiate (dan, ban1.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
 				float scale = BanClone.transform.localScale.x;
 				scale = -scale;
@@ -240,7 +240,7 @@ public class UsopJoin : MonoBehaviour {
 			}
 		}
 		if (!hurt && !die && !chet) {
-			GameObject BanClone = Instantiate (dan, ban2.transform.position, Quaternion.identity) as GameObject;
+			GameObject BanClone = Instantiate (dan, ban2.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
 				float scale = BanClone.transform.localScale.x;
 				scale = -scale;
@@ -268,7 +268,7 @@ public class UsopJoin : MonoBehaviour {
 	IEnumerator SKK2(){
 		yield return new WaitForSeconds (0.5f);
 		if (!hurt && !die && !chet) {
-			GameObject BanClone = Instantiate (skil2, ban.transform.position, Quaternion.identity) as GameObject;
+			GameObject BanClone = Instantiate (skil2, ban.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
 				float scale = BanClone.transform.localScale.x;
 				scale = -scale;
@@ -276,7 +276,7 @@ public class UsopJoin : MonoBehaviour {
 			}
 		}
 		if (!hurt && !die && !chet) {
-			GameObject BanClone = Instantiate (skil2, ban1.transform.position, Quaternion.identity) as GameObject;
+			GameObject BanClone = Instantiate (skil2, ban1.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
 				float scale = BanClone.transform.localScale.x;
 				scale = -scale;
@@ -284,7 +284,7 @@ public class UsopJoin : MonoBehaviour {
 			}
 		}
 		if (!hurt && !die && !chet) {
-			GameObject BanClone = Instantiate (skil2, ban2.transform.position, Quaternion.identity) as GameObject;
+			GameObject BanClone = Instantiate (skil2, ban2.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
 				float scale = BanClone.transform.localScale.x;
 				scale = -scale;
@@ -315,7 +315,7 @@ public class UsopJoin : MonoBehaviour {
 	IEnumerator SKK3(){
 		if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("Danhh", RPCMode.All);
 		yield return new WaitForSeconds (0.5f);
-		GameObject BanClone = Instantiate (skil3, ban.transform.position, Quaternion.identity) as GameObject;
+		GameObject BanClone = Instantiate (skil3, ban.transform.position, Quaternion.identity);
 		if (transform.localScale.x < 0) {
 			float scale = BanClone.transform.localScale.x;
 			scale = -scale;
