@@ -66,7 +66,7 @@ public class UsopHost : MonoBehaviour
         //--------------------------------------------- all
         if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("Aniim", RPCMode.All, ground, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);        
         //------hoat ao----------------------------------
-        ground = (bool)Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
+        ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
         // Input moves the body only while it is not hurt, not knocked down and not pinned to a
         // wall in the air. If L and R are both set, R wins because it is applied last.
         if (hurt == false && dinh == false && die == false)
