@@ -68,7 +68,7 @@ public class CrocodiJ : MonoBehaviour {
         ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
 		// This is true only when hurt, dinh and die are all false. Otherwise L and R leave the
 		// current velocity alone.
-		if (hurt == false && dinh == false?die == false:false) {
+		if (hurt == false && dinh == false && die == false) {
 			if (L){mybody.velocity = new Vector2(-speed, mybody.velocity.y);}		
 			if (R){mybody.velocity = new Vector2( speed, mybody.velocity.y);}
 		}

@@ -75,12 +75,12 @@ public class RobinHo : MonoBehaviour {
             chet = true;
         }
         // Every peer rescales this fighter's bar from its own copy of mau.
-        GetComponent<NetworkView>().RPC("Mauu", UnityEngine.RPCMode.All);
+        GetComponent<NetworkView>().RPC("Mauu", RPCMode.All);
         
         if (GetComponent<NetworkView>().isMine)
         {
             // Only the owner broadcasts animator state. Remote copies just apply it in Aniim.
-            GetComponent<NetworkView>().RPC("Aniim", UnityEngine.RPCMode.All, ground, att, sk3, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone
+            GetComponent<NetworkView>().RPC("Aniim", RPCMode.All, ground, att, sk3, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone
             );
         }
         // The fighter counts as grounded when a 0.1-unit circle at ce overlaps any layer in las.
@@ -256,8 +256,8 @@ public class RobinHo : MonoBehaviour {
         {
             ce.gameObject.GetComponent<AudioSource>().Play();
             t1 = 0;
-            GetComponent<NetworkView>().RPC("AudiSk1", UnityEngine.RPCMode.All);
-            GetComponent<NetworkView>().RPC("SK1K", UnityEngine.RPCMode.All);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+            GetComponent<NetworkView>().RPC("SK1K", RPCMode.All);
         }
     }
     [RPC]
@@ -290,8 +290,8 @@ public class RobinHo : MonoBehaviour {
         if (ground && !hurt && !sk3 && !sk1)
         {
             t2 = 0;
-            GetComponent<NetworkView>().RPC("AudiSk1", UnityEngine.RPCMode.All);
-            GetComponent<NetworkView>().RPC("SK2K", UnityEngine.RPCMode.All);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+            GetComponent<NetworkView>().RPC("SK2K", RPCMode.All);
           
         }
     }
@@ -321,7 +321,7 @@ public class RobinHo : MonoBehaviour {
         if (ground && !hurt && !sk1 && !sk2)
         {
             t3 = 0;
-            GetComponent<NetworkView>().RPC("AudiSk1", UnityEngine.RPCMode.All);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
             sk3 = true;
           
         }
@@ -345,7 +345,7 @@ public class RobinHo : MonoBehaviour {
 
         if (col.tag == "danh")
         {
-            if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", UnityEngine.RPCMode.All);
+            if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1=true;
             // Range(1, 9) returns 1 to 8, so 1 hit in 8 knocks the fighter down and launches it

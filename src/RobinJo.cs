@@ -70,12 +70,12 @@ public class RobinJo : MonoBehaviour {
             chet = true;
         }
         // Every peer rescales this fighter's bar from its own copy of mau.
-        GetComponent<NetworkView>().RPC("Mauu", UnityEngine.RPCMode.All);
+        GetComponent<NetworkView>().RPC("Mauu", RPCMode.All);
         
         if (GetComponent<NetworkView>().isMine)
         {
             // Only the owner broadcasts animator state. Remote copies just apply it in Aniim.
-            GetComponent<NetworkView>().RPC("Aniim", UnityEngine.RPCMode.All, ground, att, sk3, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone
+            GetComponent<NetworkView>().RPC("Aniim", RPCMode.All, ground, att, sk3, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone
             );
         }
         // The fighter counts as grounded when a 0.1-unit circle at ce overlaps any layer in las.
@@ -251,8 +251,8 @@ public class RobinJo : MonoBehaviour {
         {
             ce.gameObject.GetComponent<AudioSource>().Play();
             t1 = 0;
-            GetComponent<NetworkView>().RPC("AudiSk1", UnityEngine.RPCMode.All);
-            GetComponent<NetworkView>().RPC("SK1K", UnityEngine.RPCMode.All);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+            GetComponent<NetworkView>().RPC("SK1K", RPCMode.All);
         }
     }
     [RPC]
@@ -285,8 +285,8 @@ public class RobinJo : MonoBehaviour {
         if (ground && !hurt && !sk3 && !sk1)
         {
             t2 = 0;
-            GetComponent<NetworkView>().RPC("AudiSk1", UnityEngine.RPCMode.All);
-            GetComponent<NetworkView>().RPC("SK2K", UnityEngine.RPCMode.All);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+            GetComponent<NetworkView>().RPC("SK2K", RPCMode.All);
           
         }
     }
@@ -316,7 +316,7 @@ public class RobinJo : MonoBehaviour {
         if (ground && !hurt && !sk1 && !sk2)
         {
             t3 = 0;
-            GetComponent<NetworkView>().RPC("AudiSk1", UnityEngine.RPCMode.All);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
             sk3 = true;
           
         }
@@ -340,7 +340,7 @@ public class RobinJo : MonoBehaviour {
 
         if (col.tag == "danh")
         {
-            if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", UnityEngine.RPCMode.All);
+            if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1=true;
             // Range(1, 9) returns 1 to 8, so 1 hit in 8 knocks the fighter down and launches it
