@@ -43,7 +43,7 @@ public class AceH : MonoBehaviour
 	public float MauMax;
 	public float mau;
 	public bool dinh;
-	GameObject plaa;
+	GameObject enemy;
 	public GameObject MMa;
 	// Use this for initialization
 	void Start ()
@@ -68,8 +68,8 @@ public class AceH : MonoBehaviour
 	{
 		// Skill timers start counting only once an object tagged "ene" exists, so cooldowns do not
 		// run before an opponent is present.
-		if (plaa == null) {
-			plaa = GameObject.FindGameObjectWithTag ("ene");
+		if (enemy == null) {
+			enemy = GameObject.FindGameObjectWithTag ("ene");
 		} else {
 			t1 += Time.deltaTime;
 			t2 += Time.deltaTime;
@@ -323,12 +323,12 @@ public class AceH : MonoBehaviour
 		if (!hurt) {
 			if (!die) {
 				if(!chet){
-				GameObject BanClone2 = (GameObject)Instantiate (skil2, new Vector3 (ban.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
+				GameObject BanClone2 = Instantiate (skil2, new Vector3 (ban.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
 				// Mirror the clone when facing left.
 				if (transform.localScale.x < 0) {
-					float t = BanClone2.transform.localScale.x;
-					t = -t;
-					BanClone2.transform.localScale = new Vector3 (t, BanClone2.transform.localScale.y, 1);
+					float scale = BanClone2.transform.localScale.x;
+					scale = -scale;
+					BanClone2.transform.localScale = new Vector3 (scale, BanClone2.transform.localScale.y, 1);
 				}
 				}
 			}
@@ -365,11 +365,11 @@ public class AceH : MonoBehaviour
 		Instantiate (Vong, new Vector3 (transform.position.x, Vong.transform.position.y, Vong.transform.position.z), Quaternion.identity);
 
 		yield return  new WaitForSeconds (0.1f);
-		GameObject BanClone2 = (GameObject)Instantiate (cau, new Vector3 (c.transform.position.x, c.transform.position.y, cau.transform.position.z), Quaternion.identity);
+		GameObject BanClone2 = Instantiate (cau, new Vector3 (c.transform.position.x, c.transform.position.y, cau.transform.position.z), Quaternion.identity);
 		if (transform.localScale.x < 0) {
-			float t = BanClone2.transform.localScale.x;
-			t = -t;
-			BanClone2.transform.localScale = new Vector3 (t, BanClone2.transform.localScale.y, 1);
+			float scale = BanClone2.transform.localScale.x;
+			scale = -scale;
+			BanClone2.transform.localScale = new Vector3 (scale, BanClone2.transform.localScale.y, 1);
 		}
 
 	}
@@ -388,7 +388,7 @@ public class AceH : MonoBehaviour
 
 	/// <summary>
 	/// Knockback pushes away from the collider along x. Random.Range with ints excludes the max, so
-	/// a is 1..8 and a == 1 is a 1 in 8 knockdown.
+	/// roll is 1..8 and roll == 1 is a 1 in 8 knockdown.
 	/// </summary>
 	void OnTriggerEnter2D (Collider2D col)
 	{
@@ -396,8 +396,8 @@ public class AceH : MonoBehaviour
 			if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -416,8 +416,8 @@ public class AceH : MonoBehaviour
 
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -490,8 +490,8 @@ public class AceH : MonoBehaviour
 
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);

@@ -304,11 +304,11 @@ public class AceJ : MonoBehaviour
 		if (!hurt) {
 			if (!die) {
 				if(!chet){
-					GameObject BanClone2 = (GameObject)Instantiate (skil2, new Vector3 (ban.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
+					GameObject BanClone2 = Instantiate (skil2, new Vector3 (ban.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
 					if (transform.localScale.x < 0) {
-						float t = BanClone2.transform.localScale.x;
-						t = -t;
-						BanClone2.transform.localScale = new Vector3 (t, BanClone2.transform.localScale.y, 1);
+						float scale = BanClone2.transform.localScale.x;
+						scale = -scale;
+						BanClone2.transform.localScale = new Vector3 (scale, BanClone2.transform.localScale.y, 1);
 					}
 				}
 			}
@@ -344,11 +344,11 @@ public class AceJ : MonoBehaviour
 		Instantiate (Vong, new Vector3 (transform.position.x, Vong.transform.position.y, Vong.transform.position.z), Quaternion.identity);
 		
 		yield return  new WaitForSeconds (0.1f);
-		GameObject BanClone2 = (GameObject)Instantiate (cau, new Vector3 (c.transform.position.x, c.transform.position.y, cau.transform.position.z), Quaternion.identity);
+		GameObject BanClone2 = Instantiate (cau, new Vector3 (c.transform.position.x, c.transform.position.y, cau.transform.position.z), Quaternion.identity);
 		if (transform.localScale.x < 0) {
-			float t = BanClone2.transform.localScale.x;
-			t = -t;
-			BanClone2.transform.localScale = new Vector3 (t, BanClone2.transform.localScale.y, 1);
+			float scale = BanClone2.transform.localScale.x;
+			scale = -scale;
+			BanClone2.transform.localScale = new Vector3 (scale, BanClone2.transform.localScale.y, 1);
 		}
 		
 	}
@@ -375,8 +375,8 @@ public class AceJ : MonoBehaviour
 			if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -395,8 +395,8 @@ public class AceJ : MonoBehaviour
 			
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -467,8 +467,8 @@ public class AceJ : MonoBehaviour
 			
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);

@@ -62,7 +62,7 @@ public class AlongH : MonoBehaviour {
 	public float MauMax;
 	public float mau;
 	public bool dinh;
-	GameObject plaa;
+	GameObject enemy;
 	public GameObject MMa;
 	// Use this for initialization
 	void Start () {
@@ -81,8 +81,8 @@ public class AlongH : MonoBehaviour {
 	void Update () {
 
 		// t1 to t3 advance only once an object tagged "ene" exists.
-		if (plaa == null) {
-			plaa = GameObject.FindGameObjectWithTag ("ene");
+		if (enemy == null) {
+			enemy = GameObject.FindGameObjectWithTag ("ene");
 		} else {
 			t1+=Time.deltaTime;
 			t2+=Time.deltaTime;
@@ -384,8 +384,8 @@ public class AlongH : MonoBehaviour {
 			if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -405,8 +405,8 @@ public class AlongH : MonoBehaviour {
 
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -482,8 +482,8 @@ public class AlongH : MonoBehaviour {
 		if (col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);

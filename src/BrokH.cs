@@ -50,7 +50,7 @@ public class BrokH : MonoBehaviour {
 
     public bool dinh;
 
-    GameObject plaa;
+    GameObject enemy;
 
     public GameObject MMa;
 
@@ -68,8 +68,8 @@ public class BrokH : MonoBehaviour {
 
 	void Update () {
         // Skill timers only advance once an object tagged "ene" exists.
-        if (plaa == null) {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+        if (enemy == null) {
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }
         else {
             t1 += Time.deltaTime;
@@ -258,12 +258,12 @@ public class BrokH : MonoBehaviour {
     IEnumerator SKK2() {
         // The 0.2 s delay lets the animation trigger start before the projectile appears.
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone = Instantiate(skil2, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         // Mirrors the projectile prefab when facing left by negating its own scale x.
         if (transform.localScale.x < 0) {
-            float t = BanClone.transform.localScale.x;
-            t = -t;
-            BanClone.transform.localScale = new Vector3(t, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
     }
     public void Skill3() {
@@ -284,60 +284,60 @@ public class BrokH : MonoBehaviour {
     /// </summary>
     IEnumerator SKK3() {
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0) {
-            float t = BanClone.transform.localScale.x;
-            t = -t;
-            BanClone.transform.localScale = new Vector3(t, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone1 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone1 = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0) {
-            float t = BanClone1.transform.localScale.x;
-            t = -t;
-            BanClone1.transform.localScale = new Vector3(t, BanClone1.transform.localScale.y, 1);
+            float scale = BanClone1.transform.localScale.x;
+            scale = -scale;
+            BanClone1.transform.localScale = new Vector3(scale, BanClone1.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone2 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone2 = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0) {
-            float t = BanClone2.transform.localScale.x;
-            t = -t;
-            BanClone2.transform.localScale = new Vector3(t, BanClone2.transform.localScale.y, 1);
+            float scale = BanClone2.transform.localScale.x;
+            scale = -scale;
+            BanClone2.transform.localScale = new Vector3(scale, BanClone2.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone3 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone3 = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0) {
-            float t = BanClone3.transform.localScale.x;
-            t = -t;
-            BanClone3.transform.localScale = new Vector3(t, BanClone3.transform.localScale.y, 1);
+            float scale = BanClone3.transform.localScale.x;
+            scale = -scale;
+            BanClone3.transform.localScale = new Vector3(scale, BanClone3.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone4 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone4 = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0) {
-            float t = BanClone4.transform.localScale.x;
-            t = -t;
-            BanClone4.transform.localScale = new Vector3(t, BanClone4.transform.localScale.y, 1);
+            float scale = BanClone4.transform.localScale.x;
+            scale = -scale;
+            BanClone4.transform.localScale = new Vector3(scale, BanClone4.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone5 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone5 = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0) {
-            float t = BanClone5.transform.localScale.x;
-            t = -t;
-            BanClone5.transform.localScale = new Vector3(t, BanClone5.transform.localScale.y, 1);
+            float scale = BanClone5.transform.localScale.x;
+            scale = -scale;
+            BanClone5.transform.localScale = new Vector3(scale, BanClone5.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone6 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone6 = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0) {
-            float t = BanClone6.transform.localScale.x;
-            t = -t;
-            BanClone6.transform.localScale = new Vector3(t, BanClone6.transform.localScale.y, 1);
+            float scale = BanClone6.transform.localScale.x;
+            scale = -scale;
+            BanClone6.transform.localScale = new Vector3(scale, BanClone6.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone7 = Instantiate(skil3, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanClone7 = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0) {
-            float t = BanClone7.transform.localScale.x;
-            t = -t;
-            BanClone7.transform.localScale = new Vector3(t, BanClone7.transform.localScale.y, 1);
+            float scale = BanClone7.transform.localScale.x;
+            scale = -scale;
+            BanClone7.transform.localScale = new Vector3(scale, BanClone7.transform.localScale.y, 1);
         }
     }
     [RPC]
@@ -355,11 +355,11 @@ public class BrokH : MonoBehaviour {
             if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
-            // Integer Range excludes the upper bound, so a is 1 to 8 and a knockdown with a full
+            // Integer Range excludes the upper bound, so roll is 1 to 8 and a knockdown with a full
             // launch comes once in eight hits. Other hits push at half speed away from the hitter
             // and zero vertical velocity.
-            int a = Random.Range(1, 9);
-            if (a == 1) {
+            int roll = Random.Range(1, 9);
+            if (roll == 1) {
                 die = true;
                 if (transform.position.x > col.transform.position.x) {
                     mybody.velocity = new Vector2(speed, jumpHigh);
@@ -377,8 +377,8 @@ public class BrokH : MonoBehaviour {
         if (col.tag == "cau") {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1) {
+            int roll = Random.Range(1, 9);
+            if (roll == 1) {
                 die = true;
                 if (transform.position.x > col.transform.position.x) {
                     mybody.velocity = new Vector2(speed, jumpHigh);
@@ -451,8 +451,8 @@ public class BrokH : MonoBehaviour {
             hurt2 = true;
             // Rolled on every physics step while overlapping, so a long stay makes a knockdown
             // close to certain.
-            int a = Random.Range(1, 9);
-            if (a == 1) {
+            int roll = Random.Range(1, 9);
+            if (roll == 1) {
                 die = true;
                 if (transform.position.x > col.transform.position.x) {
                     mybody.velocity = new Vector2(speed, jumpHigh);

@@ -55,7 +55,7 @@ public class CrocodiH : MonoBehaviour
 
     public bool dinh;
 
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
     // Use this for initialization
     void Start()
@@ -78,9 +78,9 @@ public class CrocodiH : MonoBehaviour
     {
         // The skill cooldown timers t1 to t3 only advance once an object tagged "ene" has been
         // found.
-        if (plaa == null)
+        if (enemy == null)
         {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }
         else
         {
@@ -190,7 +190,7 @@ public class CrocodiH : MonoBehaviour
         {
             // For example, mau 30 with MauMax 120 gives an x scale of 0.25. Health at or below 0
             // pins the bar at 0 instead of letting the scale go negative.
-            MMa.transform.localScale = new Vector3((float)mau / MauMax, 1f, 1f);
+            MMa.transform.localScale = new Vector3(mau / MauMax, 1f, 1f);
         }
         else
         {
@@ -301,13 +301,13 @@ public class CrocodiH : MonoBehaviour
         {
             // x comes from the ground check point, while y and z are kept from the prefab's own
             // position.
-            GameObject BanClone2 = Instantiate(skil2, new Vector3(ce.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity) as GameObject;
+            GameObject BanClone2 = Instantiate(skil2, new Vector3(ce.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
             // When the fighter faces left, the clone's x scale is mirrored to match.
             if(transform.localScale.x<0)
             {
-                float a = BanClone2.transform.localScale.x;
-                a = -a;
-                BanClone2.transform.localScale = new Vector3(a, BanClone2.transform.localScale.y, 1f);
+                float scale = BanClone2.transform.localScale.x;
+                scale = -scale;
+                BanClone2.transform.localScale = new Vector3(scale, BanClone2.transform.localScale.y, 1f);
                 
             }
             
@@ -341,12 +341,12 @@ public class CrocodiH : MonoBehaviour
         if (hurt == false && die == false && chet == false)
         {
 
-            GameObject BanClone2 = Instantiate(skil3, new Vector3(ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
+            GameObject BanClone2 = Instantiate(skil3, new Vector3(ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float a = BanClone2.transform.localScale.x;
-                a = -a;
-                BanClone2.transform.localScale = new Vector3(a, BanClone2.transform.localScale.y, 1f);
+                float scale = BanClone2.transform.localScale.x;
+                scale = -scale;
+                BanClone2.transform.localScale = new Vector3(scale, BanClone2.transform.localScale.y, 1f);
 
             }
         }
@@ -355,12 +355,12 @@ public class CrocodiH : MonoBehaviour
         if (hurt == false && die == false && chet == false)
         {
 
-            GameObject BanClone2 = Instantiate(skil3, new Vector3(ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
+            GameObject BanClone2 = Instantiate(skil3, new Vector3(ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float a = BanClone2.transform.localScale.x;
-                a = -a;
-                BanClone2.transform.localScale = new Vector3(a, BanClone2.transform.localScale.y, 1f);
+                float scale = BanClone2.transform.localScale.x;
+                scale = -scale;
+                BanClone2.transform.localScale = new Vector3(scale, BanClone2.transform.localScale.y, 1f);
 
             }
         }
@@ -369,12 +369,12 @@ public class CrocodiH : MonoBehaviour
         if (hurt == false && die == false && chet == false)
         {
 
-            GameObject BanClone2 = Instantiate(skil3, new Vector3(ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
+            GameObject BanClone2 = Instantiate(skil3, new Vector3(ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float a = BanClone2.transform.localScale.x;
-                a = -a;
-                BanClone2.transform.localScale = new Vector3(a, BanClone2.transform.localScale.y, 1f);
+                float scale = BanClone2.transform.localScale.x;
+                scale = -scale;
+                BanClone2.transform.localScale = new Vector3(scale, BanClone2.transform.localScale.y, 1f);
 
             }
         }
@@ -395,10 +395,10 @@ public class CrocodiH : MonoBehaviour
             if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
-            // Random.Range with ints excludes the upper bound, so a is 1 to 8 and a knockdown
+            // Random.Range with ints excludes the upper bound, so roll is 1 to 8 and a knockdown
             // happens 1 time in 8.
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 // Knockback always pushes away from the hitter. A knockdown uses full speed plus a
@@ -435,8 +435,8 @@ public class CrocodiH : MonoBehaviour
             hurt = true;
             hurt2 = true;
 
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -550,8 +550,8 @@ public class CrocodiH : MonoBehaviour
             hurt2 = true;
             // The 1 in 8 knockdown roll repeats on every physics step of contact, so the chance
             // grows the longer the overlap lasts.
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -68,7 +68,7 @@ public class CrocodiJ : MonoBehaviour {
         ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
 		// This is true only when hurt, dinh and die are all false. Otherwise L and R leave the
 		// current velocity alone.
-		if (hurt == false && dinh == false?die == false:false) {
+		if (hurt == false && dinh == false && die == false) {
 			if (L){mybody.velocity = new Vector2(-speed, mybody.velocity.y);}		
 			if (R){mybody.velocity = new Vector2( speed, mybody.velocity.y);}
 		}
@@ -216,11 +216,11 @@ public class CrocodiJ : MonoBehaviour {
 	IEnumerator BRINOLOR2(){
 		yield return new WaitForSeconds (0.2f);
 		if (hurt==false && die == false && chet == false) {
-			GameObject BanClone2 = Instantiate (skil2, new Vector3 (ce.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity) as GameObject;
+			GameObject BanClone2 = Instantiate (skil2, new Vector3 (ce.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float t = BanClone2.transform.localScale.x;
-				t = t*-1;
-				BanClone2.transform.localScale = new Vector3(t,BanClone2.transform.localScale.y,1);
+				float scale = BanClone2.transform.localScale.x;
+				scale = scale*-1;
+				BanClone2.transform.localScale = new Vector3(scale,BanClone2.transform.localScale.y,1);
 			}
 		}
 	}
@@ -242,29 +242,29 @@ public class CrocodiJ : MonoBehaviour {
 	IEnumerator BRINOLOR3(){
 		yield return new WaitForSeconds (0.2f);
 		if (hurt==false && die == false && chet == false) {
-			GameObject BanClone2 = Instantiate (skil3, new Vector3 (ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
+			GameObject BanClone2 = Instantiate (skil3, new Vector3 (ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float t = BanClone2.transform.localScale.x;
-				t = t*-1;
-				BanClone2.transform.localScale = new Vector3(t,BanClone2.transform.localScale.y,1);
+				float scale = BanClone2.transform.localScale.x;
+				scale = scale*-1;
+				BanClone2.transform.localScale = new Vector3(scale,BanClone2.transform.localScale.y,1);
 			}
 		}
 		yield return new WaitForSeconds (0.5f);
 		if (hurt==false && die == false && chet == false) {
-			GameObject BanClone2 = Instantiate (skil3, new Vector3 (ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
+			GameObject BanClone2 = Instantiate (skil3, new Vector3 (ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float t = BanClone2.transform.localScale.x;
-				t = t*-1;
-				BanClone2.transform.localScale = new Vector3(t,BanClone2.transform.localScale.y,1);
+				float scale = BanClone2.transform.localScale.x;
+				scale = scale*-1;
+				BanClone2.transform.localScale = new Vector3(scale,BanClone2.transform.localScale.y,1);
 			}
 		}
 		yield return new WaitForSeconds (0.5f);
 		if (hurt==false && die == false && chet == false) {
-			GameObject BanClone2 = Instantiate (skil3, new Vector3 (ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity) as GameObject;
+			GameObject BanClone2 = Instantiate (skil3, new Vector3 (ce.transform.position.x, skil3.transform.position.y, skil3.transform.position.z), Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float t = BanClone2.transform.localScale.x;
-				t = t*-1;
-				BanClone2.transform.localScale = new Vector3(t,BanClone2.transform.localScale.y,1);
+				float scale = BanClone2.transform.localScale.x;
+				scale = scale*-1;
+				BanClone2.transform.localScale = new Vector3(scale,BanClone2.transform.localScale.y,1);
 			}
 		}
 
@@ -279,10 +279,10 @@ public class CrocodiJ : MonoBehaviour {
 			if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.All);
 			hurt = true;
 			hurt1 = true;
-			// Integer Random.Range excludes the top, so a is 1 to 8 and the launch happens with a
+			// Integer Random.Range excludes the top, so roll is 1 to 8 and the launch happens with a
 			// 1 in 8 chance.
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (this.transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed , jumpHigh );
@@ -300,8 +300,8 @@ public class CrocodiJ : MonoBehaviour {
 		if (col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (this.transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed , jumpHigh );
@@ -367,8 +367,8 @@ public class CrocodiJ : MonoBehaviour {
 		if (col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (this.transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed , jumpHigh );

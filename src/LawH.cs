@@ -73,7 +73,7 @@ public class LawH : MonoBehaviour {
 
 	public bool dinh;
 
-	private GameObject plaa;
+	private GameObject enemy;
 
 	public GameObject MMa;
 
@@ -93,8 +93,8 @@ public class LawH : MonoBehaviour {
 	void Update () {
 
 		// t1 to t3 only advance once an object tagged "ene" exists.
-		if (plaa == null) {
-			plaa = GameObject.FindGameObjectWithTag ("ene");
+		if (enemy == null) {
+			enemy = GameObject.FindGameObjectWithTag ("ene");
 		}
 		else {
 			t1 += Time.deltaTime;
@@ -363,14 +363,14 @@ public class LawH : MonoBehaviour {
 	{
 		Instantiate(rommth, new Vector3(transform.position.x, rommth.transform.position.y, rommth.transform.position.z),Quaternion.identity);
 		yield return new WaitForSeconds (0.6f);
-		GameObject BanClone2 = (GameObject)Instantiate (skil3, dan.transform.position, Quaternion.identity);
+		GameObject BanClone2 = Instantiate (skil3, dan.transform.position, Quaternion.identity);
 		// Facing left negates the projectile's x scale so it points left.
 		if (transform.localScale.x < 0) {
-			float t = BanClone2.transform.localScale.x;
+			float scale = BanClone2.transform.localScale.x;
 
-			t = -t;
+			scale = -scale;
 
-			BanClone2.transform.localScale = new Vector3 (t, BanClone2.transform.localScale.y, 1f);
+			BanClone2.transform.localScale = new Vector3 (scale, BanClone2.transform.localScale.y, 1f);
 		}
 	}
 
@@ -395,11 +395,11 @@ public class LawH : MonoBehaviour {
 			hurt = true;
 			hurt1 = true;
 
-			// Int Random.Range excludes the top, so a is 1 to 8. That gives a 1-in-8 launch,
+			// Int Random.Range excludes the top, so roll is 1 to 8. That gives a 1-in-8 launch,
 			// otherwise a half-speed ground push, always away from the collider.
-			int a = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-			if (a == 1) {
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);			
@@ -417,9 +417,9 @@ public class LawH : MonoBehaviour {
 			hurt = true;
 			hurt2 = true;
 
-			int a = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-			if (a == 1) {
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);			
@@ -493,9 +493,9 @@ public class LawH : MonoBehaviour {
 			hurt = true;
 			hurt2 = true;
 
-			int a = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-			if (a == 1) {
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);			

@@ -349,14 +349,14 @@ public class LawJ : MonoBehaviour {
 	{
 		Instantiate(rommth, new Vector3(transform.position.x, rommth.transform.position.y, rommth.transform.position.z),Quaternion.identity);
 		yield return new WaitForSeconds (0.6f);
-		GameObject BanClone2 = (GameObject)Instantiate (skil3, dan.transform.position, Quaternion.identity);
+		GameObject BanClone2 = Instantiate (skil3, dan.transform.position, Quaternion.identity);
 		// When facing left, the projectile's x scale is flipped to point left.
 		if (transform.localScale.x < 0) {
-			float t = BanClone2.transform.localScale.x;
+			float scale = BanClone2.transform.localScale.x;
 
-			t = -t;
+			scale = -scale;
 
-			BanClone2.transform.localScale = new Vector3 (t, BanClone2.transform.localScale.y, 1f);
+			BanClone2.transform.localScale = new Vector3 (scale, BanClone2.transform.localScale.y, 1f);
 		}
 	}
 
@@ -381,11 +381,11 @@ public class LawJ : MonoBehaviour {
 			hurt = true;
 			hurt1 = true;
 
-			// The int overload excludes 9, so a is 1 to 8: one chance in eight of a launch,
+			// The int overload excludes 9, so roll is 1 to 8: one chance in eight of a launch,
 			// otherwise a half-speed push, always away from the collider.
-			int a = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-			if (a == 1) {
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);			
@@ -403,9 +403,9 @@ public class LawJ : MonoBehaviour {
 			hurt = true;
 			hurt2 = true;
 
-			int a = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-			if (a == 1) {
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);			
@@ -479,9 +479,9 @@ public class LawJ : MonoBehaviour {
 			hurt = true;
 			hurt2 = true;
 
-			int a = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-			if (a == 1) {
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);			

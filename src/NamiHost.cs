@@ -48,7 +48,7 @@ public class NamiHost : MonoBehaviour
     public float MauMax;
     public float mau;
     public bool dinh;
-    GameObject plaa;
+    GameObject enemy;
 
     public GameObject MMa;
 
@@ -73,9 +73,9 @@ public class NamiHost : MonoBehaviour
 
         // Skill timers only run once an object tagged "ene" exists. On the frame it is found they
         // still do not advance.
-        if (plaa == null)
+        if (enemy == null)
         {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }
         else
         {
@@ -334,13 +334,13 @@ public class NamiHost : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         if (hurt == false && die == false && chet == false)
         {
-            GameObject BanClone = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanClone = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             // The prefab is spawned facing right, so it is mirrored when the caster faces left.
             if (transform.localScale.x < 0)
             {
-                float t = BanClone.transform.localScale.x;
-                t = -t;
-                BanClone.transform.localScale = new Vector3(t, BanClone.transform.localScale.y, 1);
+                float scale = BanClone.transform.localScale.x;
+                scale = -scale;
+                BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
             }
         }
 
@@ -379,12 +379,12 @@ public class NamiHost : MonoBehaviour
     {
 
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+        GameObject BanClone = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanClone.transform.localScale.x;
-            t = -t;
-            BanClone.transform.localScale = new Vector3(t, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
     }
 
@@ -422,28 +422,28 @@ public class NamiHost : MonoBehaviour
 
 
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+        GameObject BanClone = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanClone.transform.localScale.x;
-            t = -t;
-            BanClone.transform.localScale = new Vector3(t, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone2 = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+        GameObject BanClone2 = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanClone2.transform.localScale.x;
-            t = -t;
-            BanClone2.transform.localScale = new Vector3(t, BanClone2.transform.localScale.y, 1);
+            float scale = BanClone2.transform.localScale.x;
+            scale = -scale;
+            BanClone2.transform.localScale = new Vector3(scale, BanClone2.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone3 = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+        GameObject BanClone3 = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanClone3.transform.localScale.x;
-            t = -t;
-            BanClone3.transform.localScale = new Vector3(t, BanClone3.transform.localScale.y, 1);
+            float scale = BanClone3.transform.localScale.x;
+            scale = -scale;
+            BanClone3.transform.localScale = new Vector3(scale, BanClone3.transform.localScale.y, 1);
         }
 
     }
@@ -473,11 +473,11 @@ public class NamiHost : MonoBehaviour
             hurt = true;
             hurt1 = true;
 
-            // The integer Random.Range excludes the max, so a is 1–8. That gives a 1-in-8
+            // The integer Random.Range excludes the max, so roll is 1–8. That gives a 1-in-8
             // knockdown launch. Otherwise the fighter is pushed at half speed and vertical
             // velocity is zeroed.
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 // Knockback points away from the hitter: positive x when the fighter is to its
@@ -507,8 +507,8 @@ public class NamiHost : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -623,8 +623,8 @@ public class NamiHost : MonoBehaviour
             {
                 hurt = true;
                 hurt2 = true;
-                int a = Random.Range(1, 9);
-                if (a == 1)
+                int roll = Random.Range(1, 9);
+                if (roll == 1)
                 {
                     die = true;
                     if (transform.position.x > col.transform.position.x)

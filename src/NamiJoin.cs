@@ -48,7 +48,7 @@ public class NamiJoin : MonoBehaviour
     public float MauMax;
     public float mau;
     public bool dinh;
-    GameObject plaa;
+    GameObject enemy;
 
     public GameObject MMa;
 
@@ -324,12 +324,12 @@ public class NamiJoin : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         if (hurt == false && die == false && chet == false)
         {
-            GameObject BanClone = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanClone = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanClone.transform.localScale.x;
-                t = -t;
-                BanClone.transform.localScale = new Vector3(t, BanClone.transform.localScale.y, 1);
+                float scale = BanClone.transform.localScale.x;
+                scale = -scale;
+                BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
             }
         }
 
@@ -364,12 +364,12 @@ public class NamiJoin : MonoBehaviour
     {
 
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+        GameObject BanClone = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanClone.transform.localScale.x;
-            t = -t;
-            BanClone.transform.localScale = new Vector3(t, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
     }
 
@@ -406,28 +406,28 @@ public class NamiJoin : MonoBehaviour
 
 
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+        GameObject BanClone = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanClone.transform.localScale.x;
-            t = -t;
-            BanClone.transform.localScale = new Vector3(t, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone2 = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+        GameObject BanClone2 = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanClone2.transform.localScale.x;
-            t = -t;
-            BanClone2.transform.localScale = new Vector3(t, BanClone2.transform.localScale.y, 1);
+            float scale = BanClone2.transform.localScale.x;
+            scale = -scale;
+            BanClone2.transform.localScale = new Vector3(scale, BanClone2.transform.localScale.y, 1);
         }
         yield return new WaitForSeconds(0.2f);
-        GameObject BanClone3 = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+        GameObject BanClone3 = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanClone3.transform.localScale.x;
-            t = -t;
-            BanClone3.transform.localScale = new Vector3(t, BanClone3.transform.localScale.y, 1);
+            float scale = BanClone3.transform.localScale.x;
+            scale = -scale;
+            BanClone3.transform.localScale = new Vector3(scale, BanClone3.transform.localScale.y, 1);
         }
 
     }
@@ -455,10 +455,10 @@ public class NamiJoin : MonoBehaviour
             hurt = true;
             hurt1 = true;
 
-            // a is in 1–8, so a == 1 is a 1-in-8 launch. Otherwise there is a half-speed push with
+            // roll is in 1–8, so roll == 1 is a 1-in-8 launch. Otherwise there is a half-speed push with
             // vertical velocity zeroed.
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -486,8 +486,8 @@ public class NamiJoin : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -598,8 +598,8 @@ public class NamiJoin : MonoBehaviour
             {
                 hurt = true;
                 hurt2 = true;
-                int a = Random.Range(1, 9);
-                if (a == 1)
+                int roll = Random.Range(1, 9);
+                if (roll == 1)
                 {
                     die = true;
                     if (transform.position.x > col.transform.position.x)

@@ -40,7 +40,7 @@ public class RobinHo : MonoBehaviour {
     public float MauMax;
     public float mau;
     public bool dinh;
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
     // Use this for initialization
     void Start()
@@ -62,8 +62,8 @@ public class RobinHo : MonoBehaviour {
     {
         // Cooldown timers only advance once an opponent tagged "ene" is found, so skills stay
         // unavailable until then.
-        if (plaa == null) {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+        if (enemy == null) {
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }else
         {
             t1 += Time.deltaTime;
@@ -75,12 +75,12 @@ public class RobinHo : MonoBehaviour {
             chet = true;
         }
         // Every peer rescales this fighter's bar from its own copy of mau.
-        GetComponent<NetworkView>().RPC("Mauu", UnityEngine.RPCMode.All);
+        GetComponent<NetworkView>().RPC("Mauu", RPCMode.All);
         
         if (GetComponent<NetworkView>().isMine)
         {
             // Only the owner broadcasts animator state. Remote copies just apply it in Aniim.
-            GetComponent<NetworkView>().RPC("Aniim", UnityEngine.RPCMode.All, ground, att, sk3, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone
+            GetComponent<NetworkView>().RPC("Aniim", RPCMode.All, ground, att, sk3, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone
             );
         }
         // The fighter counts as grounded when a 0.1-unit circle at ce overlaps any layer in las.
@@ -256,8 +256,8 @@ public class RobinHo : MonoBehaviour {
         {
             ce.gameObject.GetComponent<AudioSource>().Play();
             t1 = 0;
-            GetComponent<NetworkView>().RPC("AudiSk1", UnityEngine.RPCMode.All);
-            GetComponent<NetworkView>().RPC("SK1K", UnityEngine.RPCMode.All);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+            GetComponent<NetworkView>().RPC("SK1K", RPCMode.All);
         }
     }
     [RPC]
@@ -290,8 +290,8 @@ public class RobinHo : MonoBehaviour {
         if (ground && !hurt && !sk3 && !sk1)
         {
             t2 = 0;
-            GetComponent<NetworkView>().RPC("AudiSk1", UnityEngine.RPCMode.All);
-            GetComponent<NetworkView>().RPC("SK2K", UnityEngine.RPCMode.All);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+            GetComponent<NetworkView>().RPC("SK2K", RPCMode.All);
           
         }
     }
@@ -307,12 +307,12 @@ public class RobinHo : MonoBehaviour {
     IEnumerator SKK2()
     {
         yield return new WaitForSeconds(0.3f);
-        var BanClone = (GameObject)Instantiate(skil2, new Vector3(k1.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
+        var BanClone = Instantiate(skil2, new Vector3(k1.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanClone.transform.localScale.x;
-            t = -t;
-            BanClone.transform.localScale = new Vector3(t, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
     }
     public void Skill3()
@@ -321,7 +321,7 @@ public class RobinHo : MonoBehaviour {
         if (ground && !hurt && !sk1 && !sk2)
         {
             t3 = 0;
-            GetComponent<NetworkView>().RPC("AudiSk1", UnityEngine.RPCMode.All);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
             sk3 = true;
           
         }
@@ -345,13 +345,13 @@ public class RobinHo : MonoBehaviour {
 
         if (col.tag == "danh")
         {
-            if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", UnityEngine.RPCMode.All);
+            if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1=true;
             // Range(1, 9) returns 1 to 8, so 1 hit in 8 knocks the fighter down and launches it
             // upward. Otherwise it slides back at half speed, which is 0 during skill 3.
-            int a = Random.Range(1, 9);
-            if (a==1)
+            int roll = Random.Range(1, 9);
+            if (roll==1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -379,8 +379,8 @@ public class RobinHo : MonoBehaviour {
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {die = true;
                 if (transform.position.x > col.transform.position.x)
                 {
@@ -484,8 +484,8 @@ public class RobinHo : MonoBehaviour {
             {
                 hurt = true;
                 hurt2 = true;
-                int a = Random.Range(1, 9);
-                if (a == 1)
+                int roll = Random.Range(1, 9);
+                if (roll == 1)
                 {
                     die = true;
                     if (transform.position.x > col.transform.position.x)

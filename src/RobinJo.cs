@@ -70,12 +70,12 @@ public class RobinJo : MonoBehaviour {
             chet = true;
         }
         // Every peer rescales this fighter's bar from its own copy of mau.
-        GetComponent<NetworkView>().RPC("Mauu", UnityEngine.RPCMode.All);
+        GetComponent<NetworkView>().RPC("Mauu", RPCMode.All);
         
         if (GetComponent<NetworkView>().isMine)
         {
             // Only the owner broadcasts animator state. Remote copies just apply it in Aniim.
-            GetComponent<NetworkView>().RPC("Aniim", UnityEngine.RPCMode.All, ground, att, sk3, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone
+            GetComponent<NetworkView>().RPC("Aniim", RPCMode.All, ground, att, sk3, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone
             );
         }
         // The fighter counts as grounded when a 0.1-unit circle at ce overlaps any layer in las.
@@ -251,8 +251,8 @@ public class RobinJo : MonoBehaviour {
         {
             ce.gameObject.GetComponent<AudioSource>().Play();
             t1 = 0;
-            GetComponent<NetworkView>().RPC("AudiSk1", UnityEngine.RPCMode.All);
-            GetComponent<NetworkView>().RPC("SK1K", UnityEngine.RPCMode.All);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+            GetComponent<NetworkView>().RPC("SK1K", RPCMode.All);
         }
     }
     [RPC]
@@ -285,8 +285,8 @@ public class RobinJo : MonoBehaviour {
         if (ground && !hurt && !sk3 && !sk1)
         {
             t2 = 0;
-            GetComponent<NetworkView>().RPC("AudiSk1", UnityEngine.RPCMode.All);
-            GetComponent<NetworkView>().RPC("SK2K", UnityEngine.RPCMode.All);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
+            GetComponent<NetworkView>().RPC("SK2K", RPCMode.All);
           
         }
     }
@@ -302,12 +302,12 @@ public class RobinJo : MonoBehaviour {
     IEnumerator SKK2()
     {
         yield return new WaitForSeconds(0.3f);
-        var BanClone = (GameObject)Instantiate(skil2, new Vector3(k1.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
+        var BanClone = Instantiate(skil2, new Vector3(k1.transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanClone.transform.localScale.x;
-            t = -t;
-            BanClone.transform.localScale = new Vector3(t, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
     }
     public void Skill3()
@@ -316,7 +316,7 @@ public class RobinJo : MonoBehaviour {
         if (ground && !hurt && !sk1 && !sk2)
         {
             t3 = 0;
-            GetComponent<NetworkView>().RPC("AudiSk1", UnityEngine.RPCMode.All);
+            GetComponent<NetworkView>().RPC("AudiSk1", RPCMode.All);
             sk3 = true;
           
         }
@@ -340,13 +340,13 @@ public class RobinJo : MonoBehaviour {
 
         if (col.tag == "danh")
         {
-            if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", UnityEngine.RPCMode.All);
+            if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1=true;
             // Range(1, 9) returns 1 to 8, so 1 hit in 8 knocks the fighter down and launches it
             // upward. Otherwise it slides back at half speed, which is 0 during skill 3.
-            int a = Random.Range(1, 9);
-            if (a==1)
+            int roll = Random.Range(1, 9);
+            if (roll==1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -374,8 +374,8 @@ public class RobinJo : MonoBehaviour {
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {die = true;
                 if (transform.position.x > col.transform.position.x)
                 {
@@ -479,8 +479,8 @@ public class RobinJo : MonoBehaviour {
             {
                 hurt = true;
                 hurt2 = true;
-                int a = Random.Range(1, 9);
-                if (a == 1)
+                int roll = Random.Range(1, 9);
+                if (roll == 1)
                 {
                     die = true;
                     if (transform.position.x > col.transform.position.x)

@@ -34,7 +34,7 @@ public class UsopHost : MonoBehaviour
     public float MauMax;
     public float mau;
     public bool dinh;
-    GameObject plaa;
+    GameObject enemy;
     //---------------------------------------------
     public GameObject MMa;
     // Start is called before the first frame update
@@ -54,7 +54,7 @@ public class UsopHost : MonoBehaviour
     {
         // The skill timers t1 to t3 only start counting once an object tagged "ene" has been
         // found; until then they stay at zero.
-        if (plaa == null)  plaa = GameObject.FindGameObjectWithTag("ene"); else
+        if (enemy == null)  enemy = GameObject.FindGameObjectWithTag("ene"); else
         {
             t1 += Time.deltaTime;
             t2 += Time.deltaTime;
@@ -66,7 +66,7 @@ public class UsopHost : MonoBehaviour
         //--------------------------------------------- all
         if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("Aniim", RPCMode.All, ground, hurt, die, chet, Mathf.Abs(mybody.velocity.x), stone);        
         //------hoat ao----------------------------------
-        ground = (bool)Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
+        ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
         // Input moves the body only while it is not hurt, not knocked down and not pinned to a
         // wall in the air. If L and R are both set, R wins because it is applied last.
         if (hurt == false && dinh == false && die == false)
@@ -205,12 +205,12 @@ public class UsopHost : MonoBehaviour
         mybody.velocity = new Vector2(0, mybody.velocity.y);
         if (hurt == false)
         {
-            GameObject BanClone = (GameObject)Instantiate(dan, ban.transform.position, Quaternion.identity); // phfn vaf spawn danj
+            GameObject BanClone = Instantiate(dan, ban.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
-                float a = BanClone.transform.localScale.x;
-                a = -a;
-                BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
+                float scale = BanClone.transform.localScale.x;
+                scale = -scale;
+                BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
             }
         }
     }
@@ -239,32 +239,32 @@ public class UsopHost : MonoBehaviour
         // not fired yet.
         if (hurt == false && die == false && chet == false)
         {
-            GameObject BanClone = (GameObject)Instantiate(dan, ban.transform.position, Quaternion.identity); // phfn vaf spawn danj
+            GameObject BanClone = Instantiate(dan, ban.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
-                float a = BanClone.transform.localScale.x;
-                a = -a;
-                BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
+                float scale = BanClone.transform.localScale.x;
+                scale = -scale;
+                BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
             }
         }
         if (hurt == false && die == false && chet == false)
         {
-            GameObject BanClone = (GameObject)Instantiate(dan, ban1.transform.position, Quaternion.identity); // phfn vaf spawn danj
+            GameObject BanClone = Instantiate(dan, ban1.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
-                float a = BanClone.transform.localScale.x;
-                a = -a;
-                BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
+                float scale = BanClone.transform.localScale.x;
+                scale = -scale;
+                BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
             }
         }
         if (hurt == false && die == false && chet == false)
         {
-            GameObject BanClone = (GameObject)Instantiate(dan, ban2.transform.position, Quaternion.identity); // phfn vaf spawn danj
+            GameObject BanClone = Instantiate(dan, ban2.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
-                float a = BanClone.transform.localScale.x;
-                a = -a;
-                BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
+                float scale = BanClone.transform.localScale.x;
+                scale = -scale;
+                BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
             }
         }
     }
@@ -296,32 +296,32 @@ public class UsopHost : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         if (hurt == false && die == false && chet == false)
         {
-            GameObject BanClone = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity); // phfn vaf spawn danj
+            GameObject BanClone = Instantiate(skil2, ban.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
-                float a = BanClone.transform.localScale.x;
-                a = -a;
-                BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
+                float scale = BanClone.transform.localScale.x;
+                scale = -scale;
+                BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
             }
         }
         if (hurt == false && die == false && chet == false)
         {
-            GameObject BanClone = (GameObject)Instantiate(skil2, ban1.transform.position, Quaternion.identity); // phfn vaf spawn danj
+            GameObject BanClone = Instantiate(skil2, ban1.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
-                float a = BanClone.transform.localScale.x;
-                a = -a;
-                BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
+                float scale = BanClone.transform.localScale.x;
+                scale = -scale;
+                BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
             }
         }
         if (hurt == false && die == false && chet == false)
         {
-            GameObject BanClone = (GameObject)Instantiate(skil2, ban2.transform.position, Quaternion.identity); // phfn vaf spawn danj
+            GameObject BanClone = Instantiate(skil2, ban2.transform.position, Quaternion.identity); // phfn vaf spawn danj
             if (transform.localScale.x < 0)
             {
-                float a = BanClone.transform.localScale.x;
-                a = -a;
-                BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
+                float scale = BanClone.transform.localScale.x;
+                scale = -scale;
+                BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
             }
         }
     }
@@ -351,12 +351,12 @@ public class UsopHost : MonoBehaviour
         // projectile, both half a second later.
         if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("Danhh", RPCMode.All);
         yield return new WaitForSeconds(0.5f);
-        GameObject BanClone = (GameObject)Instantiate(skil3, ban.transform.position, Quaternion.identity);
+        GameObject BanClone = Instantiate(skil3, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float a = BanClone.transform.localScale.x;
-            a = -a;
-            BanClone.transform.localScale = new Vector3(a, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
     }
     [RPC]
@@ -379,11 +379,11 @@ public class UsopHost : MonoBehaviour
             if (GetComponent<NetworkView>().isMine) GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
-            // Random.Range with ints excludes the upper bound, so a is 1 to 8 and a full launch
+            // Random.Range with ints excludes the upper bound, so roll is 1 to 8 and a full launch
             // with die set happens one hit in eight; the rest push away at half speed with
             // vertical speed zeroed.
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 // The launch always points away from the collider's side.
@@ -411,8 +411,8 @@ public class UsopHost : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -511,8 +511,8 @@ public class UsopHost : MonoBehaviour
                 // Each step inside a "cau" area rolls the 1-in-8 launch again.
                 hurt = true;
                 hurt2 = true;
-                int a = Random.Range(1, 9);
-                if (a == 1)
+                int roll = Random.Range(1, 9);
+                if (roll == 1)
                 {
                     die = true;
                     if (transform.position.x > col.transform.position.x)

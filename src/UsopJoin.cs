@@ -196,11 +196,11 @@ public class UsopJoin : MonoBehaviour {
 		mybody.velocity = new Vector2 (0, mybody.velocity.y);
 
 		if (!hurt) {
-			GameObject BanClone = Instantiate (dan, ban.transform.position, Quaternion.identity) as GameObject;
+			GameObject BanClone = Instantiate (dan, ban.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float t = BanClone.transform.localScale.x;
-				t = -t;
-				BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+				float scale = BanClone.transform.localScale.x;
+				scale = -scale;
+				BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 			}
 		}
 	}
@@ -224,27 +224,27 @@ public class UsopJoin : MonoBehaviour {
 	IEnumerator SKK1(){
 		yield return new WaitForSeconds (0.5f);
 		if (!hurt && !die && !chet) {
-			GameObject BanClone = Instantiate (dan, ban.transform.position, Quaternion.identity) as GameObject;
+			GameObject BanClone = Instantiate (dan, ban.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float t = BanClone.transform.localScale.x;
-				t = -t;
-				BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+				float scale = BanClone.transform.localScale.x;
+				scale = -scale;
+				BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 			}
 		}
 		if (!hurt && !die && !chet) {
-			GameObject BanClone = Instantiate (dan, ban1.transform.position, Quaternion.identity) as GameObject;
+			GameObject BanClone = Instantiate (dan, ban1.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float t = BanClone.transform.localScale.x;
-				t = -t;
-				BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+				float scale = BanClone.transform.localScale.x;
+				scale = -scale;
+				BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 			}
 		}
 		if (!hurt && !die && !chet) {
-			GameObject BanClone = Instantiate (dan, ban2.transform.position, Quaternion.identity) as GameObject;
+			GameObject BanClone = Instantiate (dan, ban2.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float t = BanClone.transform.localScale.x;
-				t = -t;
-				BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+				float scale = BanClone.transform.localScale.x;
+				scale = -scale;
+				BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 			}
 		}
 	}
@@ -268,27 +268,27 @@ public class UsopJoin : MonoBehaviour {
 	IEnumerator SKK2(){
 		yield return new WaitForSeconds (0.5f);
 		if (!hurt && !die && !chet) {
-			GameObject BanClone = Instantiate (skil2, ban.transform.position, Quaternion.identity) as GameObject;
+			GameObject BanClone = Instantiate (skil2, ban.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float t = BanClone.transform.localScale.x;
-				t = -t;
-				BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+				float scale = BanClone.transform.localScale.x;
+				scale = -scale;
+				BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 			}
 		}
 		if (!hurt && !die && !chet) {
-			GameObject BanClone = Instantiate (skil2, ban1.transform.position, Quaternion.identity) as GameObject;
+			GameObject BanClone = Instantiate (skil2, ban1.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float t = BanClone.transform.localScale.x;
-				t = -t;
-				BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+				float scale = BanClone.transform.localScale.x;
+				scale = -scale;
+				BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 			}
 		}
 		if (!hurt && !die && !chet) {
-			GameObject BanClone = Instantiate (skil2, ban2.transform.position, Quaternion.identity) as GameObject;
+			GameObject BanClone = Instantiate (skil2, ban2.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float t = BanClone.transform.localScale.x;
-				t = -t;
-				BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+				float scale = BanClone.transform.localScale.x;
+				scale = -scale;
+				BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 			}
 		}
 	}
@@ -315,11 +315,11 @@ public class UsopJoin : MonoBehaviour {
 	IEnumerator SKK3(){
 		if (GetComponent<NetworkView> ().isMine) GetComponent<NetworkView> ().RPC ("Danhh", RPCMode.All);
 		yield return new WaitForSeconds (0.5f);
-		GameObject BanClone = Instantiate (skil3, ban.transform.position, Quaternion.identity) as GameObject;
+		GameObject BanClone = Instantiate (skil3, ban.transform.position, Quaternion.identity);
 		if (transform.localScale.x < 0) {
-			float t = BanClone.transform.localScale.x;
-			t = -t;
-			BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+			float scale = BanClone.transform.localScale.x;
+			scale = -scale;
+			BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 		}
 	}
 	[RPC]
@@ -338,10 +338,10 @@ public class UsopJoin : MonoBehaviour {
 	
 			hurt = true;
 			hurt1 = true;
-			// Random.Range with ints excludes the upper bound, so a is 1 to 8. That makes a
+			// Random.Range with ints excludes the upper bound, so roll is 1 to 8. That makes a
 			// knockdown 1 in 8; otherwise the player is pushed away at half speed.
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed,jumpHigh);
@@ -359,8 +359,8 @@ public class UsopJoin : MonoBehaviour {
 		if(col.tag == "cau" ){
 			hurt = true;
 			hurt2 = true;
-			int a = Random.Range (1, 9);
-			if (a == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed,jumpHigh);
@@ -434,8 +434,8 @@ public class UsopJoin : MonoBehaviour {
 			if(col.tag == "cau" ){
 				hurt = true;
 				hurt2 = true;
-				int a = Random.Range (1, 9);
-				if (a == 1) {
+				int roll = Random.Range (1, 9);
+				if (roll == 1) {
 					die = true;
 					if (transform.position.x > col.transform.position.x) {
 						mybody.velocity = new Vector2 (speed,jumpHigh);
