@@ -457,10 +457,10 @@ public class AceOnE : MonoBehaviour {
 				hurt = true;
 				hurt1 = true;
 
-				// The int overload excludes 9, so x runs from 1 to 8. That gives a launch 1 time
+				// The int overload excludes 9, so roll runs from 1 to 8. That gives a launch 1 time
 				// in 8, and otherwise a half-speed push with no lift.
-				int x = Random.Range(1,9);
-				if (x == 1)
+				int roll = Random.Range(1,9);
+				if (roll == 1)
 				{
 					die = true;
 					if (transform.position.x > col.transform.position.x)
@@ -490,9 +490,9 @@ public class AceOnE : MonoBehaviour {
 				hurt = true;
 				hurt1 = true;
 
-				int x = Random.Range(1,9);
+				int roll = Random.Range(1,9);
 
-				if (x == 1)
+				if (roll == 1)
 				{
 					
 					die = true;

@@ -350,8 +350,8 @@ public class ChopOn : MonoBehaviour {
 			hurt1 = true;
 			// The integer Range excludes 9, giving 1 to 8, so one hit in eight sets die and
 			// launches upward.
-			int rand = Random.Range (1, 9);
-			if (rand == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -369,8 +369,8 @@ public class ChopOn : MonoBehaviour {
 		if (col.tag == "da" ) {
 			hurt = true;
 			hurt1 = true;
-			int rand = Random.Range (1, 9);
-			if (rand == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);

@@ -335,8 +335,8 @@ public class ChopOnE : MonoBehaviour {
 			hurt1 = true;
 			// Qualified because System also defines Random. The integer Range yields 1 to 8, a
 			// one-in-eight launch.
-			int rand = UnityEngine.Random.Range (1, 9);
-			if (rand == 1) {
+			int roll = UnityEngine.Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -354,8 +354,8 @@ public class ChopOnE : MonoBehaviour {
 		if (col.tag == "da" ) {
 			hurt = true;
 			hurt1 = true;
-			int rand = UnityEngine.Random.Range (1, 9);
-			if (rand == 1) {
+			int roll = UnityEngine.Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);

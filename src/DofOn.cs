@@ -561,12 +561,12 @@ public class DofOn : MonoBehaviour
 
             hurt = true;
             hurt1 = true;
-            // The integer Range excludes its upper bound, so i runs from 1 to 8. That gives a
+            // The integer Range excludes its upper bound, so roll runs from 1 to 8. That gives a
             // 1-in-8 knockdown with a launch of (speed, jumpHigh); otherwise the push is speed / 2
             // with no lift.
-            int i = UnityEngine.Random.Range(1, 9);
+            int roll = UnityEngine.Random.Range(1, 9);
 
-            if (i == 1)
+            if (roll == 1)
             {
                 die = true;
 
@@ -615,9 +615,9 @@ public class DofOn : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int i = UnityEngine.Random.Range(1, 9);
+            int roll = UnityEngine.Random.Range(1, 9);
 
-            if (i == 1)
+            if (roll == 1)
             {
                 die = true;
 

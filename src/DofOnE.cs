@@ -463,9 +463,9 @@ public class DofOnE : MonoBehaviour {
 			// Integer Random.Range excludes 9, giving 1–8. A roll of 1, one chance in eight,
 			// launches the fighter up and away and sets die; otherwise it is shoved sideways at
 			// half speed.
-			int mc = Random.Range(1,9);
+			int roll = Random.Range(1,9);
 
-			if (mc == 1) {
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2(speed,jumpHigh);
@@ -484,9 +484,9 @@ public class DofOnE : MonoBehaviour {
 			hurt = true;
 			hurt1 = true;
 
-			int mc = Random.Range(1,9);
+			int roll = Random.Range(1,9);
 			
-			if (mc == 1) {
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2(speed,jumpHigh);

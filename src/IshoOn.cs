@@ -384,11 +384,11 @@ public class IshoOn : MonoBehaviour
 			}
 			hurt = true;
 			hurt1 = true;
-			// The int upper bound is excluded, so x is 1 to 8: one "danh" hit in eight sets die
+			// The int upper bound is excluded, so roll is 1 to 8: one "danh" hit in eight sets die
 			// and launches at (speed, jumpHigh), and the rest push at half speed with no lift.
 			// Pushes go away from the collider, toward positive x when this body is to its right.
-			int x = Random.Range(1, 9);
-			if (x == 1)
+			int roll = Random.Range(1, 9);
+			if (roll == 1)
 			{
 				die = true;
 				if (transform.position.x > col.transform.position.x)
@@ -416,8 +416,8 @@ public class IshoOn : MonoBehaviour
 		{
 			hurt = true;
 			hurt1 = true;
-			int o = Random.Range(1, 9);
-			if (o == 1)
+			int roll = Random.Range(1, 9);
+			if (roll == 1)
 			{
 				die = true;
 

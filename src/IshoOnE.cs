@@ -397,11 +397,11 @@ public class IshoOnE : MonoBehaviour
             }
             hurt = true;
             hurt1 = true;
-            // x is 1 to 8 since the int upper bound is excluded, so one "danh" hit in eight sets
+            // roll is 1 to 8 since the int upper bound is excluded, so one "danh" hit in eight sets
             // die and launches at (speed, jumpHigh) away from the collider; the others push away
             // at half speed with vertical speed zero.
-            int x = Random.Range(1, 9);
-            if (x == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -429,8 +429,8 @@ public class IshoOnE : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int o = Random.Range(1, 9);
-            if (o == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
 

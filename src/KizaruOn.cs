@@ -366,8 +366,8 @@ public class KizaruOn : MonoBehaviour {
 			}
 				hurt = true;
 				hurt1 = true;
-				int a = Random.Range(1,9) ;
-				if(a == 1){
+				int roll = Random.Range(1,9) ;
+				if(roll == 1){
 					die = true;
 					if(transform.position.x > col.transform.position.x)
 					{
@@ -394,8 +394,8 @@ public class KizaruOn : MonoBehaviour {
 		{
 			hurt = true;
 			hurt1 = true;
-			int a = Random.Range(1,9) ;
-			if(a == 1){
+			int roll = Random.Range(1,9) ;
+			if(roll == 1){
 				die = true;
 				if(transform.position.x > col.transform.position.x)
 				{

@@ -362,8 +362,8 @@ public class KizaruOnE : MonoBehaviour {
 			}
 				hurt = true;
 				hurt1 = true;
-				int a = Random.Range(1,9) ;
-				if(a == 1){
+				int roll = Random.Range(1,9) ;
+				if(roll == 1){
 					die = true;
 					if(transform.position.x > col.transform.position.x)
 					{
@@ -390,8 +390,8 @@ public class KizaruOnE : MonoBehaviour {
 		{
 			hurt = true;
 			hurt1 = true;
-			int a = Random.Range(1,9) ;
-			if(a == 1){
+			int roll = Random.Range(1,9) ;
+			if(roll == 1){
 				die = true;
 				if(transform.position.x > col.transform.position.x)
 				{

@@ -380,8 +380,8 @@ public class KumaOnE : MonoBehaviour
             hurt1 = true;
             // Integer Random.Range excludes 9, so one roll in eight launches with die set. The
             // rest push flat at half speed.
-            int hh = Random.Range(1, 9);
-            if (hh == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -411,8 +411,8 @@ public class KumaOnE : MonoBehaviour
 
             hurt = true;
             hurt1 = true;
-            int hh = Random.Range(1, 9);
-            if (hh == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
 

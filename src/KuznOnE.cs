@@ -351,10 +351,10 @@ public class KuznOnE : MonoBehaviour
 			}
             hurt = true;
             hurt1 = true;
-            // a is 1 to 8 because the maximum is excluded. That gives a 1 in 8 chance of a launch
+            // roll is 1 to 8 because the maximum is excluded. That gives a 1 in 8 chance of a launch
             // away from the hazard; otherwise the character gets a flat speed/2 push.
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 // At equal x the push goes left.
@@ -383,8 +383,8 @@ public class KuznOnE : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -431,10 +431,10 @@ public class LawOn : MonoBehaviour
             }
             hurt = true;
             hurt1 = true;
-            // Random.Range with ints excludes the upper bound, so sl is 1 to 8. One hit in eight
+            // Random.Range with ints excludes the upper bound, so roll is 1 to 8. One hit in eight
             // launches the character away from the hitter; the rest push it back at half speed.
-            int sl = Random.Range(1, 9);
-            if (sl == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -462,8 +462,8 @@ public class LawOn : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int sl1 = Random.Range(1, 9);
-            if (sl1 == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -458,11 +458,11 @@ public class LawOnE : MonoBehaviour
 			}
             hurt = true;
             hurt1 = true;
-            // Integer Random.Range excludes the maximum, so a is 1 to 8. That gives a 1 in 8
+            // Integer Random.Range excludes the maximum, so roll is 1 to 8. That gives a 1 in 8
             // chance of a launch at (±speed, jumpHigh) with die set. Otherwise the character gets
             // a flat push of speed/2 with vertical velocity zeroed.
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 // The push goes away from the hazard; at equal x it goes left.
@@ -491,8 +491,8 @@ public class LawOnE : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -495,8 +495,8 @@ public class MarcoOn : MonoBehaviour
 
             // The integer Range excludes its upper bound, giving 1..8, so there is a 1-in-8 chance
             // of a knockdown launch away from the hitter.
-            int die2 = Random.Range(1, 9);
-            if (die2 == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)
@@ -530,8 +530,8 @@ public class MarcoOn : MonoBehaviour
             hurt = true;
             hurt1 = true;
 
-            int die1 = Random.Range(1, 9);
-            if (die1 == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)

@@ -450,10 +450,10 @@ public class MarcoOnE : MonoBehaviour
             }
             hurt = true;
             hurt1 = true;
-            // The integer overload excludes 9, so ran is 1 to 8. That gives a 1-in-8 chance of a
+            // The integer overload excludes 9, so roll is 1 to 8. That gives a 1-in-8 chance of a
             // launch away from the hitter instead of a half-speed push.
-            int ran = Random.Range(1, 9);
-            if (ran == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -485,9 +485,9 @@ public class MarcoOnE : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int ran = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (ran == 1)
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

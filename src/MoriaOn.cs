@@ -435,10 +435,10 @@ public class MoriaOn : MonoBehaviour
             }
             hurt = true;
             hurt1 = true;
-            // The integer Random.Range excludes the upper bound, so r is 1 to 8 and one hit in 8
+            // The integer Random.Range excludes the upper bound, so roll is 1 to 8 and one hit in 8
             // knocks the fighter down.
-            int r = Random.Range(1, 9);
-            if (r == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -466,8 +466,8 @@ public class MoriaOn : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int r = Random.Range(1, 9);
-            if (r == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -451,11 +451,11 @@ public class RauDenOn : MonoBehaviour
             }
             hurt = true;
             hurt1 = true;
-            // Random.Range with ints excludes the upper bound, so batxu is 1 to 8 and one hit in
+            // Random.Range with ints excludes the upper bound, so roll is 1 to 8 and one hit in
             // eight knocks down. With speed 10 and jumpHigh 12 that launches at (±10, 12);
             // otherwise the push is (±5, 0).
-            int batxu = Random.Range(1, 9);
-            if (batxu==1)
+            int roll = Random.Range(1, 9);
+            if (roll==1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -485,8 +485,8 @@ public class RauDenOn : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int batxu = Random.Range(1, 9);
-            if (batxu == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -435,11 +435,11 @@ public class RauDenOnE : MonoBehaviour
             }
             hurt = true;
             hurt1 = true;
-            // The integer Random.Range excludes its top, so batxu is 1 to 8 and one hit in eight
+            // The integer Random.Range excludes its top, so roll is 1 to 8 and one hit in eight
             // knocks down. With speed 10 and jumpHigh 12 the launch is (±10, 12); otherwise the
             // push is (±5, 0).
-            int batxu = Random.Range(1, 9);
-            if (batxu == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -469,8 +469,8 @@ public class RauDenOnE : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int batxu = Random.Range(1, 9);
-            if (batxu == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -412,8 +412,8 @@ public class SaboOn : MonoBehaviour
             hurt1 = true;
             // Random.Range(1, 9) returns 1 to 8, so a knock-up at (speed, jumpHigh) happens one
             // time in eight. Otherwise the push is a flat slide at speed/2.
-            int e = Random.Range(1, 9);
-            if (e == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -432,8 +432,8 @@ public class SaboOn : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int h = Random.Range(1, 9);
-            if (h == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -401,8 +401,8 @@ public class SaboOnE : MonoBehaviour
             hurt1 = true;
             // Random.Range(1, 9) yields 1 to 8, so one hit in eight knocks up at (speed,
             // jumpHigh); the rest slide flat at speed/2.
-            int e = Random.Range(1, 9);
-            if (e == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -421,8 +421,8 @@ public class SaboOnE : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int h = Random.Range(1, 9);
-            if (h == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

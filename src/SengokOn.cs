@@ -487,11 +487,11 @@ if (!hurt && !die && !chet)
             }
             hurt = true;
             hurt1 = true;
-            // Integer Random.Range excludes the upper bound, so x is 1 to 8. One hit in eight
+            // Integer Random.Range excludes the upper bound, so roll is 1 to 8. One hit in eight
             // launches the fighter (speed by jumpHigh, for example 10 by 12) and sets die. The
             // other seven push it flat at speed/2.
-            int x = Random.Range(1, 9);
-            if (x == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -523,8 +523,8 @@ if (!hurt && !die && !chet)
         
             hurt = true;
             hurt1 = true;
-            int n = Random.Range(1, 9);
-            if (n == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

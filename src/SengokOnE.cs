@@ -463,10 +463,10 @@ if (!hurt && !die && !chet)
             }
             hurt = true;
             hurt1 = true;
-            // x ranges over 1 to 8, so one hit in eight becomes a launch with die set, and the
+            // roll ranges over 1 to 8, so one hit in eight becomes a launch with die set, and the
             // rest push flat at half speed.
-            int x = Random.Range(1, 9);
-            if (x == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -497,8 +497,8 @@ if (!hurt && !die && !chet)
         
             hurt = true;
             hurt1 = true;
-            int n = Random.Range(1, 9);
-            if (n == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

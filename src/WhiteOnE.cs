@@ -379,8 +379,8 @@ public class WhiteOnE : MonoBehaviour {
 			}
 			hurt = true;
 			hurt1 = true;
-			int die1 = Random.Range(1,9);
-			if(die1 == 1){
+			int roll = Random.Range(1,9);
+			if(roll == 1){
 				die = true;
 				if(transform.position.x > col.transform.position.x){
 					mybody.velocity = new Vector2(speed,jumpHigh);
@@ -402,8 +402,8 @@ public class WhiteOnE : MonoBehaviour {
 		if(col.tag == "da"){
 			hurt = true;
 			hurt1 = true;
-			int die1 = Random.Range(1,9);
-			if(die1 == 1){
+			int roll = Random.Range(1,9);
+			if(roll == 1){
 				die = true;
 				if(transform.position.x > col.transform.position.x){
 					mybody.velocity = new Vector2(speed,jumpHigh);

@@ -332,10 +332,10 @@ public class ZoroOn : MonoBehaviour {
 			}
 			hurt = true;
 			hurt1 = true;
-			// The integer overload excludes the upper bound, so min is 1 to 8 and a launch happens
+			// The integer overload excludes the upper bound, so roll is 1 to 8 and a launch happens
 			// on one hit in eight.
-			int min = Random.Range (1, 9);
-			if(min == 1){
+			int roll = Random.Range (1, 9);
+			if(roll == 1){
 				die = true;
 				if(transform.position.x > col.transform.position.x){
 					mybody.velocity = new Vector2(speed,jumpHigh);
@@ -356,8 +356,8 @@ public class ZoroOn : MonoBehaviour {
 		if(col.tag=="da"){
 			hurt = true;
 			hurt1 = true;
-			int min = Random.Range(1,9);
-			if(min==1){
+			int roll = Random.Range(1,9);
+			if(roll==1){
 				die = true;
 				if(transform.position.x>col.transform.position.x){
 					mybody.velocity = new Vector2(speed,jumpHigh);

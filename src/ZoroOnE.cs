@@ -472,8 +472,8 @@ public class ZoroOnE : MonoBehaviour
             hurt1 = true;
             // The int Range excludes its upper bound, giving 1 to 8, so a knockdown launch has a
             // 1-in-8 chance; otherwise the push is half speed with no lift.
-            int i = UnityEngine.Random.Range(1, 9);
-            if (i == 1)
+            int roll = UnityEngine.Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -508,8 +508,8 @@ public class ZoroOnE : MonoBehaviour
 
             hurt = true;
             hurt1 = true;
-            int i = UnityEngine.Random.Range(1, 9);
-            if (i == 1)
+            int roll = UnityEngine.Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
