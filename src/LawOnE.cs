@@ -379,9 +379,9 @@ public class LawOnE : MonoBehaviour
 		GameObject BanClone = (GameObject)Instantiate (vong, new Vector3 (ce.transform.position.x, -3.8f, vong.transform.position.z), Quaternion.identity);
 		// The effect is mirrored when the character faces left. Facing is read at spawn time.
 		if (transform.localScale.x < 0) {
-			float t = BanClone.transform.localScale.x;
-			t = -t;
-			BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+			float scale = BanClone.transform.localScale.x;
+			scale = -scale;
+			BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 		}
 	}
 
@@ -407,9 +407,9 @@ public class LawOnE : MonoBehaviour
 		yield return new WaitForSeconds (0.4f);
 		GameObject BanClone = (GameObject)Instantiate (vongKo, new Vector3 (ce.transform.position.x, -3.8f, vong.transform.position.z), Quaternion.identity);
 		if (transform.localScale.x < 0) {
-			float t = BanClone.transform.localScale.x;
-			t = -t;
-			BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+			float scale = BanClone.transform.localScale.x;
+			scale = -scale;
+			BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 		}
 		// dap follows 0.2 s later, 0.6 s after the cast, at da's x.
 		yield return new WaitForSeconds (0.2f);	
@@ -438,9 +438,9 @@ public class LawOnE : MonoBehaviour
 		yield return new WaitForSeconds (0.4f);
 		GameObject BanClone = (GameObject)Instantiate (vong, new Vector3 (ce.transform.position.x, -3.8f, vong.transform.position.z), Quaternion.identity);
 		if (transform.localScale.x < 0) {
-			float t = BanClone.transform.localScale.x;
-			t = -t;
-			BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+			float scale = BanClone.transform.localScale.x;
+			scale = -scale;
+			BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 		}
 	}
 	[PunRPC]

@@ -400,9 +400,9 @@ public class MoriaOn : MonoBehaviour
         GameObject BanClone = Instantiate(skil2, new Vector3(transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity) as GameObject;
         if (transform.localScale.x < 0)
         {
-            float h = BanClone.transform.localScale.x;
-            h = -h;
-            BanClone.transform.localScale = new Vector3(h, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
     }
 
