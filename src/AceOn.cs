@@ -61,7 +61,7 @@ public class AceOn : MonoBehaviour {
 
 	public bool dinh;
 
-	GameObject plaa;
+	GameObject enemy;
 
 	public GameObject MMa;
 
@@ -85,9 +85,9 @@ public class AceOn : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Cooldown timers advance only once an object tagged "ene" exists.
-		if (plaa == null)
+		if (enemy == null)
 		{
-			plaa = GameObject.FindGameObjectWithTag("ene");
+			enemy = GameObject.FindGameObjectWithTag("ene");
 		}
 		else 
 		{
@@ -98,7 +98,7 @@ public class AceOn : MonoBehaviour {
 
 		// While hoi is set, timers gain 2 more per second, 3 in all, so a max1 of 6 is reached in
 		// 2 s.
-		if (hoi && plaa != null)
+		if (hoi && enemy != null)
 		{
 			t1 += 2 * Time.deltaTime;
 			t2 += 2 * Time.deltaTime;

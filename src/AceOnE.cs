@@ -61,7 +61,7 @@ public class AceOnE : MonoBehaviour {
 
 	public bool dinh;
 
-	GameObject plaa;
+	GameObject enemy;
 
 	public GameObject MMa;
 

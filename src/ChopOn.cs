@@ -34,7 +34,7 @@ public class ChopOn : MonoBehaviour {
 	public float mau;
 	public bool hoi;
 	public bool dinh;
-	GameObject plaa;
+	GameObject enemy;
 	public GameObject MMa;
 	int tapCount ; 
 	float tapWindow= 0.5f, tapTimer;
@@ -54,8 +54,8 @@ public class ChopOn : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// The cooldown clocks do not advance until an object tagged "ene" is found.
-		if (plaa == null) {
-			plaa = GameObject.FindGameObjectWithTag ("ene");
+		if (enemy == null) {
+			enemy = GameObject.FindGameObjectWithTag ("ene");
 		} else {
 			t1 += Time.deltaTime;
 			t2 += Time.deltaTime;
@@ -63,7 +63,7 @@ public class ChopOn : MonoBehaviour {
 		}
 		// Holding hoi adds twice the frame time on top. With an opponent present the clocks then
 		// run three times as fast, 0.05 s per frame at 60 fps.
-		if (hoi && plaa != null) {
+		if (hoi && enemy != null) {
 			t1 += 2 * Time.deltaTime;
 			t2 += 2 * Time.deltaTime;
 			t3 += 2 * Time.deltaTime;

@@ -36,7 +36,7 @@ public class ChopOnE : MonoBehaviour {
 	public bool dinh;
 	int tapCount ; 
 	float tapWindow= 0.5f, tapTimer;
-	GameObject plaa;
+	GameObject enemy;
 	public GameObject MMa;
 	// Use this for initialization
 	void Start () {

@@ -36,7 +36,7 @@ public class CrocodOn : MonoBehaviour
     public bool hoi;
     public bool dinh;
 
-    GameObject plaa;
+    GameObject enemy;
 	
 	public GameObject MMa;
 
@@ -61,9 +61,9 @@ public class CrocodOn : MonoBehaviour
     {
         // Skill timers start counting only after an object tagged "ene" is found. The hoi bonus
         // below waits for it too.
-        if (plaa == null)
+        if (enemy == null)
         {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }
         else
         {
@@ -71,7 +71,7 @@ public class CrocodOn : MonoBehaviour
             t2 += Time.deltaTime;
             t3 += Time.deltaTime;
         }
-        if (hoi && plaa != null)
+        if (hoi && enemy != null)
         {
             t1 += 2 * Time.deltaTime;
             t2 += 2 * Time.deltaTime;

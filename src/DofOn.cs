@@ -75,7 +75,7 @@ public class DofOn : MonoBehaviour
     /// <summary>
     /// Found by the tag "ene"; it is used only to gate the t1 to t3 timers.
     /// </summary>
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
     /// <summary>
     /// Double-tap dash state: c counts direction taps, a is the time since the first tap, and b is
@@ -112,9 +112,9 @@ public class DofOn : MonoBehaviour
     void Update()
     {
         // Until an "ene" object exists, the search runs every frame and the timers stay still.
-        if (plaa == null)
+        if (enemy == null)
         {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+            enemy = GameObject.FindGameObjectWithTag("ene");
 
 
         }
@@ -127,9 +127,9 @@ public class DofOn : MonoBehaviour
         }
 
 
-        // This adds to the normal rate, so while hoi is on and plaa is found the timers run three
+        // This adds to the normal rate, so while hoi is on and enemy is found the timers run three
         // times faster: 1 s of play adds 3 s to t1.
-        if (hoi == true && plaa != null)
+        if (hoi == true && enemy != null)
         {
             t1 += 2 * Time.deltaTime;
             t2 += 2 * Time.deltaTime;

@@ -92,7 +92,7 @@ public class DofOnE : MonoBehaviour {
 	/// </summary>
 	public bool dinh;
 
-	GameObject plaa;
+	GameObject enemy;
 	public GameObject MMa;
 
 	/// <summary>

@@ -46,7 +46,7 @@ public class IshoOn : MonoBehaviour
 	public float mau;
 	public bool hoi;
 	public bool dinh;
-	GameObject plaa;
+	GameObject enemy;
 	public GameObject MMa;
 
 	/// <summary>
@@ -74,9 +74,9 @@ public class IshoOn : MonoBehaviour
 	void Update()
 	{
 		// Until an object tagged "ene" is found, the cooldown counters stay frozen.
-		if (plaa == null)
+		if (enemy == null)
 		{
-			plaa = GameObject.FindGameObjectWithTag("ene");
+			enemy = GameObject.FindGameObjectWithTag("ene");
 		}
 		else
 		{
@@ -86,7 +86,7 @@ public class IshoOn : MonoBehaviour
 		}
 		// hoi adds two extra frame deltas, so at 0.02 s per frame each t grows 0.06 instead of
 		// 0.02; this too waits for an "ene" object.
-		if (hoi == true && plaa != null)
+		if (hoi == true && enemy != null)
 		{
 			t1 += 2 * Time.deltaTime;
 			t2 += 2 * Time.deltaTime;

@@ -50,7 +50,7 @@ public class IshoOnE : MonoBehaviour
     public float mau;
     public bool hoi;
     public bool dinh;
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
 
     int c;

@@ -47,7 +47,7 @@ public class KizaruOn : MonoBehaviour {
 	public float MauMax,mau;
 	public bool hoi;
 	public bool dinh;
-	private GameObject plaa;
+	private GameObject enemy;
 	public GameObject MMa;
 
 	/// <summary>
@@ -75,8 +75,8 @@ public class KizaruOn : MonoBehaviour {
 	void Update () {
 		// The search repeats each frame until an "ene" object exists, and only after that do the
 		// timers run at the normal rate.
-		if(plaa == null){
-			plaa = GameObject.FindGameObjectWithTag ("ene");
+		if(enemy == null){
+			enemy = GameObject.FindGameObjectWithTag ("ene");
 		}
 		else 
 		{
@@ -84,7 +84,7 @@ public class KizaruOn : MonoBehaviour {
 			t2 +=  Time.deltaTime;
 			t3 +=  Time.deltaTime;
 		}
-		if(hoi && plaa != null){
+		if(hoi && enemy != null){
 			t1 +=  2f * Time.deltaTime;
 			t2 +=  2f * Time.deltaTime;
 			t3 +=  2f * Time.deltaTime;

@@ -49,7 +49,7 @@ public class KizaruOnE : MonoBehaviour {
 	public float MauMax,mau;
 	public bool hoi;
 	public bool dinh;
-	private GameObject plaa;
+	private GameObject enemy;
 	public GameObject MMa;
 
 	/// <summary>

@@ -60,7 +60,7 @@ public class KumaOn : MonoBehaviour
 
 
     // Start is called before the first frame update
-    private GameObject plaa;
+    private GameObject enemy;
     public GameObject MMa;
     void Start()
     {
@@ -81,15 +81,15 @@ public class KumaOn : MonoBehaviour
     {
 		// t1 to t3 advance only once an "ene"-tagged object exists. The hoi bonus waits for it too,
 		// and with both active they grow at three times real time.
-		if (plaa == null)
+		if (enemy == null)
 		{
-			plaa = GameObject.FindGameObjectWithTag("ene");
+			enemy = GameObject.FindGameObjectWithTag("ene");
 		}else{
 			t1 += Time.deltaTime;
 			t2 += Time.deltaTime;
 			t3 += Time.deltaTime;
 		}
-		if (hoi && plaa != null) {
+		if (hoi && enemy != null) {
 			t1+=2*Time.deltaTime;
 			t2+=2*Time.deltaTime;
 			t3+=2*Time.deltaTime;

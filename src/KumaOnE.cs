@@ -60,7 +60,7 @@ public class KumaOnE : MonoBehaviour
 
 
     // Start is called before the first frame update
-    private GameObject plaa;
+    private GameObject enemy;
     public GameObject MMa;
     void Start()
     {

@@ -32,7 +32,7 @@ public class LawOn : MonoBehaviour
     //MAu
     public float MauMax, mau;
     public bool hoi, dinh;
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
     int c;
     float a;
@@ -53,9 +53,9 @@ public class LawOn : MonoBehaviour
     {
         // Cooldown timers only advance once an object tagged "ene" has been found. On the frame it
         // is found they stay still.
-        if(plaa == null)
+        if(enemy == null)
         {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }
        else
         {
@@ -65,7 +65,7 @@ public class LawOn : MonoBehaviour
         }
         // While hoi is set, the timers gain an extra 2 per second. With "ene" present, one second
         // of hoi adds 3 to each.
-        if (hoi && plaa != null)
+        if (hoi && enemy != null)
         {
             t1 += 2 * Time.deltaTime;
             t2 += 2 * Time.deltaTime;

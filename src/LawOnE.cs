@@ -43,7 +43,7 @@ public class LawOnE : MonoBehaviour
     public bool hoi;
     public bool dinh;
 
-    GameObject plaa;
+    GameObject enemy;
 
 	public GameObject MMa;
 

@@ -36,7 +36,7 @@ public class LuciOnE : MonoBehaviour
     public bool hoi;
     public bool dinh;
 
-    GameObject plaa;
+    GameObject enemy;
 	
 	public GameObject MMa;
 

@@ -62,7 +62,7 @@ public class MarcoOn : MonoBehaviour
     public bool hoi;
     public bool dinh;
 
-    private GameObject plaa;
+    private GameObject enemy;
 
     void Start()
     {
@@ -84,9 +84,9 @@ public class MarcoOn : MonoBehaviour
     {
         // Cooldown timers t1..t3 advance only after an object tagged "ene" has been found. Until
         // then skills recharge only through hoi.
-        if (plaa == null)
+        if (enemy == null)
         {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }
         else
         {
@@ -96,7 +96,7 @@ public class MarcoOn : MonoBehaviour
         }
         // This adds on top of the base rate, so with an opponent present, hoi recharges at 3x. For
         // example, max1 = 6 is reached in 2 s instead of 6.
-        if (hoi == true && plaa != null)
+        if (hoi == true && enemy != null)
         {
             t1 = t1 + 2 * Time.deltaTime;
             t2 = t2 + 2 * Time.deltaTime;

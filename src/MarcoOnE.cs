@@ -32,7 +32,7 @@ public class MarcoOnE : MonoBehaviour
 
     public float MauMax;
     public float mau;
-    private GameObject plaa;
+    private GameObject enemy;
     public GameObject MMa;
     public bool hoi;
     public bool dinh;

@@ -56,7 +56,7 @@ public class MoriaOn : MonoBehaviour
     public bool hoi;
     public bool dinh;
 
-    private GameObject plaa;
+    private GameObject enemy;
 
     public GameObject MMa;
 
@@ -88,9 +88,9 @@ public class MoriaOn : MonoBehaviour
     void Update()
     {
         // Skill timers do not count until an object tagged "ene" has been found.
-        if (plaa == null)
+        if (enemy == null)
         {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }
         else
         {
@@ -101,7 +101,7 @@ public class MoriaOn : MonoBehaviour
 
         // The recharge stance adds twice the frame time on top of the normal count, so cooldowns
         // fill three times as fast. For example, a 6 s wait takes 2 s.
-        if (hoi && plaa != null)
+        if (hoi && enemy != null)
         {
             t1 += 2f * Time.deltaTime;
             t2 += 2f * Time.deltaTime;

@@ -56,7 +56,7 @@ public class MoriaOnE : MonoBehaviour
     public bool hoi;
     public bool dinh;
 
-    private GameObject plaa;
+    private GameObject enemy;
 
     public GameObject MMa;
 

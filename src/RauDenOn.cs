@@ -71,7 +71,7 @@ public class RauDenOn : MonoBehaviour
     public float mau;
     public bool hoi;
     public bool dinh;
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
     /// <summary>
     /// Dash state: c counts taps of Left or Right, a is the time since the first tap and b is the
@@ -101,9 +101,9 @@ public class RauDenOn : MonoBehaviour
     void Update()
     {
         // The skill timers stay frozen until an object tagged ene is found.
-        if (plaa == null)
+        if (enemy == null)
         {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }
         else
         {
@@ -113,7 +113,7 @@ public class RauDenOn : MonoBehaviour
         }
         // While recharging, the timers gain an extra 2*deltaTime, so with ene present they run at
         // three times normal speed: at deltaTime 0.02 each frame adds 0.06 s.
-        if (hoi && plaa != null)
+        if (hoi && enemy != null)
         {
             t1 += 2*Time.deltaTime;
             t2 += 2 * Time.deltaTime;

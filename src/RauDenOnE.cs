@@ -68,7 +68,7 @@ public class RauDenOnE : MonoBehaviour
     public float mau;
     public bool hoi;
     public bool dinh;
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
     /// <summary>
     /// c counts direction taps, a times the gap after the first tap, and b is the 0.5 s allowed for

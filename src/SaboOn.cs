@@ -78,7 +78,7 @@ public class SaboOn : MonoBehaviour
     /// setting velocity.
     /// </summary>
     public bool dinh;
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
     /// <summary>
     /// mau starts at MauMax. MMa is looked up by the "Mau" tag, and Mauu uses it every frame, so an
@@ -103,9 +103,9 @@ public class SaboOn : MonoBehaviour
     {
         // t1–t3 only advance once an object tagged "ene" exists, the hoi bonus below too. Until
         // then the search repeats each frame.
-        if(plaa==null)
+        if(enemy==null)
         {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }
         else
         {
@@ -113,9 +113,9 @@ public class SaboOn : MonoBehaviour
             t2 += Time.deltaTime;
             t3 += Time.deltaTime;
         }
-        // While hoi is set the counters gain an extra 2 × deltaTime, so with plaa found they run
+        // While hoi is set the counters gain an extra 2 × deltaTime, so with enemy found they run
         // three times as fast: at deltaTime 0.02 each rises 0.06 per frame.
-        if(hoi && plaa != null)
+        if(hoi && enemy != null)
         {
             t1 +=2*Time.deltaTime;
             t2 += 2*Time.deltaTime;

@@ -77,7 +77,7 @@ public class SaboOnE : MonoBehaviour
     /// </summary>
     public bool dinh;
 
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
 
 

@@ -71,7 +71,7 @@ public class SengokOn : MonoBehaviour
     /// <summary>
     /// First object tagged "ene". Until one is found, the skill timers do not advance.
     /// </summary>
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
     /// <summary>
     /// Double-tap state: a first tap opens a window of tapWindow seconds, and a second tap inside
@@ -102,20 +102,20 @@ public class SengokOn : MonoBehaviour
     // Update is called once per frame
 void Update()
 {
-  if (plaa == null)
+  if (enemy == null)
         {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }
         else
         {
-        // The timers stay still on the frame plaa is first found, and advance by the frame time
+        // The timers stay still on the frame enemy is first found, and advance by the frame time
         // after that.
         t1 = t1 + Time.deltaTime;
         t2 = t2 + Time.deltaTime;
         t3 = t3 + Time.deltaTime;
 
         }
-        if (hoi && plaa != null)
+        if (hoi && enemy != null)
         {
             // The recharge stance adds two more frame times, so one second of hoi raises each
             // timer by 3.

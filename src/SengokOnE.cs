@@ -60,7 +60,7 @@ public class SengokOnE : MonoBehaviour
     /// True while touching a wall in the air. Horizontal steering is blocked while it is set.
     /// </summary>
     public bool dinh;
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
    /// <summary>
    /// Counts taps. The count reaching 2 inside tapWindow seconds triggers one dash.

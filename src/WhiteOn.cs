@@ -85,7 +85,7 @@ public class WhiteOn : MonoBehaviour {
 	
 	public bool dinh;
 
-	GameObject plaa;
+	GameObject enemy;
 
 	public GameObject MMa;
 
@@ -136,8 +136,8 @@ public class WhiteOn : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// The base cooldown clocks start only once an object tagged ene exists.
-		if (plaa == null) {
-			plaa = GameObject.FindGameObjectWithTag ("ene");
+		if (enemy == null) {
+			enemy = GameObject.FindGameObjectWithTag ("ene");
 		} else {
 			
 			t1 += Time.deltaTime;
@@ -150,7 +150,7 @@ public class WhiteOn : MonoBehaviour {
 		}
 		// Charging adds twice the frame time, so with an opponent present the clocks run three
 		// times as fast; a max1 of 6 is then reached in 2 seconds.
-		if (hoi == true && plaa != null) {
+		if (hoi == true && enemy != null) {
 			t1 += 2 * Time.deltaTime;
 			t2 += 2 * Time.deltaTime;
 			t3 += 2 * Time.deltaTime;

@@ -83,7 +83,7 @@ public class WhiteOnE : MonoBehaviour {
 	
 	public bool dinh;
 	
-	GameObject plaa;
+	GameObject enemy;
 	
 	public GameObject MMa;
 

@@ -44,7 +44,7 @@ public class ZoroOn : MonoBehaviour {
 	public float mau;
 	public bool hoi;
 	public bool dinh;
-	GameObject plaa;
+	GameObject enemy;
 	public GameObject MMa;
 	int c;
 	float a;
@@ -66,16 +66,16 @@ public class ZoroOn : MonoBehaviour {
 
 		// Cooldown clocks only advance once an object tagged "ene" exists. With hoi also set they
 		// run at three times real time.
-		if (plaa == null) {
+		if (enemy == null) {
 
-			plaa = GameObject.FindGameObjectWithTag ("ene");
+			enemy = GameObject.FindGameObjectWithTag ("ene");
 		} else {
 			t1 += Time.deltaTime;
 			t2 += Time.deltaTime;
 			t3 += Time.deltaTime;
 		}
 
-		if (hoi == true && plaa != null) {
+		if (hoi == true && enemy != null) {
 			t1 += 2 * Time.deltaTime;
 			t2 += 2 * Time.deltaTime;
 			t3 += 2 * Time.deltaTime;

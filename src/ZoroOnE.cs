@@ -77,7 +77,7 @@ public class ZoroOnE : MonoBehaviour
     /// </summary>
     public bool hoi;
     public bool dinh;
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
     /// <summary>
     /// Counts direction presses; a second press within tapWindow seconds triggers a dash in Update.
