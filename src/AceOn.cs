@@ -66,8 +66,8 @@ public class AceOn : MonoBehaviour {
 	public GameObject MMa;
 
 	int tapCount;
-	float dashTimer;
-	float dashWindow = 0.5f;
+	float tapTimer;
+	float tapWindow = 0.5f;
 	// Use this for initialization
 	void Start () {
 		startSpeed = speed;
@@ -158,12 +158,12 @@ public class AceOn : MonoBehaviour {
 		// 10 gives 150. A lone press expires after 0.5 s.
 		if (tapCount == 1)
 		{
-			dashTimer += Time.deltaTime;
+			tapTimer += Time.deltaTime;
 
-			if (dashTimer > dashWindow)
+			if (tapTimer > tapWindow)
             {
                 tapCount = 0;
-                dashTimer = 0;
+                tapTimer = 0;
             }
 		}
 
@@ -177,7 +177,7 @@ public class AceOn : MonoBehaviour {
 			{
 				mybody.velocity = new Vector2(15 * speed , mybody.velocity.y);
 			}
-			dashTimer = 0;
+			tapTimer = 0;
 			tapCount = 0;
 		}
 

@@ -78,12 +78,12 @@ public class DofOn : MonoBehaviour
     GameObject enemy;
     public GameObject MMa;
     /// <summary>
-    /// Double-tap dash state: c counts direction taps, a is the time since the first tap, and b is
+    /// Double-tap dash state: tapCount counts direction taps, tapTimer is the time since the first tap, and tapWindow is
     /// the 0.5 s window.
     /// </summary>
-    int c;
-    float a;
-    float b = 0.5f;
+    int tapCount;
+    float tapTimer;
+    float tapWindow = 0.5f;
 
 
 
@@ -197,19 +197,19 @@ public class DofOn : MonoBehaviour
         }
 
 
-        // With one tap, the window closes after b = 0.5 s. A second tap inside it (c == 2) applies
+        // With one tap, the window closes after tapWindow = 0.5 s. A second tap inside it (tapCount == 2) applies
         // 15 × speed for one frame, for example 150 with speed 10, and then resets.
-        if (c == 1)
+        if (tapCount == 1)
         {
-            a += Time.deltaTime;
+            tapTimer += Time.deltaTime;
 
-            if (a > b)
+            if (tapTimer > tapWindow)
             {
-                c = 0;
-                a = 0;
+                tapCount = 0;
+                tapTimer = 0;
             }
         }
-        else if (c >= 2)
+        else if (tapCount >= 2)
         {
             if (L == true)
             {
@@ -223,8 +223,8 @@ public class DofOn : MonoBehaviour
             }
 
 
-            a = 0;
-            c = 0;
+            tapTimer = 0;
+            tapCount = 0;
         }
 
 
@@ -384,7 +384,7 @@ public class DofOn : MonoBehaviour
             // dead.
             if (hurt == false && die == false && chet == false)
             {
-                c++;
+                tapCount++;
             }
 
         }
@@ -402,7 +402,7 @@ public class DofOn : MonoBehaviour
             R = true;
             if (hurt == false && die == false && chet == false)
             {
-                c++;
+                tapCount++;
             }
         }
 

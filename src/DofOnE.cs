@@ -96,13 +96,13 @@ public class DofOnE : MonoBehaviour {
 	public GameObject MMa;
 
 	/// <summary>
-	/// Counts direction presses for the double-tap dash; a times the window and b is its 0.5 s
+	/// Counts direction presses for the double-tap dash; tapTimer times the window and tapWindow is its 0.5 s
 	/// length.
 	/// </summary>
-	private int c;
+	private int tapCount;
 
-	private float a;
-	private float b = 0.5f;
+	private float tapTimer;
+	private float tapWindow = 0.5f;
  
 	void Start () {
 		startSpeed = speed;
@@ -182,18 +182,18 @@ public class DofOnE : MonoBehaviour {
 			}
 		}
 
-		// The first accepted press opens a 0.5 s window. A second press inside it sets c to 2, and
+		// The first accepted press opens a 0.5 s window. A second press inside it sets tapCount to 2, and
 		// for that one frame velocity becomes 15×speed in the held direction, which is 150 at
 		// speed 10.
-		if(c == 1)
+		if(tapCount == 1)
   		{
-    	  a += Time.deltaTime;
-    	  if(a>b){
-      	  c=0;
-      	  a=0;
+    	  tapTimer += Time.deltaTime;
+    	  if(tapTimer>tapWindow){
+      	  tapCount=0;
+      	  tapTimer=0;
     	  }
   		}
-  		else if(c >= 2){
+  		else if(tapCount >= 2){
       	if(L == true)
   		{
 			mybody.velocity = new Vector2(-15*speed,mybody.velocity.y);
@@ -202,8 +202,8 @@ public class DofOnE : MonoBehaviour {
   		{
 			mybody.velocity = new Vector2(15*speed,mybody.velocity.y);
   		}
-      	a=0;
-      	c=0;
+      	tapTimer=0;
+      	tapCount=0;
   		}
 
 		//skill
@@ -316,7 +316,7 @@ public class DofOnE : MonoBehaviour {
 			L = true;
 
 			if (!hurt && !die && !chet) {
-				c++;
+				tapCount++;
 			}
 		}
 		
@@ -330,7 +330,7 @@ public class DofOnE : MonoBehaviour {
 			R = true;
 
 			if (!hurt && !die && !chet) {
-				c++;
+				tapCount++;
 			}
 		}
 		

@@ -40,9 +40,9 @@ public class DrakeOnE : MonoBehaviour
 	
 	public GameObject MMa;
 
-    int c;
-    float a;
-    float b = 0.5f;
+    int tapCount;
+    float tapTimer;
+    float tapWindow = 0.5f;
     void Start()
     {
         mau = MauMax;
@@ -119,16 +119,16 @@ public class DrakeOnE : MonoBehaviour
         }
         // The first counted press opens a 0.5 s window; a second press inside it triggers the dash
         // below.
-        if (c == 1)
+        if (tapCount == 1)
         {
-            a += Time.deltaTime;
-            if (a > b)
+            tapTimer += Time.deltaTime;
+            if (tapTimer > tapWindow)
             {
-                c = 0;
-                a = 0;
+                tapCount = 0;
+                tapTimer = 0;
             }
         }
-        else if (c >= 2)
+        else if (tapCount >= 2)
         {
             // The dash is 15x speed, so speed 10 gives 150. The steering block restores ±speed on
             // the next Update while the direction is held.
@@ -140,8 +140,8 @@ public class DrakeOnE : MonoBehaviour
             {
                 mybody.velocity = new Vector2(15 * speed, mybody.velocity.y);
             }
-            a = 0;
-            c = 0;
+            tapTimer = 0;
+            tapCount = 0;
         }
         // Each skill ends after 1 s and leaves speed and jumpHigh unchanged.
         if (sk1)
@@ -251,7 +251,7 @@ public class DrakeOnE : MonoBehaviour
             transform.localScale = new Vector3(-4, 4, 1);
             L = true;
             if(!hurt && !die && !chet)
-                c++;
+                tapCount++;
         }
     }
     public void Right()
@@ -261,7 +261,7 @@ public class DrakeOnE : MonoBehaviour
             transform.localScale = new Vector3(4, 4, 1);
             R = true;
             if (!hurt && !die && !chet)
-                c++;
+                tapCount++;
         }
     }
     public void Thooi()

@@ -50,12 +50,12 @@ public class IshoOn : MonoBehaviour
 	public GameObject MMa;
 
 	/// <summary>
-	/// c counts Left and Right presses for the dash, a times the gap after the first press, and b
+	/// tapCount counts Left and Right presses for the dash, tapTimer times the gap after the first press, and tapWindow
 	/// is the 0.5 second window for the second press.
 	/// </summary>
-	int c;
-	float a;
-	private float b = 0.5f;
+	int tapCount;
+	float tapTimer;
+	private float tapWindow = 0.5f;
 
 	void Start()
 	{
@@ -133,18 +133,18 @@ public class IshoOn : MonoBehaviour
 				att = false;
 			}
 		}
-		// One press opens the 0.5 s window; a second press inside it makes c 2, and the dash sets
-		// 15 times speed for one frame, e.g. 150 at speed 10, then c and a reset.
-		if (c == 1)
+		// One press opens the 0.5 s window; a second press inside it makes tapCount 2, and the dash sets
+		// 15 times speed for one frame, e.g. 150 at speed 10, then tapCount and tapTimer reset.
+		if (tapCount == 1)
 		{
-			a += Time.deltaTime;
-			if (a > b)
+			tapTimer += Time.deltaTime;
+			if (tapTimer > tapWindow)
 			{
-				c = 0;
-				a = 0;
+				tapCount = 0;
+				tapTimer = 0;
 			}
 		}
-		else if (c >= 2)
+		else if (tapCount >= 2)
 		{
 			if (L == true)
 			{
@@ -154,8 +154,8 @@ public class IshoOn : MonoBehaviour
 			{
 				mybody.velocity = new Vector2(15f * speed, mybody.velocity.y);
 			}
-			a = 0;
-			c = 0;
+			tapTimer = 0;
+			tapCount = 0;
 		}
 
 		//Skils
@@ -291,7 +291,7 @@ public class IshoOn : MonoBehaviour
 		L = true;
 		if (hurt == false && die == false && chet == false)
 		{
-			c += 1;
+			tapCount += 1;
 		}
 	}
 	public void Right()
@@ -300,7 +300,7 @@ public class IshoOn : MonoBehaviour
 		R = true;
 		if (hurt == false && die == false && chet == false)
 		{
-			c += 1;
+			tapCount += 1;
 		}
 	}
 	public void Thooi()

@@ -53,9 +53,9 @@ public class IshoOnE : MonoBehaviour
     GameObject enemy;
     public GameObject MMa;
 
-    int c;
-    float a;
-    private float b = 0.5f;
+    int tapCount;
+    float tapTimer;
+    private float tapWindow = 0.5f;
 
     // Use this for initialization
     void Start()
@@ -133,19 +133,19 @@ public class IshoOnE : MonoBehaviour
                 att = false;
             }
         }
-        if (c == 1)
+        if (tapCount == 1)
         {
-            a += Time.deltaTime;
-            if (a > b)
+            tapTimer += Time.deltaTime;
+            if (tapTimer > tapWindow)
             {
-                c = 0;
-                a = 0;
+                tapCount = 0;
+                tapTimer = 0;
             }
         }
-        else if (c >= 2)
+        else if (tapCount >= 2)
         {
-            // A second Left or Right press within b seconds of the first gives one frame at 15
-            // times speed in the held direction, then c and a reset; if the window lapses first, c
+            // A second Left or Right press within tapWindow seconds of the first gives one frame at 15
+            // times speed in the held direction, then tapCount and tapTimer reset; if the window lapses first, tapCount
             // drops back to 0.
             if (L == true)
             {
@@ -155,8 +155,8 @@ public class IshoOnE : MonoBehaviour
             {
                 mybody.velocity = new Vector2(15f * speed, mybody.velocity.y);
             }
-            a = 0;
-            c = 0;
+            tapTimer = 0;
+            tapCount = 0;
         }
 
         //Skils
@@ -294,7 +294,7 @@ public class IshoOnE : MonoBehaviour
         L = true;
         if (hurt == false && die == false && chet == false)
         {
-            c += 1;
+            tapCount += 1;
         }
     }
     public void Right()
@@ -303,7 +303,7 @@ public class IshoOnE : MonoBehaviour
         R = true;
         if (hurt == false && die == false && chet == false)
         {
-            c += 1;
+            tapCount += 1;
         }
     }
     /// <summary>

@@ -53,11 +53,11 @@ public class KizaruOnE : MonoBehaviour {
 	public GameObject MMa;
 
 	/// <summary>
-	/// c counts direction presses for the dash, and a times the b = 0.5 second window that c == 1
+	/// tapCount counts direction presses for the dash, and tapTimer times the tapWindow = 0.5 second window that tapCount == 1
 	/// waits in.
 	/// </summary>
-	int c;
-	float a,b=0.5f;
+	int tapCount;
+	float tapTimer,tapWindow=0.5f;
 
 
 
@@ -126,14 +126,14 @@ public class KizaruOnE : MonoBehaviour {
 			}
 		}
 		// kiem tra giua hay chay 
-		if(c == 1){
-		    a += Time.deltaTime;
-			if (a > b){
-			c = 0;
-            a=0;
+		if(tapCount == 1){
+		    tapTimer += Time.deltaTime;
+			if (tapTimer > tapWindow){
+			tapCount = 0;
+            tapTimer=0;
 			}
 		}    
-		else if(c >= 2){
+		else if(tapCount >= 2){
 		    if(L)
 		     {
 			mybody.velocity = new Vector2(-15 * speed,mybody.velocity.y);
@@ -142,8 +142,8 @@ public class KizaruOnE : MonoBehaviour {
 		     {
 			mybody.velocity = new Vector2(15 * speed,mybody.velocity.y);
 		     }
-			a=0;
-			c=0;
+			tapTimer=0;
+			tapCount=0;
 		}
 		// skill 1 
 		if(sk1){
@@ -270,7 +270,7 @@ public class KizaruOnE : MonoBehaviour {
 		transform.localScale = new Vector3 (-4,4,1);
 		L = true ;
 		if(!hurt && !die && !chet){
-			c +=  1;
+			tapCount +=  1;
 		}
 	}
 
@@ -278,7 +278,7 @@ public class KizaruOnE : MonoBehaviour {
 		transform.localScale = new Vector3 (4,4,1);
 		R = true ;
 		if(!hurt && !die && !chet){
-			c +=  1;
+			tapCount +=  1;
 		}
 	}
 

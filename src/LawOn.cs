@@ -34,9 +34,9 @@ public class LawOn : MonoBehaviour
     public bool hoi, dinh;
     GameObject enemy;
     public GameObject MMa;
-    int c;
-    float a;
-    float b = 0.5f;
+    int tapCount;
+    float tapTimer;
+    float tapWindow = 0.5f;
     void Start()
     {
         startSpeed = speed;
@@ -112,19 +112,19 @@ public class LawOn : MonoBehaviour
                 att = false;
             }
         }
-        // c counts Left/Right presses. A second press within b seconds (0.5) of the first makes c
+        // tapCount counts Left/Right presses. A second press within tapWindow seconds (0.5) of the first makes tapCount
         // 2, which sets a one-frame dash at 15 times speed, e.g. 150 when speed is 10. It runs
         // after the normal move, so it overrides it for that frame.
-        if (c == 1)
+        if (tapCount == 1)
         {
-            a += Time.deltaTime;
-            if(a > b)
+            tapTimer += Time.deltaTime;
+            if(tapTimer > tapWindow)
             {
-                c = 0;
-                a = 0;
+                tapCount = 0;
+                tapTimer = 0;
             }
         }
-        else if (c >= 2)
+        else if (tapCount >= 2)
         {
             if (L)
             {
@@ -134,7 +134,7 @@ public class LawOn : MonoBehaviour
             {
                 mybody.velocity = new Vector2(15 * speed, mybody.velocity.y);
             }
-            a = 0;c = 0;
+            tapTimer = 0;tapCount = 0;
         }
         //skill 1
         if (sk1 == true)
@@ -266,7 +266,7 @@ public class LawOn : MonoBehaviour
             L = true;
             if (hurt == false && die == false && chet == false)
             {
-                c += 1;
+                tapCount += 1;
             }
         }
     }
@@ -278,7 +278,7 @@ public class LawOn : MonoBehaviour
             R = true;
             if (hurt == false && die == false && chet == false)
             {
-                c += 1;
+                tapCount += 1;
             }
         }
     }

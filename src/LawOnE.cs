@@ -47,9 +47,9 @@ public class LawOnE : MonoBehaviour
 
 	public GameObject MMa;
 
-    int c;
-    float a;
-    float b = 0.5f;
+    int tapCount;
+    float tapTimer;
+    float tapWindow = 0.5f;
     void Start()
     {
         startSpeed = speed;
@@ -129,17 +129,17 @@ public class LawOnE : MonoBehaviour
                 att = false;
             }
         }
-        // Double-tap dash: each counted Left/Right press increments c. The first press opens a 0.5
-        // s window (b), and a second press inside it reaches the branch below.
-        if(c == 1)
+        // Double-tap dash: each counted Left/Right press increments tapCount. The first press opens a 0.5
+        // s window (tapWindow), and a second press inside it reaches the branch below.
+        if(tapCount == 1)
         {
-            a += Time.deltaTime;
-            if(a > b)
+            tapTimer += Time.deltaTime;
+            if(tapTimer > tapWindow)
             {
-                c = 0;
-                a = 0;
+                tapCount = 0;
+                tapTimer = 0;
             }
-        }else if(c >= 2)
+        }else if(tapCount >= 2)
         {
             // The dash multiplies speed by 15, so speed 10 gives 150 units/s. It lasts only until
             // the next Update, when the steering block above resets velocity to ±speed while the
@@ -152,8 +152,8 @@ public class LawOnE : MonoBehaviour
             {
                 mybody.velocity = new Vector2(15 * speed, mybody.velocity.y);
             }
-            a = 0;
-            c = 0;
+            tapTimer = 0;
+            tapCount = 0;
         }
 
         if (sk1)
@@ -291,7 +291,7 @@ public class LawOnE : MonoBehaviour
             L = true;
             // Presses made while hurt or down do not count toward a dash.
             if(!hurt && !die && !chet)
-                c++;
+                tapCount++;
         }
     }
     public void Right()
@@ -301,7 +301,7 @@ public class LawOnE : MonoBehaviour
             transform.localScale = new Vector3(3.5f, 3.5f, 1);
             R = true;
             if (!hurt && !die && !chet)
-                c++;
+                tapCount++;
         }
     }
     public void Thooi()

@@ -152,18 +152,18 @@ public class MarcoOn : MonoBehaviour
             }
         }
         #region run 2
-        // Double-tap dash. Left/Right add 1 to c, and a second press within b (0.5 s) makes c ==
+        // Double-tap dash. Left/Right add 1 to tapCount, and a second press within tapWindow (0.5 s) makes tapCount ==
         // 2, which sets 15x speed for one frame. For example, speed 10 gives 150.
-        if (c == 1)
+        if (tapCount == 1)
         {
-            a = a + Time.deltaTime;
-            if (a > b)
+            tapTimer = tapTimer + Time.deltaTime;
+            if (tapTimer > tapWindow)
             {
-                c = 0;
-                a = 0;
+                tapCount = 0;
+                tapTimer = 0;
             }
         }
-        else if (c >= 2)
+        else if (tapCount >= 2)
         {
             if (L)
             {
@@ -173,8 +173,8 @@ public class MarcoOn : MonoBehaviour
             {
                 mybody.velocity = new Vector2(15 * speed, mybody.velocity.y);
             }
-            a = 0;
-            c = 0;
+            tapTimer = 0;
+            tapCount = 0;
         }
         #endregion
         #region skill1
@@ -328,7 +328,7 @@ public class MarcoOn : MonoBehaviour
         L = true;
         if (hurt == false && die == false && chet == false)
         {
-            c = c + 1;
+            tapCount = tapCount + 1;
         }
     }
     public void Right()
@@ -337,7 +337,7 @@ public class MarcoOn : MonoBehaviour
         R = true;
         if (hurt == false && die == false && chet == false)
         {
-            c = c + 1;
+            tapCount = tapCount + 1;
         }
     }
     public void Thooi()
@@ -440,11 +440,11 @@ public class MarcoOn : MonoBehaviour
         }
     }
     /// <summary>
-    /// b is the double-tap window in seconds.
+    /// tapWindow is the double-tap window in seconds.
     /// </summary>
-    private float a;
-    private int c;
-    private float b = 0.5f;
+    private float tapTimer;
+    private int tapCount;
+    private float tapWindow = 0.5f;
 
     public GameObject MMa;
 

@@ -36,7 +36,7 @@ public class MarcoOnE : MonoBehaviour
     public GameObject MMa;
     public bool hoi;
     public bool dinh;
-    private float dashTimer, dashWindow = 0.5f;
+    private float tapTimer, tapWindow = 0.5f;
     private int tapCount;
 
     private void Start()
@@ -114,11 +114,11 @@ public class MarcoOnE : MonoBehaviour
         // sets 15 times speed for one frame. With speed 10 that is 150 units/s.
         if (tapCount == 1)
         {
-            dashTimer += Time.deltaTime;
-            if (dashTimer > dashWindow)
+            tapTimer += Time.deltaTime;
+            if (tapTimer > tapWindow)
             {
                 tapCount = 0;
-                dashTimer = 0;
+                tapTimer = 0;
             }
         }
         else if (tapCount >= 2)
@@ -132,7 +132,7 @@ public class MarcoOnE : MonoBehaviour
             {
                 mybody.velocity = new Vector2(15 * speed, mybody.velocity.y);
             }
-            dashTimer = 0;
+            tapTimer = 0;
             tapCount = 0;
         }
         // Skill 1 roots the fighter for 1 s. It then restores the speed and jumpHigh the fighter

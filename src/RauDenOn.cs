@@ -74,12 +74,12 @@ public class RauDenOn : MonoBehaviour
     GameObject enemy;
     public GameObject MMa;
     /// <summary>
-    /// Dash state: c counts taps of Left or Right, a is the time since the first tap and b is the
+    /// Dash state: tapCount counts taps of Left or Right, tapTimer is the time since the first tap and tapWindow is the
     /// 0.5 s window for the second tap.
     /// </summary>
-    int c;
-    float a;
-    float b = 0.5f;
+    int tapCount;
+    float tapTimer;
+    float tapWindow = 0.5f;
     /// <summary>
     /// Health starts full and skill timers start at zero; MMa is looked up by the tag "Mau",
     /// replacing any value assigned in the inspector.
@@ -166,19 +166,19 @@ public class RauDenOn : MonoBehaviour
                 att = false;
             }
         }
-        // After one tap, a counts up; if more than b (0.5 s) passes without a second tap, the
+        // After one tap, tapTimer counts up; if more than tapWindow (0.5 s) passes without a second tap, the
         // counter resets.
-        if (c== 1)
+        if (tapCount== 1)
         {
-            a += Time.deltaTime;
-            if (a > b)
+            tapTimer += Time.deltaTime;
+            if (tapTimer > tapWindow)
             {
-                c = 0;
-                a = 0;
+                tapCount = 0;
+                tapTimer = 0;
             }
         }
         else
-        if (c>=2)
+        if (tapCount>=2)
         {
             // A second tap inside the window dashes. x velocity is set to 15 times speed in the
             // held direction (speed 10 gives 150) and stays until the next frame's movement step
@@ -191,8 +191,8 @@ public class RauDenOn : MonoBehaviour
             {
                 mybody.velocity = new Vector2(15 * speed, mybody.velocity.y);
             }
-            a = 0;
-            c=0;
+            tapTimer = 0;
+            tapCount=0;
         }
         // Skill 1 lasts just over one second; demSkil1 counts that time and is held at zero while
         // the skill is off.
@@ -329,7 +329,7 @@ public class RauDenOn : MonoBehaviour
             L = true;
             if(hurt == false&& die==false&& chet==false)
             {
-                c++;
+                tapCount++;
             }
         }
     }
@@ -344,7 +344,7 @@ public class RauDenOn : MonoBehaviour
             R = true;
             if (hurt == false && die == false && chet == false)
             {
-                c++;
+                tapCount++;
             }
         }
             

@@ -71,12 +71,12 @@ public class RauDenOnE : MonoBehaviour
     GameObject enemy;
     public GameObject MMa;
     /// <summary>
-    /// c counts direction taps, a times the gap after the first tap, and b is the 0.5 s allowed for
+    /// tapCount counts direction taps, tapTimer times the gap after the first tap, and tapWindow is the 0.5 s allowed for
     /// the second.
     /// </summary>
-    int c;
-    float a;
-    float b = 0.5f;
+    int tapCount;
+    float tapTimer;
+    float tapWindow = 0.5f;
     /// <summary>
     /// MMa is found by the tag "Mau1", overriding any inspector value; health starts at MauMax.
     /// </summary>
@@ -155,19 +155,19 @@ public class RauDenOnE : MonoBehaviour
                 att = false;
             }
         }
-        // One tap starts the window; once a exceeds b (0.5 s) without a second tap, the count
+        // One tap starts the window; once tapTimer exceeds tapWindow (0.5 s) without a second tap, the count
         // resets.
-        if (c == 1)
+        if (tapCount == 1)
         {
-            a += Time.deltaTime;
-            if (a > b)
+            tapTimer += Time.deltaTime;
+            if (tapTimer > tapWindow)
             {
-                c = 0;
-                a = 0;
+                tapCount = 0;
+                tapTimer = 0;
             }
         }
         else
-        if (c >= 2)
+        if (tapCount >= 2)
         {
             // Two taps within the window dash at 15 times speed in the held direction (150 for
             // speed 10) until the next frame's movement step or Thooi replaces it.
@@ -179,8 +179,8 @@ public class RauDenOnE : MonoBehaviour
             {
                 mybody.velocity = new Vector2(15 * speed, mybody.velocity.y);
             }
-            a = 0;
-            c = 0;
+            tapTimer = 0;
+            tapCount = 0;
         }
         // demSkil1 times skill 1 for just over one second and is kept at zero when the skill is
         // off.
@@ -316,7 +316,7 @@ public class RauDenOnE : MonoBehaviour
             L = true;
             if (hurt == false && die == false && chet == false)
             {
-                c++;
+                tapCount++;
             }
         }
     }
@@ -331,7 +331,7 @@ public class RauDenOnE : MonoBehaviour
             R = true;
             if (hurt == false && die == false && chet == false)
             {
-                c++;
+                tapCount++;
             }
         }
     }

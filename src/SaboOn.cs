@@ -2,7 +2,7 @@
  * Runs one networked fighter. Button methods set flags for movement, jump, attack, hoi and skills;
  * Update turns those flags into Rigidbody2D velocity and timers each frame; trigger and collision
  * callbacks set the hurt flags that drain mau. The fields carry state between these paths: L, R
- * and c drive walking and the double-tap dash, sk1–sk3 with demSkil1–3 time active skills,
+ * and tapCount drive walking and the double-tap dash, sk1–sk3 with demSkil1–3 time active skills,
  * hurt1/hurt2 with ht1/ht2 time damage, and t1–t3 count time since each skill last started. Only
  * the owning client broadcasts animator state through the Aniim RPC, so every copy shows the
  * owner's pose. Mauu rescales the MMa bar on every client from that client's own mau.
@@ -26,12 +26,12 @@ public class SaboOn : MonoBehaviour
     public Transform ce;
     public LayerMask las;
     /// <summary>
-    /// c counts direction presses for the double-tap dash, a times the gap since the first press,
-    /// and b is the 0.5 s window in which a second press still counts.
+    /// tapCount counts direction presses for the double-tap dash, tapTimer times the gap since the first press,
+    /// and tapWindow is the 0.5 s window in which a second press still counts.
     /// </summary>
-    int c;
-    float a;
-    float b = 0.5f;
+    int tapCount;
+    float tapTimer;
+    float tapWindow = 0.5f;
     public bool att;
     public float attTimer;
     public float MaxAttTimer;
@@ -154,24 +154,24 @@ public class SaboOn : MonoBehaviour
                 att = false;
             }
         }
-        // After the first press, c stays 1 for up to b = 0.5 s; if no second press comes in time,
-        // c and a reset. A second press in time makes c 2, and this frame sets horizontal velocity
-        // to 15 × speed toward the held side (150 at speed 10), then clears c and a.
-        if (c == 1)
+        // After the first press, tapCount stays 1 for up to tapWindow = 0.5 s; if no second press comes in time,
+        // tapCount and tapTimer reset. A second press in time makes tapCount 2, and this frame sets horizontal velocity
+        // to 15 × speed toward the held side (150 at speed 10), then clears tapCount and tapTimer.
+        if (tapCount == 1)
         {
-            a += Time.deltaTime;
-            if (a > b)
+            tapTimer += Time.deltaTime;
+            if (tapTimer > tapWindow)
             {
-                c = 0;
-                a = 0;
+                tapCount = 0;
+                tapTimer = 0;
             }
         }
-        else if (c >= 2)
+        else if (tapCount >= 2)
         {
             if (L) mybody.velocity = new Vector2(-15 * speed, mybody.velocity.y);
             if (R) mybody.velocity = new Vector2(15 * speed, mybody.velocity.y);
-            a = 0;
-            c = 0;
+            tapTimer = 0;
+            tapCount = 0;
         }
         if (sk1 == true)
         {
@@ -300,7 +300,7 @@ public class SaboOn : MonoBehaviour
         L = true;
         if (hurt == false && die == false && chet == false)
         {
-            c += 1;
+            tapCount += 1;
         }
 
     }
@@ -310,7 +310,7 @@ public class SaboOn : MonoBehaviour
         R = true;
         if (hurt == false && die == false && chet == false)
         {
-            c += 1;
+            tapCount += 1;
         }
     }
     /// <summary>

@@ -26,12 +26,12 @@ public class SaboOnE : MonoBehaviour
     public Transform ce;
     public LayerMask las;
      /// <summary>
-     /// c counts direction presses, a times the gap after the first one, and b = 0.5 s is the
+     /// tapCount counts direction presses, tapTimer times the gap after the first one, and tapWindow = 0.5 s is the
      /// window for the second press that triggers a dash.
      /// </summary>
-     int c;
-     float a;
-     float b = 0.5f;
+     int tapCount;
+     float tapTimer;
+     float tapWindow = 0.5f;
     public bool att;
     public float attTimer;
     public float MaxAttTimer;
@@ -144,24 +144,24 @@ public class SaboOnE : MonoBehaviour
                 att = false;
             }
         }
-        // A lone press expires after b = 0.5 s. A second press within it makes c 2, and this
-        // branch dashes at 15 × speed toward the held side, e.g. 150 at speed 10, then resets c
-        // and a.
-        if (c == 1)
+        // A lone press expires after tapWindow = 0.5 s. A second press within it makes tapCount 2, and this
+        // branch dashes at 15 × speed toward the held side, e.g. 150 at speed 10, then resets tapCount
+        // and tapTimer.
+        if (tapCount == 1)
         {
-            a += Time.deltaTime;
-            if (a > b)
+            tapTimer += Time.deltaTime;
+            if (tapTimer > tapWindow)
             {
-                c = 0;
-                a = 0;
+                tapCount = 0;
+                tapTimer = 0;
             }
         }
-        else if (c >= 2)
+        else if (tapCount >= 2)
         {
             if (L) mybody.velocity = new Vector2(-15 * speed, mybody.velocity.y);
             if (R)  mybody.velocity = new Vector2(15 * speed, mybody.velocity.y);
-            a = 0;
-            c = 0;
+            tapTimer = 0;
+            tapCount = 0;
         }
         // sk1 stays on for just over one second.
         if (sk1 == true)
@@ -289,7 +289,7 @@ public class SaboOnE : MonoBehaviour
         L = true;
         if (hurt == false && die == false&&chet==false)
         {
-            c += 1;
+            tapCount += 1;
         }
 
     }
@@ -299,7 +299,7 @@ public class SaboOnE : MonoBehaviour
         R = true;
         if (hurt == false && die == false && chet == false)
         {
-            c += 1;
+            tapCount += 1;
         }
     }
      /// <summary>

@@ -90,12 +90,12 @@ public class WhiteOn : MonoBehaviour {
 	public GameObject MMa;
 
 	/// <summary>
-	/// Double-tap dash state: c counts direction presses, a is the time since the first press, and
-	/// b is the 0.5 second window.
+	/// Double-tap dash state: tapCount counts direction presses, tapTimer is the time since the first press, and
+	/// tapWindow is the 0.5 second window.
 	/// </summary>
-	int c;
-	float a;
-	float b = 0.5f;
+	int tapCount;
+	float tapTimer;
+	float tapWindow = 0.5f;
 	// Use this for initialization
 	void Start () {
 		startSpeed = speed;
@@ -192,25 +192,25 @@ public class WhiteOn : MonoBehaviour {
 			}
 		}
 		
-		// A first press opens the 0.5 second window. A second press inside it makes c equal 2,
+		// A first press opens the 0.5 second window. A second press inside it makes tapCount equal 2,
 		// which sets horizontal velocity to 15 times speed for one frame (150 with speed 10) and
 		// then resets the counter.
-		if (c == 1) {
-			a += Time.deltaTime;
-			if (a > b) {
-				c = 0;
-				a = 0;
+		if (tapCount == 1) {
+			tapTimer += Time.deltaTime;
+			if (tapTimer > tapWindow) {
+				tapCount = 0;
+				tapTimer = 0;
 			}
 		
-		} else if (c >= 2) {
+		} else if (tapCount >= 2) {
 			if(L == true){
 				mybody.velocity = new Vector2(-15*speed,mybody.velocity.y);
 			}
 			if(R == true){
 				mybody.velocity = new Vector2(15*speed,mybody.velocity.y);
 			}
-			a = 0;
-			c = 0;
+			tapTimer = 0;
+			tapCount = 0;
 		}
 		
 		
@@ -295,7 +295,7 @@ public class WhiteOn : MonoBehaviour {
 			transform.localScale = new Vector3(-4,4,1);
 			L = true;
 			if(hurt == false && die == false && chet == false){
-				c ++;
+				tapCount ++;
 			}
 		}
 	}
@@ -305,7 +305,7 @@ public class WhiteOn : MonoBehaviour {
 			transform.localScale = new Vector3(4,4,1);
 			R = true;
 			if(hurt == false && die == false && chet == false){
-				c ++;
+				tapCount ++;
 			}
 		}
 	}

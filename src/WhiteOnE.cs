@@ -90,9 +90,9 @@ public class WhiteOnE : MonoBehaviour {
 	/// <summary>
 	/// A press counter, the seconds since the first press, and a 0.5 second double-tap window.
 	/// </summary>
-	int c;
-	float a;
-	float b = 0.5f;
+	int tapCount;
+	float tapTimer;
+	float tapWindow = 0.5f;
 	// Use this for initialization
 	void Start () {
 		startSpeed = speed;
@@ -190,22 +190,22 @@ public class WhiteOnE : MonoBehaviour {
 		// After one press the window runs for 0.5 seconds. A second press within it sets one frame
 		// of 15 times speed in the held direction, then the counter clears; once the window
 		// expires, the next press starts again at 1.
-		if (c == 1) {
-			a += Time.deltaTime;
-			if (a > b) {
-				c = 0;
-				a = 0;
+		if (tapCount == 1) {
+			tapTimer += Time.deltaTime;
+			if (tapTimer > tapWindow) {
+				tapCount = 0;
+				tapTimer = 0;
 			}
 			
-		} else if (c >= 2) {
+		} else if (tapCount >= 2) {
 			if(L == true){
 				mybody.velocity = new Vector2(-15*speed,mybody.velocity.y);
 			}
 			if(R == true){
 				mybody.velocity = new Vector2(15*speed,mybody.velocity.y);
 			}
-			a = 0;
-			c = 0;
+			tapTimer = 0;
+			tapCount = 0;
 		}
 		
 		
@@ -288,7 +288,7 @@ public class WhiteOnE : MonoBehaviour {
 			transform.localScale = new Vector3(-4,4,1);
 			L = true;
 			if(hurt == false && die == false && chet == false){
-				c ++;
+				tapCount ++;
 			}
 		}
 	}
@@ -298,7 +298,7 @@ public class WhiteOnE : MonoBehaviour {
 			transform.localScale = new Vector3(4,4,1);
 			R = true;
 			if(hurt == false && die == false && chet == false){
-				c ++;
+				tapCount ++;
 			}
 		}
 	}

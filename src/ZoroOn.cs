@@ -46,9 +46,9 @@ public class ZoroOn : MonoBehaviour {
 	public bool dinh;
 	GameObject enemy;
 	public GameObject MMa;
-	int c;
-	float a;
-	float b=0.5f;
+	int tapCount;
+	float tapTimer;
+	float tapWindow=0.5f;
 	void Start () {
 		startSpeed = speed;
 		startJumpHigh = jumpHigh;
@@ -114,24 +114,24 @@ public class ZoroOn : MonoBehaviour {
 			}
 		}
 
-			// Double-tap dash: each Left or Right press while able to act adds one to c. A second
-			// press within b (0.5 s) gives c == 2, which sets a single frame of 15 × speed (speed
-			// 10 gives 150); otherwise the window resets c to 0.
-			if(c==1){
-				a+=Time.deltaTime;
-				if(a>b){
-				c = 0;
-					a = 0;
+			// Double-tap dash: each Left or Right press while able to act adds one to tapCount. A second
+			// press within tapWindow (0.5 s) gives tapCount == 2, which sets a single frame of 15 × speed (speed
+			// 10 gives 150); otherwise the window resets tapCount to 0.
+			if(tapCount==1){
+				tapTimer+=Time.deltaTime;
+				if(tapTimer>tapWindow){
+				tapCount = 0;
+					tapTimer = 0;
 				}
-		}else if(c>=2){
+		}else if(tapCount>=2){
 				if (L == true) {
 					mybody.velocity = new Vector2 (-15*speed, mybody.velocity.y);
 				}
 				if(R == true){
 					mybody.velocity = new Vector2 (15*speed, mybody.velocity.y);
 				}
-				a = 0;
-				c = 0;
+				tapTimer = 0;
+				tapCount = 0;
 		}
 
 		// Skill 1 freezes running and jumping for one second. Afterwards speed and jumpHigh return
@@ -234,7 +234,7 @@ public class ZoroOn : MonoBehaviour {
 		transform.localScale = new Vector3 (-3.5f, 3.5f, 1);
 		L = true;
 			if(hurt==false && die == false && chet == false){
-								c+=1;
+								tapCount+=1;
 			}
 	}
 	}
@@ -243,7 +243,7 @@ public class ZoroOn : MonoBehaviour {
 		transform.localScale = new Vector3 (3.5f, 3.5f, 1);
 		R = true;
 			if(hurt==false && die == false && chet == false){
-								c+=1;
+								tapCount+=1;
 			}
 	}
 	}
