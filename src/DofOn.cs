@@ -564,7 +564,7 @@ public class DofOn : MonoBehaviour
             // The integer Range excludes its upper bound, so roll runs from 1 to 8. That gives a
             // 1-in-8 knockdown with a launch of (speed, jumpHigh); otherwise the push is speed / 2
             // with no lift.
-            int roll = UnityEngine.Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
             if (roll == 1)
             {
@@ -615,7 +615,7 @@ public class DofOn : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int roll = UnityEngine.Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
             if (roll == 1)
             {

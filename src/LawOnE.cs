@@ -376,7 +376,7 @@ public class LawOnE : MonoBehaviour
 
 			// The effect appears 0.4 s into the cast, on the y = -3.8 line at ce's x.
 			yield return new WaitForSeconds (0.4f);
-		GameObject BanClone = (GameObject)Instantiate (vong, new Vector3 (ce.transform.position.x, -3.8f, vong.transform.position.z), Quaternion.identity);
+		GameObject BanClone = Instantiate (vong, new Vector3 (ce.transform.position.x, -3.8f, vong.transform.position.z), Quaternion.identity);
 		// The effect is mirrored when the character faces left. Facing is read at spawn time.
 		if (transform.localScale.x < 0) {
 			float scale = BanClone.transform.localScale.x;
@@ -405,7 +405,7 @@ public class LawOnE : MonoBehaviour
 	IEnumerator SK2K(){
 
 		yield return new WaitForSeconds (0.4f);
-		GameObject BanClone = (GameObject)Instantiate (vongKo, new Vector3 (ce.transform.position.x, -3.8f, vong.transform.position.z), Quaternion.identity);
+		GameObject BanClone = Instantiate (vongKo, new Vector3 (ce.transform.position.x, -3.8f, vong.transform.position.z), Quaternion.identity);
 		if (transform.localScale.x < 0) {
 			float scale = BanClone.transform.localScale.x;
 			scale = -scale;
@@ -436,7 +436,7 @@ public class LawOnE : MonoBehaviour
 	IEnumerator SK3K(){
 
 		yield return new WaitForSeconds (0.4f);
-		GameObject BanClone = (GameObject)Instantiate (vong, new Vector3 (ce.transform.position.x, -3.8f, vong.transform.position.z), Quaternion.identity);
+		GameObject BanClone = Instantiate (vong, new Vector3 (ce.transform.position.x, -3.8f, vong.transform.position.z), Quaternion.identity);
 		if (transform.localScale.x < 0) {
 			float scale = BanClone.transform.localScale.x;
 			scale = -scale;

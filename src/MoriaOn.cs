@@ -397,7 +397,7 @@ public class MoriaOn : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         // The projectile spawns at the fighter's x but keeps the prefab's y and z. It is mirrored
         // when the fighter faces left.
-        GameObject BanClone = Instantiate(skil2, new Vector3(transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity) as GameObject;
+        GameObject BanClone = Instantiate(skil2, new Vector3(transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
         if (transform.localScale.x < 0)
         {
             float scale = BanClone.transform.localScale.x;

@@ -472,7 +472,7 @@ public class ZoroOnE : MonoBehaviour
             hurt1 = true;
             // The int Range excludes its upper bound, giving 1 to 8, so a knockdown launch has a
             // 1-in-8 chance; otherwise the push is half speed with no lift.
-            int roll = UnityEngine.Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
             if (roll == 1)
             {
                 die = true;
@@ -508,7 +508,7 @@ public class ZoroOnE : MonoBehaviour
 
             hurt = true;
             hurt1 = true;
-            int roll = UnityEngine.Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
             if (roll == 1)
             {
                 die = true;
