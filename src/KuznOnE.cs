@@ -88,7 +88,7 @@ public class KuznOnE : MonoBehaviour
 
         }
 
-		ground = (bool)Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
+		ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
         // Steering pauses while hurt, while airborne against a wall or while die is set, so
         // knockback velocity is kept.
         if (!hurt && !dinh && !die)

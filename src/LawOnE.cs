@@ -100,7 +100,7 @@ public class LawOnE : MonoBehaviour
 
         // The character counts as grounded when any collider in las lies within 0.1 units of ce.
         // The returned Collider2D converts to true when it is non-null.
-        ground = (bool)Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
+        ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
         // Steering pauses while hurt, while airborne against a wall (dinh) or while die is set.
         // This way a knockback velocity is not overwritten by input.
         if (!hurt && !dinh && !die)
