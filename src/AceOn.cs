@@ -61,13 +61,13 @@ public class AceOn : MonoBehaviour {
 
 	public bool dinh;
 
-	GameObject plaa;
+	GameObject enemy;
 
 	public GameObject MMa;
 
 	int tapCount;
-	float dashTimer;
-	float dashWindow = 0.5f;
+	float tapTimer;
+	float tapWindow = 0.5f;
 	// Use this for initialization
 	void Start () {
 		startSpeed = speed;
@@ -85,9 +85,9 @@ public class AceOn : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Cooldown timers advance only once an object tagged "ene" exists.
-		if (plaa == null)
+		if (enemy == null)
 		{
-			plaa = GameObject.FindGameObjectWithTag("ene");
+			enemy = GameObject.FindGameObjectWithTag("ene");
 		}
 		else 
 		{
@@ -98,7 +98,7 @@ public class AceOn : MonoBehaviour {
 
 		// While hoi is set, timers gain 2 more per second, 3 in all, so a max1 of 6 is reached in
 		// 2 s.
-		if (hoi && plaa != null)
+		if (hoi && enemy != null)
 		{
 			t1 += 2 * Time.deltaTime;
 			t2 += 2 * Time.deltaTime;
@@ -158,12 +158,12 @@ public class AceOn : MonoBehaviour {
 		// 10 gives 150. A lone press expires after 0.5 s.
 		if (tapCount == 1)
 		{
-			dashTimer += Time.deltaTime;
+			tapTimer += Time.deltaTime;
 
-			if (dashTimer > dashWindow)
+			if (tapTimer > tapWindow)
             {
                 tapCount = 0;
-                dashTimer = 0;
+                tapTimer = 0;
             }
 		}
 
@@ -177,7 +177,7 @@ public class AceOn : MonoBehaviour {
 			{
 				mybody.velocity = new Vector2(15 * speed , mybody.velocity.y);
 			}
-			dashTimer = 0;
+			tapTimer = 0;
 			tapCount = 0;
 		}
 
@@ -463,10 +463,10 @@ public class AceOn : MonoBehaviour {
 				hurt = true;
 				hurt1 = true;
 
-				// The int overload excludes 9, so x runs from 1 to 8. That gives a launch 1 time
+				// The int overload excludes 9, so roll runs from 1 to 8. That gives a launch 1 time
 				// in 8, and otherwise a half-speed push with no lift.
-				int x = Random.Range(1,9);
-				if (x == 1)
+				int roll = Random.Range(1,9);
+				if (roll == 1)
 				{
 					die = true;
 					if (transform.position.x > col.transform.position.x)
@@ -496,9 +496,9 @@ public class AceOn : MonoBehaviour {
 				hurt = true;
 				hurt1 = true;
 
-				int x = Random.Range(1,9);
+				int roll = Random.Range(1,9);
 
-				if (x == 1)
+				if (roll == 1)
 				{
 					
 					die = true;

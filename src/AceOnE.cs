@@ -61,13 +61,13 @@ public class AceOnE : MonoBehaviour {
 
 	public bool dinh;
 
-	GameObject plaa;
+	GameObject enemy;
 
 	public GameObject MMa;
 
 	int tapCount;
-	float dashTimer;
-	float dashWindow = 0.5f;
+	float tapTimer;
+	float tapWindow = 0.5f;
 	// Use this for initialization
 	void Start () {
 		startSpeed = speed;
@@ -152,12 +152,12 @@ public class AceOnE : MonoBehaviour {
 		// 10 gives 150. A lone press expires after 0.5 s.
 		if (tapCount == 1)
 		{
-			dashTimer += Time.deltaTime;
+			tapTimer += Time.deltaTime;
 
-			if (dashTimer > dashWindow)
+			if (tapTimer > tapWindow)
             {
                 tapCount = 0;
-                dashTimer = 0;
+                tapTimer = 0;
             }
 		}
 
@@ -171,7 +171,7 @@ public class AceOnE : MonoBehaviour {
 			{
 				mybody.velocity = new Vector2(15 * speed , mybody.velocity.y);
 			}
-			dashTimer = 0;
+			tapTimer = 0;
 			tapCount = 0;
 		}
 
@@ -457,10 +457,10 @@ public class AceOnE : MonoBehaviour {
 				hurt = true;
 				hurt1 = true;
 
-				// The int overload excludes 9, so x runs from 1 to 8. That gives a launch 1 time
+				// The int overload excludes 9, so roll runs from 1 to 8. That gives a launch 1 time
 				// in 8, and otherwise a half-speed push with no lift.
-				int x = Random.Range(1,9);
-				if (x == 1)
+				int roll = Random.Range(1,9);
+				if (roll == 1)
 				{
 					die = true;
 					if (transform.position.x > col.transform.position.x)
@@ -490,9 +490,9 @@ public class AceOnE : MonoBehaviour {
 				hurt = true;
 				hurt1 = true;
 
-				int x = Random.Range(1,9);
+				int roll = Random.Range(1,9);
 
-				if (x == 1)
+				if (roll == 1)
 				{
 					
 					die = true;

@@ -75,15 +75,15 @@ public class DofOn : MonoBehaviour
     /// <summary>
     /// Found by the tag "ene"; it is used only to gate the t1 to t3 timers.
     /// </summary>
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
     /// <summary>
-    /// Double-tap dash state: c counts direction taps, a is the time since the first tap, and b is
+    /// Double-tap dash state: tapCount counts direction taps, tapTimer is the time since the first tap, and tapWindow is
     /// the 0.5 s window.
     /// </summary>
-    int c;
-    float a;
-    float b = 0.5f;
+    int tapCount;
+    float tapTimer;
+    float tapWindow = 0.5f;
 
 
 
@@ -112,9 +112,9 @@ public class DofOn : MonoBehaviour
     void Update()
     {
         // Until an "ene" object exists, the search runs every frame and the timers stay still.
-        if (plaa == null)
+        if (enemy == null)
         {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+            enemy = GameObject.FindGameObjectWithTag("ene");
 
 
         }
@@ -127,9 +127,9 @@ public class DofOn : MonoBehaviour
         }
 
 
-        // This adds to the normal rate, so while hoi is on and plaa is found the timers run three
+        // This adds to the normal rate, so while hoi is on and enemy is found the timers run three
         // times faster: 1 s of play adds 3 s to t1.
-        if (hoi == true && plaa != null)
+        if (hoi == true && enemy != null)
         {
             t1 += 2 * Time.deltaTime;
             t2 += 2 * Time.deltaTime;
@@ -197,19 +197,19 @@ public class DofOn : MonoBehaviour
         }
 
 
-        // With one tap, the window closes after b = 0.5 s. A second tap inside it (c == 2) applies
+        // With one tap, the window closes after tapWindow = 0.5 s. A second tap inside it (tapCount == 2) applies
         // 15 × speed for one frame, for example 150 with speed 10, and then resets.
-        if (c == 1)
+        if (tapCount == 1)
         {
-            a += Time.deltaTime;
+            tapTimer += Time.deltaTime;
 
-            if (a > b)
+            if (tapTimer > tapWindow)
             {
-                c = 0;
-                a = 0;
+                tapCount = 0;
+                tapTimer = 0;
             }
         }
-        else if (c >= 2)
+        else if (tapCount >= 2)
         {
             if (L == true)
             {
@@ -223,8 +223,8 @@ public class DofOn : MonoBehaviour
             }
 
 
-            a = 0;
-            c = 0;
+            tapTimer = 0;
+            tapCount = 0;
         }
 
 
@@ -384,7 +384,7 @@ public class DofOn : MonoBehaviour
             // dead.
             if (hurt == false && die == false && chet == false)
             {
-                c++;
+                tapCount++;
             }
 
         }
@@ -402,7 +402,7 @@ public class DofOn : MonoBehaviour
             R = true;
             if (hurt == false && die == false && chet == false)
             {
-                c++;
+                tapCount++;
             }
         }
 
@@ -561,12 +561,12 @@ public class DofOn : MonoBehaviour
 
             hurt = true;
             hurt1 = true;
-            // The integer Range excludes its upper bound, so i runs from 1 to 8. That gives a
+            // The integer Range excludes its upper bound, so roll runs from 1 to 8. That gives a
             // 1-in-8 knockdown with a launch of (speed, jumpHigh); otherwise the push is speed / 2
             // with no lift.
-            int i = UnityEngine.Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (i == 1)
+            if (roll == 1)
             {
                 die = true;
 
@@ -615,9 +615,9 @@ public class DofOn : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int i = UnityEngine.Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (i == 1)
+            if (roll == 1)
             {
                 die = true;
 

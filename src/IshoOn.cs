@@ -46,16 +46,16 @@ public class IshoOn : MonoBehaviour
 	public float mau;
 	public bool hoi;
 	public bool dinh;
-	GameObject plaa;
+	GameObject enemy;
 	public GameObject MMa;
 
 	/// <summary>
-	/// c counts Left and Right presses for the dash, a times the gap after the first press, and b
+	/// tapCount counts Left and Right presses for the dash, tapTimer times the gap after the first press, and tapWindow
 	/// is the 0.5 second window for the second press.
 	/// </summary>
-	int c;
-	float a;
-	private float b = 0.5f;
+	int tapCount;
+	float tapTimer;
+	private float tapWindow = 0.5f;
 
 	void Start()
 	{
@@ -74,9 +74,9 @@ public class IshoOn : MonoBehaviour
 	void Update()
 	{
 		// Until an object tagged "ene" is found, the cooldown counters stay frozen.
-		if (plaa == null)
+		if (enemy == null)
 		{
-			plaa = GameObject.FindGameObjectWithTag("ene");
+			enemy = GameObject.FindGameObjectWithTag("ene");
 		}
 		else
 		{
@@ -86,7 +86,7 @@ public class IshoOn : MonoBehaviour
 		}
 		// hoi adds two extra frame deltas, so at 0.02 s per frame each t grows 0.06 instead of
 		// 0.02; this too waits for an "ene" object.
-		if (hoi == true && plaa != null)
+		if (hoi == true && enemy != null)
 		{
 			t1 += 2 * Time.deltaTime;
 			t2 += 2 * Time.deltaTime;
@@ -133,18 +133,18 @@ public class IshoOn : MonoBehaviour
 				att = false;
 			}
 		}
-		// One press opens the 0.5 s window; a second press inside it makes c 2, and the dash sets
-		// 15 times speed for one frame, e.g. 150 at speed 10, then c and a reset.
-		if (c == 1)
+		// One press opens the 0.5 s window; a second press inside it makes tapCount 2, and the dash sets
+		// 15 times speed for one frame, e.g. 150 at speed 10, then tapCount and tapTimer reset.
+		if (tapCount == 1)
 		{
-			a += Time.deltaTime;
-			if (a > b)
+			tapTimer += Time.deltaTime;
+			if (tapTimer > tapWindow)
 			{
-				c = 0;
-				a = 0;
+				tapCount = 0;
+				tapTimer = 0;
 			}
 		}
-		else if (c >= 2)
+		else if (tapCount >= 2)
 		{
 			if (L == true)
 			{
@@ -154,8 +154,8 @@ public class IshoOn : MonoBehaviour
 			{
 				mybody.velocity = new Vector2(15f * speed, mybody.velocity.y);
 			}
-			a = 0;
-			c = 0;
+			tapTimer = 0;
+			tapCount = 0;
 		}
 
 		//Skils
@@ -291,7 +291,7 @@ public class IshoOn : MonoBehaviour
 		L = true;
 		if (hurt == false && die == false && chet == false)
 		{
-			c += 1;
+			tapCount += 1;
 		}
 	}
 	public void Right()
@@ -300,7 +300,7 @@ public class IshoOn : MonoBehaviour
 		R = true;
 		if (hurt == false && die == false && chet == false)
 		{
-			c += 1;
+			tapCount += 1;
 		}
 	}
 	public void Thooi()
@@ -384,11 +384,11 @@ public class IshoOn : MonoBehaviour
 			}
 			hurt = true;
 			hurt1 = true;
-			// The int upper bound is excluded, so x is 1 to 8: one "danh" hit in eight sets die
+			// The int upper bound is excluded, so roll is 1 to 8: one "danh" hit in eight sets die
 			// and launches at (speed, jumpHigh), and the rest push at half speed with no lift.
 			// Pushes go away from the collider, toward positive x when this body is to its right.
-			int x = Random.Range(1, 9);
-			if (x == 1)
+			int roll = Random.Range(1, 9);
+			if (roll == 1)
 			{
 				die = true;
 				if (transform.position.x > col.transform.position.x)
@@ -416,8 +416,8 @@ public class IshoOn : MonoBehaviour
 		{
 			hurt = true;
 			hurt1 = true;
-			int o = Random.Range(1, 9);
-			if (o == 1)
+			int roll = Random.Range(1, 9);
+			if (roll == 1)
 			{
 				die = true;
 

@@ -32,11 +32,11 @@ public class LawOn : MonoBehaviour
     //MAu
     public float MauMax, mau;
     public bool hoi, dinh;
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
-    int c;
-    float a;
-    float b = 0.5f;
+    int tapCount;
+    float tapTimer;
+    float tapWindow = 0.5f;
     void Start()
     {
         startSpeed = speed;
@@ -53,9 +53,9 @@ public class LawOn : MonoBehaviour
     {
         // Cooldown timers only advance once an object tagged "ene" has been found. On the frame it
         // is found they stay still.
-        if(plaa == null)
+        if(enemy == null)
         {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }
        else
         {
@@ -65,7 +65,7 @@ public class LawOn : MonoBehaviour
         }
         // While hoi is set, the timers gain an extra 2 per second. With "ene" present, one second
         // of hoi adds 3 to each.
-        if (hoi && plaa != null)
+        if (hoi && enemy != null)
         {
             t1 += 2 * Time.deltaTime;
             t2 += 2 * Time.deltaTime;
@@ -112,19 +112,19 @@ public class LawOn : MonoBehaviour
                 att = false;
             }
         }
-        // c counts Left/Right presses. A second press within b seconds (0.5) of the first makes c
+        // tapCount counts Left/Right presses. A second press within tapWindow seconds (0.5) of the first makes tapCount
         // 2, which sets a one-frame dash at 15 times speed, e.g. 150 when speed is 10. It runs
         // after the normal move, so it overrides it for that frame.
-        if (c == 1)
+        if (tapCount == 1)
         {
-            a += Time.deltaTime;
-            if(a > b)
+            tapTimer += Time.deltaTime;
+            if(tapTimer > tapWindow)
             {
-                c = 0;
-                a = 0;
+                tapCount = 0;
+                tapTimer = 0;
             }
         }
-        else if (c >= 2)
+        else if (tapCount >= 2)
         {
             if (L)
             {
@@ -134,7 +134,7 @@ public class LawOn : MonoBehaviour
             {
                 mybody.velocity = new Vector2(15 * speed, mybody.velocity.y);
             }
-            a = 0;c = 0;
+            tapTimer = 0;tapCount = 0;
         }
         //skill 1
         if (sk1 == true)
@@ -266,7 +266,7 @@ public class LawOn : MonoBehaviour
             L = true;
             if (hurt == false && die == false && chet == false)
             {
-                c += 1;
+                tapCount += 1;
             }
         }
     }
@@ -278,7 +278,7 @@ public class LawOn : MonoBehaviour
             R = true;
             if (hurt == false && die == false && chet == false)
             {
-                c += 1;
+                tapCount += 1;
             }
         }
     }
@@ -431,10 +431,10 @@ public class LawOn : MonoBehaviour
             }
             hurt = true;
             hurt1 = true;
-            // Random.Range with ints excludes the upper bound, so sl is 1 to 8. One hit in eight
+            // Random.Range with ints excludes the upper bound, so roll is 1 to 8. One hit in eight
             // launches the character away from the hitter; the rest push it back at half speed.
-            int sl = Random.Range(1, 9);
-            if (sl == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -462,8 +462,8 @@ public class LawOn : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int sl1 = Random.Range(1, 9);
-            if (sl1 == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

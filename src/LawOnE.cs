@@ -43,13 +43,13 @@ public class LawOnE : MonoBehaviour
     public bool hoi;
     public bool dinh;
 
-    GameObject plaa;
+    GameObject enemy;
 
 	public GameObject MMa;
 
-    int c;
-    float a;
-    float b = 0.5f;
+    int tapCount;
+    float tapTimer;
+    float tapWindow = 0.5f;
     void Start()
     {
         startSpeed = speed;
@@ -100,7 +100,7 @@ public class LawOnE : MonoBehaviour
 
         // The character counts as grounded when any collider in las lies within 0.1 units of ce.
         // The returned Collider2D converts to true when it is non-null.
-        ground = (bool)Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
+        ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
         // Steering pauses while hurt, while airborne against a wall (dinh) or while die is set.
         // This way a knockback velocity is not overwritten by input.
         if (!hurt && !dinh && !die)
@@ -129,17 +129,17 @@ public class LawOnE : MonoBehaviour
                 att = false;
             }
         }
-        // Double-tap dash: each counted Left/Right press increments c. The first press opens a 0.5
-        // s window (b), and a second press inside it reaches the branch below.
-        if(c == 1)
+        // Double-tap dash: each counted Left/Right press increments tapCount. The first press opens a 0.5
+        // s window (tapWindow), and a second press inside it reaches the branch below.
+        if(tapCount == 1)
         {
-            a += Time.deltaTime;
-            if(a > b)
+            tapTimer += Time.deltaTime;
+            if(tapTimer > tapWindow)
             {
-                c = 0;
-                a = 0;
+                tapCount = 0;
+                tapTimer = 0;
             }
-        }else if(c >= 2)
+        }else if(tapCount >= 2)
         {
             // The dash multiplies speed by 15, so speed 10 gives 150 units/s. It lasts only until
             // the next Update, when the steering block above resets velocity to ±speed while the
@@ -152,8 +152,8 @@ public class LawOnE : MonoBehaviour
             {
                 mybody.velocity = new Vector2(15 * speed, mybody.velocity.y);
             }
-            a = 0;
-            c = 0;
+            tapTimer = 0;
+            tapCount = 0;
         }
 
         if (sk1)
@@ -291,7 +291,7 @@ public class LawOnE : MonoBehaviour
             L = true;
             // Presses made while hurt or down do not count toward a dash.
             if(!hurt && !die && !chet)
-                c++;
+                tapCount++;
         }
     }
     public void Right()
@@ -301,7 +301,7 @@ public class LawOnE : MonoBehaviour
             transform.localScale = new Vector3(3.5f, 3.5f, 1);
             R = true;
             if (!hurt && !die && !chet)
-                c++;
+                tapCount++;
         }
     }
     public void Thooi()
@@ -376,12 +376,12 @@ public class LawOnE : MonoBehaviour
 
 			// The effect appears 0.4 s into the cast, on the y = -3.8 line at ce's x.
 			yield return new WaitForSeconds (0.4f);
-		GameObject BanClone = (GameObject)Instantiate (vong, new Vector3 (ce.transform.position.x, -3.8f, vong.transform.position.z), Quaternion.identity);
+		GameObject BanClone = Instantiate (vong, new Vector3 (ce.transform.position.x, -3.8f, vong.transform.position.z), Quaternion.identity);
 		// The effect is mirrored when the character faces left. Facing is read at spawn time.
 		if (transform.localScale.x < 0) {
-			float t = BanClone.transform.localScale.x;
-			t = -t;
-			BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+			float scale = BanClone.transform.localScale.x;
+			scale = -scale;
+			BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 		}
 	}
 
@@ -405,11 +405,11 @@ public class LawOnE : MonoBehaviour
 	IEnumerator SK2K(){
 
 		yield return new WaitForSeconds (0.4f);
-		GameObject BanClone = (GameObject)Instantiate (vongKo, new Vector3 (ce.transform.position.x, -3.8f, vong.transform.position.z), Quaternion.identity);
+		GameObject BanClone = Instantiate (vongKo, new Vector3 (ce.transform.position.x, -3.8f, vong.transform.position.z), Quaternion.identity);
 		if (transform.localScale.x < 0) {
-			float t = BanClone.transform.localScale.x;
-			t = -t;
-			BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+			float scale = BanClone.transform.localScale.x;
+			scale = -scale;
+			BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 		}
 		// dap follows 0.2 s later, 0.6 s after the cast, at da's x.
 		yield return new WaitForSeconds (0.2f);	
@@ -436,11 +436,11 @@ public class LawOnE : MonoBehaviour
 	IEnumerator SK3K(){
 
 		yield return new WaitForSeconds (0.4f);
-		GameObject BanClone = (GameObject)Instantiate (vong, new Vector3 (ce.transform.position.x, -3.8f, vong.transform.position.z), Quaternion.identity);
+		GameObject BanClone = Instantiate (vong, new Vector3 (ce.transform.position.x, -3.8f, vong.transform.position.z), Quaternion.identity);
 		if (transform.localScale.x < 0) {
-			float t = BanClone.transform.localScale.x;
-			t = -t;
-			BanClone.transform.localScale = new Vector3 (t, BanClone.transform.localScale.y, 1);
+			float scale = BanClone.transform.localScale.x;
+			scale = -scale;
+			BanClone.transform.localScale = new Vector3 (scale, BanClone.transform.localScale.y, 1);
 		}
 	}
 	[PunRPC]
@@ -458,11 +458,11 @@ public class LawOnE : MonoBehaviour
 			}
             hurt = true;
             hurt1 = true;
-            // Integer Random.Range excludes the maximum, so a is 1 to 8. That gives a 1 in 8
+            // Integer Random.Range excludes the maximum, so roll is 1 to 8. That gives a 1 in 8
             // chance of a launch at (±speed, jumpHigh) with die set. Otherwise the character gets
             // a flat push of speed/2 with vertical velocity zeroed.
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 // The push goes away from the hazard; at equal x it goes left.
@@ -491,8 +491,8 @@ public class LawOnE : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -32,11 +32,11 @@ public class MarcoOnE : MonoBehaviour
 
     public float MauMax;
     public float mau;
-    private GameObject plaa;
+    private GameObject enemy;
     public GameObject MMa;
     public bool hoi;
     public bool dinh;
-    private float dashTimer, dashWindow = 0.5f;
+    private float tapTimer, tapWindow = 0.5f;
     private int tapCount;
 
     private void Start()
@@ -114,11 +114,11 @@ public class MarcoOnE : MonoBehaviour
         // sets 15 times speed for one frame. With speed 10 that is 150 units/s.
         if (tapCount == 1)
         {
-            dashTimer += Time.deltaTime;
-            if (dashTimer > dashWindow)
+            tapTimer += Time.deltaTime;
+            if (tapTimer > tapWindow)
             {
                 tapCount = 0;
-                dashTimer = 0;
+                tapTimer = 0;
             }
         }
         else if (tapCount >= 2)
@@ -132,7 +132,7 @@ public class MarcoOnE : MonoBehaviour
             {
                 mybody.velocity = new Vector2(15 * speed, mybody.velocity.y);
             }
-            dashTimer = 0;
+            tapTimer = 0;
             tapCount = 0;
         }
         // Skill 1 roots the fighter for 1 s. It then restores the speed and jumpHigh the fighter
@@ -450,10 +450,10 @@ public class MarcoOnE : MonoBehaviour
             }
             hurt = true;
             hurt1 = true;
-            // The integer overload excludes 9, so ran is 1 to 8. That gives a 1-in-8 chance of a
+            // The integer overload excludes 9, so roll is 1 to 8. That gives a 1-in-8 chance of a
             // launch away from the hitter instead of a half-speed push.
-            int ran = Random.Range(1, 9);
-            if (ran == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -485,9 +485,9 @@ public class MarcoOnE : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int ran = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (ran == 1)
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -36,13 +36,13 @@ public class MihawkOnE : MonoBehaviour
     public bool hoi;
     public bool dinh;
 
-    GameObject plaa;
+    GameObject enemy;
 	
 	public GameObject MMa;
 
-    int c;
-    float a;
-    float b = 0.5f;
+    int tapCount;
+    float tapTimer;
+    float tapWindow = 0.5f;
     void Start()
     {
         mau = MauMax;
@@ -88,7 +88,7 @@ public class MihawkOnE : MonoBehaviour
 
         }
 
-		ground = (bool)Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
+		ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
         // Steering pauses while hurt, while airborne against a wall or while die is set, so
         // knockback velocity is kept.
         if (!hurt && !dinh && !die)
@@ -119,16 +119,16 @@ public class MihawkOnE : MonoBehaviour
         }
         // The first counted press opens a 0.5 s window; a second press inside it triggers the dash
         // below.
-        if (c == 1)
+        if (tapCount == 1)
         {
-            a += Time.deltaTime;
-            if (a > b)
+            tapTimer += Time.deltaTime;
+            if (tapTimer > tapWindow)
             {
-                c = 0;
-                a = 0;
+                tapCount = 0;
+                tapTimer = 0;
             }
         }
-        else if (c >= 2)
+        else if (tapCount >= 2)
         {
             // The dash is 15x speed, so speed 10 gives 150. The steering block restores ±speed on
             // the next Update while the direction is held.
@@ -140,8 +140,8 @@ public class MihawkOnE : MonoBehaviour
             {
                 mybody.velocity = new Vector2(15 * speed, mybody.velocity.y);
             }
-            a = 0;
-            c = 0;
+            tapTimer = 0;
+            tapCount = 0;
         }
         // Each skill ends after 1 s and leaves speed and jumpHigh unchanged.
         if (sk1)
@@ -251,7 +251,7 @@ public class MihawkOnE : MonoBehaviour
             transform.localScale = new Vector3(-4, 4, 1);
             L = true;
             if(!hurt && !die && !chet)
-                c++;
+                tapCount++;
         }
     }
     public void Right()
@@ -261,7 +261,7 @@ public class MihawkOnE : MonoBehaviour
             transform.localScale = new Vector3(4, 4, 1);
             R = true;
             if (!hurt && !die && !chet)
-                c++;
+                tapCount++;
         }
     }
     public void Thooi()
@@ -351,10 +351,10 @@ public class MihawkOnE : MonoBehaviour
 			}
             hurt = true;
             hurt1 = true;
-            // a is 1 to 8 because the maximum is excluded. That gives a 1 in 8 chance of a launch
+            // roll is 1 to 8 because the maximum is excluded. That gives a 1 in 8 chance of a launch
             // away from the hazard; otherwise the character gets a flat speed/2 push.
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 // At equal x the push goes left.
@@ -383,8 +383,8 @@ public class MihawkOnE : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -56,7 +56,7 @@ public class MoriaOn : MonoBehaviour
     public bool hoi;
     public bool dinh;
 
-    private GameObject plaa;
+    private GameObject enemy;
 
     public GameObject MMa;
 
@@ -88,9 +88,9 @@ public class MoriaOn : MonoBehaviour
     void Update()
     {
         // Skill timers do not count until an object tagged "ene" has been found.
-        if (plaa == null)
+        if (enemy == null)
         {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }
         else
         {
@@ -101,7 +101,7 @@ public class MoriaOn : MonoBehaviour
 
         // The recharge stance adds twice the frame time on top of the normal count, so cooldowns
         // fill three times as fast. For example, a 6 s wait takes 2 s.
-        if (hoi && plaa != null)
+        if (hoi && enemy != null)
         {
             t1 += 2f * Time.deltaTime;
             t2 += 2f * Time.deltaTime;
@@ -397,12 +397,12 @@ public class MoriaOn : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         // The projectile spawns at the fighter's x but keeps the prefab's y and z. It is mirrored
         // when the fighter faces left.
-        GameObject BanClone = Instantiate(skil2, new Vector3(transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity) as GameObject;
+        GameObject BanClone = Instantiate(skil2, new Vector3(transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float h = BanClone.transform.localScale.x;
-            h = -h;
-            BanClone.transform.localScale = new Vector3(h, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
     }
 
@@ -435,10 +435,10 @@ public class MoriaOn : MonoBehaviour
             }
             hurt = true;
             hurt1 = true;
-            // The integer Random.Range excludes the upper bound, so r is 1 to 8 and one hit in 8
+            // The integer Random.Range excludes the upper bound, so roll is 1 to 8 and one hit in 8
             // knocks the fighter down.
-            int r = Random.Range(1, 9);
-            if (r == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -466,8 +466,8 @@ public class MoriaOn : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int r = Random.Range(1, 9);
-            if (r == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

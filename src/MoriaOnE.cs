@@ -56,7 +56,7 @@ public class MoriaOnE : MonoBehaviour
     public bool hoi;
     public bool dinh;
 
-    private GameObject plaa;
+    private GameObject enemy;
 
     public GameObject MMa;
 
@@ -391,12 +391,12 @@ public class MoriaOnE : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         // The projectile spawns at the fighter's x but keeps the prefab's y and z. It is mirrored
         // when the fighter faces left.
-        GameObject BanClone = Instantiate(skil2, new Vector3(transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity) as GameObject;
+        GameObject BanClone = Instantiate(skil2, new Vector3(transform.position.x, skil2.transform.position.y, skil2.transform.position.z), Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float h = BanClone.transform.localScale.x;
-            h = -h;
-            BanClone.transform.localScale = new Vector3(h, BanClone.transform.localScale.y, 1);
+            float scale = BanClone.transform.localScale.x;
+            scale = -scale;
+            BanClone.transform.localScale = new Vector3(scale, BanClone.transform.localScale.y, 1);
         }
     }
 
@@ -429,10 +429,10 @@ public class MoriaOnE : MonoBehaviour
             }
             hurt = true;
             hurt1 = true;
-            // The integer Random.Range excludes the upper bound, so r is 1 to 8 and one hit in 8
+            // The integer Random.Range excludes the upper bound, so roll is 1 to 8 and one hit in 8
             // knocks the fighter down.
-            int r = Random.Range(1, 9);
-            if (r == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -460,8 +460,8 @@ public class MoriaOnE : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int r = Random.Range(1, 9);
-            if (r == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

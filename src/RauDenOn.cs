@@ -71,15 +71,15 @@ public class RauDenOn : MonoBehaviour
     public float mau;
     public bool hoi;
     public bool dinh;
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
     /// <summary>
-    /// Dash state: c counts taps of Left or Right, a is the time since the first tap and b is the
+    /// Dash state: tapCount counts taps of Left or Right, tapTimer is the time since the first tap and tapWindow is the
     /// 0.5 s window for the second tap.
     /// </summary>
-    int c;
-    float a;
-    float b = 0.5f;
+    int tapCount;
+    float tapTimer;
+    float tapWindow = 0.5f;
     /// <summary>
     /// Health starts full and skill timers start at zero; MMa is looked up by the tag "Mau",
     /// replacing any value assigned in the inspector.
@@ -101,9 +101,9 @@ public class RauDenOn : MonoBehaviour
     void Update()
     {
         // The skill timers stay frozen until an object tagged ene is found.
-        if (plaa == null)
+        if (enemy == null)
         {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }
         else
         {
@@ -113,7 +113,7 @@ public class RauDenOn : MonoBehaviour
         }
         // While recharging, the timers gain an extra 2*deltaTime, so with ene present they run at
         // three times normal speed: at deltaTime 0.02 each frame adds 0.06 s.
-        if (hoi && plaa != null)
+        if (hoi && enemy != null)
         {
             t1 += 2*Time.deltaTime;
             t2 += 2 * Time.deltaTime;
@@ -166,19 +166,19 @@ public class RauDenOn : MonoBehaviour
                 att = false;
             }
         }
-        // After one tap, a counts up; if more than b (0.5 s) passes without a second tap, the
+        // After one tap, tapTimer counts up; if more than tapWindow (0.5 s) passes without a second tap, the
         // counter resets.
-        if (c== 1)
+        if (tapCount== 1)
         {
-            a += Time.deltaTime;
-            if (a > b)
+            tapTimer += Time.deltaTime;
+            if (tapTimer > tapWindow)
             {
-                c = 0;
-                a = 0;
+                tapCount = 0;
+                tapTimer = 0;
             }
         }
         else
-        if (c>=2)
+        if (tapCount>=2)
         {
             // A second tap inside the window dashes. x velocity is set to 15 times speed in the
             // held direction (speed 10 gives 150) and stays until the next frame's movement step
@@ -191,8 +191,8 @@ public class RauDenOn : MonoBehaviour
             {
                 mybody.velocity = new Vector2(15 * speed, mybody.velocity.y);
             }
-            a = 0;
-            c=0;
+            tapTimer = 0;
+            tapCount=0;
         }
         // Skill 1 lasts just over one second; demSkil1 counts that time and is held at zero while
         // the skill is off.
@@ -329,7 +329,7 @@ public class RauDenOn : MonoBehaviour
             L = true;
             if(hurt == false&& die==false&& chet==false)
             {
-                c++;
+                tapCount++;
             }
         }
     }
@@ -344,7 +344,7 @@ public class RauDenOn : MonoBehaviour
             R = true;
             if (hurt == false && die == false && chet == false)
             {
-                c++;
+                tapCount++;
             }
         }
             
@@ -451,11 +451,11 @@ public class RauDenOn : MonoBehaviour
             }
             hurt = true;
             hurt1 = true;
-            // Random.Range with ints excludes the upper bound, so batxu is 1 to 8 and one hit in
+            // Random.Range with ints excludes the upper bound, so roll is 1 to 8 and one hit in
             // eight knocks down. With speed 10 and jumpHigh 12 that launches at (±10, 12);
             // otherwise the push is (±5, 0).
-            int batxu = Random.Range(1, 9);
-            if (batxu==1)
+            int roll = Random.Range(1, 9);
+            if (roll==1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -485,8 +485,8 @@ public class RauDenOn : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int batxu = Random.Range(1, 9);
-            if (batxu == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -71,7 +71,7 @@ public class SengokOn : MonoBehaviour
     /// <summary>
     /// First object tagged "ene". Until one is found, the skill timers do not advance.
     /// </summary>
-    GameObject plaa;
+    GameObject enemy;
     public GameObject MMa;
     /// <summary>
     /// Double-tap state: a first tap opens a window of tapWindow seconds, and a second tap inside
@@ -102,20 +102,20 @@ public class SengokOn : MonoBehaviour
     // Update is called once per frame
 void Update()
 {
-  if (plaa == null)
+  if (enemy == null)
         {
-            plaa = GameObject.FindGameObjectWithTag("ene");
+            enemy = GameObject.FindGameObjectWithTag("ene");
         }
         else
         {
-        // The timers stay still on the frame plaa is first found, and advance by the frame time
+        // The timers stay still on the frame enemy is first found, and advance by the frame time
         // after that.
         t1 = t1 + Time.deltaTime;
         t2 = t2 + Time.deltaTime;
         t3 = t3 + Time.deltaTime;
 
         }
-        if (hoi && plaa != null)
+        if (hoi && enemy != null)
         {
             // The recharge stance adds two more frame times, so one second of hoi raises each
             // timer by 3.
@@ -487,11 +487,11 @@ if (!hurt && !die && !chet)
             }
             hurt = true;
             hurt1 = true;
-            // Integer Random.Range excludes the upper bound, so x is 1 to 8. One hit in eight
+            // Integer Random.Range excludes the upper bound, so roll is 1 to 8. One hit in eight
             // launches the fighter (speed by jumpHigh, for example 10 by 12) and sets die. The
             // other seven push it flat at speed/2.
-            int x = Random.Range(1, 9);
-            if (x == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -523,8 +523,8 @@ if (!hurt && !die && !chet)
         
             hurt = true;
             hurt1 = true;
-            int n = Random.Range(1, 9);
-            if (n == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

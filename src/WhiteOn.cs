@@ -85,17 +85,17 @@ public class WhiteOn : MonoBehaviour {
 	
 	public bool dinh;
 
-	GameObject plaa;
+	GameObject enemy;
 
 	public GameObject MMa;
 
 	/// <summary>
-	/// Double-tap dash state: c counts direction presses, a is the time since the first press, and
-	/// b is the 0.5 second window.
+	/// Double-tap dash state: tapCount counts direction presses, tapTimer is the time since the first press, and
+	/// tapWindow is the 0.5 second window.
 	/// </summary>
-	int c;
-	float a;
-	float b = 0.5f;
+	int tapCount;
+	float tapTimer;
+	float tapWindow = 0.5f;
 	// Use this for initialization
 	void Start () {
 		startSpeed = speed;
@@ -136,8 +136,8 @@ public class WhiteOn : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// The base cooldown clocks start only once an object tagged ene exists.
-		if (plaa == null) {
-			plaa = GameObject.FindGameObjectWithTag ("ene");
+		if (enemy == null) {
+			enemy = GameObject.FindGameObjectWithTag ("ene");
 		} else {
 			
 			t1 += Time.deltaTime;
@@ -150,7 +150,7 @@ public class WhiteOn : MonoBehaviour {
 		}
 		// Charging adds twice the frame time, so with an opponent present the clocks run three
 		// times as fast; a max1 of 6 is then reached in 2 seconds.
-		if (hoi == true && plaa != null) {
+		if (hoi == true && enemy != null) {
 			t1 += 2 * Time.deltaTime;
 			t2 += 2 * Time.deltaTime;
 			t3 += 2 * Time.deltaTime;
@@ -192,25 +192,25 @@ public class WhiteOn : MonoBehaviour {
 			}
 		}
 		
-		// A first press opens the 0.5 second window. A second press inside it makes c equal 2,
+		// A first press opens the 0.5 second window. A second press inside it makes tapCount equal 2,
 		// which sets horizontal velocity to 15 times speed for one frame (150 with speed 10) and
 		// then resets the counter.
-		if (c == 1) {
-			a += Time.deltaTime;
-			if (a > b) {
-				c = 0;
-				a = 0;
+		if (tapCount == 1) {
+			tapTimer += Time.deltaTime;
+			if (tapTimer > tapWindow) {
+				tapCount = 0;
+				tapTimer = 0;
 			}
 		
-		} else if (c >= 2) {
+		} else if (tapCount >= 2) {
 			if(L == true){
 				mybody.velocity = new Vector2(-15*speed,mybody.velocity.y);
 			}
 			if(R == true){
 				mybody.velocity = new Vector2(15*speed,mybody.velocity.y);
 			}
-			a = 0;
-			c = 0;
+			tapTimer = 0;
+			tapCount = 0;
 		}
 		
 		
@@ -295,7 +295,7 @@ public class WhiteOn : MonoBehaviour {
 			transform.localScale = new Vector3(-4,4,1);
 			L = true;
 			if(hurt == false && die == false && chet == false){
-				c ++;
+				tapCount ++;
 			}
 		}
 	}
@@ -305,7 +305,7 @@ public class WhiteOn : MonoBehaviour {
 			transform.localScale = new Vector3(4,4,1);
 			R = true;
 			if(hurt == false && die == false && chet == false){
-				c ++;
+				tapCount ++;
 			}
 		}
 	}
@@ -394,8 +394,8 @@ public class WhiteOn : MonoBehaviour {
 			}
 			hurt = true;
 			hurt1 = true;
-			int die1 = Random.Range(1,9);
-			if(die1 == 1){
+			int roll = Random.Range(1,9);
+			if(roll == 1){
 				die = true;
 				if(transform.position.x > col.transform.position.x){
 					mybody.velocity = new Vector2(speed,jumpHigh);
@@ -417,8 +417,8 @@ public class WhiteOn : MonoBehaviour {
 		if(col.tag == "da"){
 			hurt = true;
 			hurt1 = true;
-			int die1 = Random.Range(1,9);
-			if(die1 == 1){
+			int roll = Random.Range(1,9);
+			if(roll == 1){
 				die = true;
 				if(transform.position.x > col.transform.position.x){
 					mybody.velocity = new Vector2(speed,jumpHigh);
